@@ -1,0 +1,15 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class InAppSceneButton : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    public void PopIAP()
+    {
+    }
+
+}

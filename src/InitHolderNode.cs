@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class InitHolderNode
+{
+    public PointId pointId;
+    public int startCount;
+}

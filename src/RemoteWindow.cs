@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Swaps the dynamic window's content: hides the current content, instantiates another prefab into
+/// the content area and shows the dimmed background.
+/// </summary>
+public class RemoteWindow : Singleton<RemoteWindow>
+{
+    /// <summary>
+    /// OpenObject indexes WindowContentPrefabs and must be within range; the default opens entry 5.
+    /// An empty LogMessage opens the window without a notification text.
+    /// </summary>
+    public void Run(GameObject DestroyObject, string LogMessage, int OpenObject = 5)
+    {
+        WindowManager instance = GameObject.FindWithTag("DynamicWindow").GetComponent<WindowManager>();
+        // Only deactivated, not destroyed, so the old content stays in the scene.
+        DestroyObject.SetActive(false);
+        instance.DynamicWindowContent = Instantiate(instance.WindowContentPrefabs[OpenObject],
+                                                    GameObject.FindWithTag("DynamicWindowContentArea").transform);
+
+
+        if (LogMessage != string.Empty)
+        {
+            instance.WindowTitle.text = "WindowNotification";
+            // The MessageContent tag must be on an active object in the new content, which is why
+            // this runs after instantiation.
+            GameObject.FindWithTag("MessageContent").GetComponent<Text>().text = LogMessage;
+        }
+
+        instance.DisabledBackground.SetActive(true);
+    }
+}

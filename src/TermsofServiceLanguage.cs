@@ -1,0 +1,85 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Sets the terms-of-service labels once the player's language is known.
+/// </summary>
+public class TermsofServiceLanguage : MonoBehaviour
+{
+    public LanguageInitManager languageManager;
+    public Text AcceptTerms;
+    public Text TermsofService;
+    public Text MustAccept;
+
+    public Dictionary<string, string> Wiki = new Dictionary<string, string>();
+    
+    private void Start()
+    {
+        languageManager = Singleton<LanguageInitManager>.Instance;
+        StartCoroutine(LanguageConfig());
+    }
+
+    /// <summary>
+    /// Waits each frame until Language is non-empty, then picks a table by exact code. Unknown
+    /// codes fall back to EN.
+    /// </summary>
+    private IEnumerator LanguageConfig()
+    {
+        yield return new WaitUntil(()=> languageManager.Language != string.Empty);
+        if (languageManager.Language == "tr")
+        {
+            Wiki = LanguageDictionary.TR;
+        }
+        else if (languageManager.Language == "en")
+        {
+            Wiki = LanguageDictionary.EN;
+        }
+        else if (languageManager.Language == "de")
+        {
+            Wiki = LanguageDictionary.DE;
+        }
+        else if (languageManager.Language == "es")
+        {
+            Wiki = LanguageDictionary.ES;
+        }
+        else if (languageManager.Language == "nl")
+        {
+            Wiki = LanguageDictionary.NL;
+        }
+        else if (languageManager.Language == "fr")
+        {
+            Wiki = LanguageDictionary.FR;
+        }
+        else if (languageManager.Language == "it")
+        {
+            Wiki = LanguageDictionary.IT;
+        }
+        else if (languageManager.Language == "ru")
+        {
+            Wiki = LanguageDictionary.RU;
+        }
+        else if (languageManager.Language == "po")
+        {
+            Wiki = LanguageDictionary.PO;
+        }
+        else
+        {
+            Wiki = LanguageDictionary.EN;
+        }
+
+        TextGenerator();
+    }
+
+    private void TextGenerator()
+    {
+ 
+        // The TermsofService label reads the "PolicyRead" key. A missing key here also leaves the
+        // two labels after it unset.
+        TermsofService.text = Wiki["PolicyRead"];
+        AcceptTerms.text = Wiki["AcceptTerms"];
+        MustAccept.text = Wiki["MustAccept"];
+        
+    }
+}
