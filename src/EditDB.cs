@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Firebase.Database;
-using Types;
 using System;
 
 

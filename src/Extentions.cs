@@ -251,7 +251,7 @@ public static class Extentions
     /// The language choice is the same as above, but the indexer throws KeyNotFoundException when
     /// the key is missing. ControlChatTextIsExist can check the key first.
     /// </summary>
-    public static string GetLangValue(string LangKey)
+    public static string GetLangValue(this string LangKey)
     {
         System.Collections.Generic.Dictionary<string, string> Wiki = new System.Collections.Generic.Dictionary<string, string>();
         if (Singleton<LanguageInitManager>.Instance.Language == "tr")

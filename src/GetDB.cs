@@ -5,7 +5,6 @@ using UnityEngine;
 using Firebase.Database;
 using UnityEngine.SceneManagement;
 using Firebase.Auth;
-using Enums;
 
 public class GetDB : Singleton<GetDB>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Enums;
 using UnityEngine.SceneManagement;
 
 public class LeaveTheSession : MonoBehaviour, IPointerClickHandler

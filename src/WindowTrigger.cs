@@ -1,4 +1,3 @@
-using ServerData;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

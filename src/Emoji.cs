@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>The chat's emoji panel.</summary>
+public class Emoji : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>The find-room window's state: whether its button may be pressed and whether a bot search runs.</summary>
+public class Room : MonoBehaviour
+{
+    public bool CanClick = true;
+    public bool isBotSearchActive;
+}
