@@ -44,7 +44,7 @@ public class FlagImage : MonoBehaviour
         {
             this.gameObject.GetComponent<Image>().sprite = LanguageImage[6];
         }
-        if (languageManager.Language == "pl")
+        if (languageManager.Language == "po")
         {
             this.gameObject.GetComponent<Image>().sprite = LanguageImage[7];
         }

@@ -65,7 +65,7 @@ public class LanguageInitManager : Singleton<LanguageInitManager> {
                 Language = "nl";
                 break;
             case SystemLanguage.Polish:
-                Language = "pl";
+                Language = "po";
                 break;
             case SystemLanguage.Russian:
                 Language = "ru";

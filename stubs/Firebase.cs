@@ -20,10 +20,25 @@ namespace Firebase
     {
         public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
         public string DatabaseUrl;
-        public static Task<DependencyStatus> CheckAndFixDependenciesAsync() { return Task.FromResult(DependencyStatus.Available); }
+        public static Task<DependencyStatus> CheckAndFixDependenciesAsync() { return Answer.Later(() => DependencyStatus.Available); }
     }
 
     public class FirebaseException : Exception { public FirebaseException(string m) : base(m) { } }
+
+    /// <summary>A service's answer: done now, delivered at the next frame, as a network answer arrives later.</summary>
+    public static class Answer
+    {
+        public static Task<T> Later<T>(Func<T> work)
+        {
+            var tcs = new TaskCompletionSource<T>();
+            try { T r = work(); UnityEngine.Host.NextFrame(() => tcs.SetResult(r)); }
+            catch (Exception e) { UnityEngine.Host.NextFrame(() => tcs.SetException(e)); }
+            return tcs.Task;
+        }
+        public static Task Later(Action work) { return Later<bool>(() => { work(); return true; }); }
+        public static Task<T> Fail<T>(string why) { return Later<T>(() => throw new FirebaseException(why)); }
+        public static Task Fail(string why) { return Later<bool>(() => throw new FirebaseException(why)); }
+    }
 
     /// <summary>The file both stand-ins keep: {"db": tree, "auth": {uid: account}}.</summary>
     public static class Store
@@ -153,7 +168,7 @@ namespace Firebase.Database
                 case JsonObject o: return o.ToDictionary(kv => kv.Key, kv => ToValue(kv.Value));
                 case JsonArray a: return a.Select(ToValue).ToList();
                 default:
-                    var e = n.GetValue<JsonElement>();
+                    var e = JsonDocument.Parse(n.ToJsonString()).RootElement;
                     switch (e.ValueKind)
                     {
                         case JsonValueKind.String: return e.GetString();
@@ -270,17 +285,15 @@ namespace Firebase.Database
 
         public Task<DataSnapshot> GetValueAsync()
         {
-            return Task.FromResult(new DataSnapshot(Key, Tree.Get(db.Db, path)?.DeepClone()));
+            return Answer.Later(() => new DataSnapshot(Key, Tree.Get(db.Db, path)?.DeepClone()));
         }
         public Task SetValueAsync(object value)
         {
-            db.Write(root => Tree.Set(root, path, Tree.FromValue(value)));
-            return Task.CompletedTask;
+            return Answer.Later(() => db.Write(root => Tree.Set(root, path, Tree.FromValue(value))));
         }
         public Task UpdateChildrenAsync(IDictionary<string, object> update)
         {
-            db.Write(root => { foreach (var kv in update) Tree.Set(root, path.Concat(Tree.Split(kv.Key)).ToArray(), Tree.FromValue(kv.Value)); });
-            return Task.CompletedTask;
+            return Answer.Later(() => db.Write(root => { foreach (var kv in update) Tree.Set(root, path.Concat(Tree.Split(kv.Key)).ToArray(), Tree.FromValue(kv.Value)); }));
         }
         public Task RemoveValueAsync() { return SetValueAsync(null); }
 
@@ -326,29 +339,28 @@ namespace Firebase.Auth
 
         public Task UpdatePasswordAsync(string password)
         {
-            if (string.IsNullOrEmpty(password)) return Task.FromException(new FirebaseException("empty password"));
-            Accounts.Change(a => a[UserId]["password"] = password);
-            return Task.CompletedTask;
+            if (string.IsNullOrEmpty(password)) return Answer.Fail("empty password");
+            return Answer.Later(() => Accounts.Change(a => a[UserId]["password"] = password));
         }
         public Task DeleteAsync()
         {
             Accounts.Change(a => a.Remove(UserId));
             if (auth.CurrentUser?.UserId == UserId) auth.SignOut();
-            return Task.CompletedTask;
+            return Answer.Later(() => { });
         }
         public Task<FirebaseUser> LinkWithCredentialAsync(Credential c)
         {
             string fb = Accounts.FacebookId(c);
             if (fb == null || Accounts.All().Any(kv => kv.Key != UserId && (string)kv.Value["facebook"] == fb))
-                return Task.FromException<FirebaseUser>(new FirebaseException("credential already in use"));
+                return Answer.Fail<FirebaseUser>("credential already in use");
             Accounts.Change(a => a[UserId]["facebook"] = fb);
-            return Task.FromResult(this);
+            return Answer.Later(() => this);
         }
         public Task<FirebaseUser> UnlinkAsync(string provider)
         {
-            if (provider != "facebook.com" || Account?["facebook"] == null) return Task.FromException<FirebaseUser>(new FirebaseException("not linked"));
+            if (provider != "facebook.com" || Account?["facebook"] == null) return Answer.Fail<FirebaseUser>("not linked");
             Accounts.Change(a => ((JsonObject)a[UserId]).Remove("facebook"));
-            return Task.FromResult(this);
+            return Answer.Later(() => this);
         }
     }
 
@@ -395,9 +407,10 @@ namespace Firebase.Auth
             current = new FirebaseUser(this, uid);
             Directory.CreateDirectory(UnityEngine.Settings.DataFolder);
             File.WriteAllText(SessionFile, uid);
-            return Task.FromResult(current);
+            FirebaseUser user = current;
+            return Answer.Later(() => user);
         }
-        static Task<FirebaseUser> Fail(string why) { return Task.FromException<FirebaseUser>(new FirebaseException(why)); }
+        static Task<FirebaseUser> Fail(string why) { return Answer.Fail<FirebaseUser>(why); }
 
         public Task<FirebaseUser> SignInAnonymouslyAsync()
         {
@@ -437,9 +450,9 @@ namespace Firebase.Auth
 
         public Task SendPasswordResetEmailAsync(string email)
         {
-            if (string.IsNullOrEmpty(email) || Accounts.Find("email", email) == null) return Task.FromException(new FirebaseException("no user with this e-mail"));
+            if (string.IsNullOrEmpty(email) || Accounts.Find("email", email) == null) return Answer.Fail("no user with this e-mail");
             UnityEngine.Host.Print("password reset e-mail sent to " + email);
-            return Task.CompletedTask;
+            return Answer.Later(() => { });
         }
 
         public void SignOut()

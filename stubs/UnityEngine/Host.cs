@@ -25,6 +25,10 @@ namespace UnityEngine
         static readonly List<Func<bool>> tickers = new List<Func<bool>>();
         public static int Frame { get; private set; }
 
+        static readonly List<Action> nextFrame = new List<Action>();
+        /// <summary>Runs an action at the start of the next frame (a service's answer arriving).</summary>
+        public static void NextFrame(Action a) { nextFrame.Add(a); }
+
         /// <summary>Runs a ticker each frame until it answers false (DOTween).</summary>
         public static void AddTicker(Func<bool> t) { tickers.Add(t); }
         public static string ActiveScene = "";
@@ -42,11 +46,14 @@ namespace UnityEngine
         {
             Resetting?.Invoke(); Resetting = null;
             foreach (var g in objects.ToList()) Kill(g, false);
-            objects.Clear(); coroutines.Clear(); toDestroy.Clear(); tickers.Clear(); pendingScenes.Clear();
+            objects.Clear(); coroutines.Clear(); toDestroy.Clear(); tickers.Clear(); nextFrame.Clear(); pendingScenes.Clear();
             Time.Reset(); Input.Reset(); ActiveScene = ""; Output.Clear();
         }
 
         internal static void Register(GameObject g) { objects.Add(g); }
+
+        /// <summary>Host side: makes a root object a prefab asset, outside every scene; Instantiate makes live copies.</summary>
+        public static GameObject Asset(GameObject g) { g.asset = true; g.keep = true; return g; }
         internal static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed).ToList(); }
         internal static IEnumerable<GameObject> Hierarchy(GameObject g)
         {
@@ -213,6 +220,7 @@ namespace UnityEngine
         public static void Step()
         {
             var t = new Task(FrameBody);
+            scheduler.frameTask = x => x == t;
             t.Start(scheduler);
             scheduler.Drain();
             if (t.IsFaulted) throw t.Exception.InnerException;
@@ -238,6 +246,9 @@ namespace UnityEngine
         {
             Frame++;
             Time.Advance(FrameStep);
+            var answers = nextFrame.ToList(); nextFrame.Clear();
+            foreach (var a in answers) a();
+            scheduler.DrainInline();
             foreach (var b in Behaviours())
                 if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Send(b, "Start"); }
             Physics2D.Simulate();
@@ -301,9 +312,15 @@ namespace UnityEngine
             public void Drain()
             {
                 owner = Environment.CurrentManagedThreadId;
-                for (Task t; (t = Next()) != null;) TryExecuteTask(t);
+                DrainInline();
             }
-            public void DrainInline() { for (Task t; (t = Next()) != null;) TryExecuteTask(t); }
+            /// <summary>Runs what is queued; an exception in a continuation is logged, as Unity logs it.</summary>
+            public void DrainInline()
+            {
+                for (Task t; (t = Next()) != null;)
+                    if (TryExecuteTask(t) && t.IsFaulted && t.Exception.InnerException is Exception e && !frameTask(t)) Debug.LogException(e);
+            }
+            public Func<Task, bool> frameTask = t => false;
         }
     }
 

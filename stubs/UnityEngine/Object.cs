@@ -57,7 +57,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep;
+        internal bool keep, asset;
         bool _active = true;
         public string tag = "Untagged";
         public int layer;
@@ -74,7 +74,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active; } }
-        public bool activeInHierarchy { get { return !destroyed && _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool activeInHierarchy { get { return !destroyed && !asset && _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public bool CompareTag(string t) { return tag == t; }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 

@@ -1,0 +1,113 @@
+// The host's commands: the player's clicks, typing, touches, keys and waits, and what a player sees.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Commands
+{
+    /// <summary>Starts the game: registers the scenes and loads "Loading".</summary>
+    public static void Start()
+    {
+        Host.Reset();
+        PlayerPrefs.Reload();
+        SceneBuilders.Register();
+        Host.Run(() => SceneManager.LoadScene("Loading"));
+        Host.Wait(0.1f);
+    }
+
+    /// <summary>Runs one command line; returns what it printed, false after quit.</summary>
+    public static bool Run(string line, TextWriter output)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return true;
+        string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string verb = words[0];
+        string arg = words.Length > 1 ? words[1] : "";
+        string rest = words.Length > 2 ? words[2] : "";
+        switch (verb)
+        {
+            case "click": Host.Run(() => ExecuteEvents.Click(Need(arg))); Host.Step(); break;
+            case "type":
+                Host.Run(() => Need(arg).GetComponent<InputField>().text = rest); Host.Step(); break;
+            case "tap": Tap(Need(arg).transform.position); break;
+            case "drag": Drag(Need(arg).transform.position, Need(rest).transform.position); break;
+            case "key":
+                Input.Press(arg.ToLower()); Host.Step();
+                Input.Release(arg.ToLower()); Host.Step(); break;
+            case "set":
+                Host.Run(() => Need(arg).GetComponent<Scrollbar>().value = float.Parse(rest, CultureInfo.InvariantCulture));
+                Input.Press("mouse0"); Host.Step(); Input.Release("mouse0"); Host.Step(); break;
+            case "wait": Host.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "show": output.Write(Show()); break;
+            case "pause": Host.Broadcast("OnApplicationPause", true); Host.Step(); break;
+            case "resume": Host.Broadcast("OnApplicationPause", false); Host.Step(); break;
+            case "quit": Host.Broadcast("OnApplicationQuit"); return false;
+            default: output.WriteLine("unknown command: " + verb); break;
+        }
+        return true;
+    }
+
+    static GameObject Need(string name)
+    {
+        GameObject g = GameObject.Find(name);
+        if (g == null) throw new ArgumentException("no active object named " + name);
+        return g;
+    }
+
+    static void Tap(Vector2 at)
+    {
+        Input.mousePosition = at;
+        Input.Touch(at, TouchPhase.Began); Input.Press("mouse0"); Host.Step();
+        Input.Touch(at, TouchPhase.Ended); Input.Release("mouse0"); Host.Step();
+    }
+
+    static void Drag(Vector2 from, Vector2 to)
+    {
+        Input.mousePosition = from;
+        Input.Touch(from, TouchPhase.Began); Input.Press("mouse0"); Host.Step();
+        for (int i = 1; i <= 8; i++)
+        {
+            Vector2 p = Vector2.Lerp(from, to, i / 8f);
+            Input.mousePosition = p;
+            Input.Touch(p, TouchPhase.Moved); Host.Step();
+        }
+        Input.Touch(to, TouchPhase.Ended); Input.Release("mouse0"); Host.Step();
+    }
+
+    /// <summary>The scene and what a player would see: active texts, fields and buttons.</summary>
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+
+        var buttons = new List<string>();
+        foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToList())
+            Describe(root, sb, buttons);
+        if (buttons.Count > 0) sb.AppendLine("  buttons: " + string.Join(", ", buttons));
+        if (SceneBuilders.ShowExtra != null) sb.Append(SceneBuilders.ShowExtra());
+        return sb.ToString();
+    }
+
+    static void Describe(GameObject g, StringBuilder sb, List<string> buttons)
+    {
+        if (!g.activeInHierarchy) return;
+        var anim = g.GetComponent<Animator>();
+        if (anim != null && anim.clips.ContainsKey("Close") && g.name != "DisabledBackground") sb.AppendLine("  window " + g.name);
+        var text = g.GetComponent<Text>();
+        if (text != null && text.enabled && text.text != "") sb.AppendLine("  " + g.name + ": " + text.text.Replace("\n", " "));
+        var tmp = g.GetComponent<TMPro.TMP_Text>();
+        if (tmp != null && tmp.text != "") sb.AppendLine("  " + g.name + ": " + tmp.text.Replace("\n", " "));
+        var field = g.GetComponent<InputField>();
+        if (field != null) sb.AppendLine("  " + g.name + ": [" + field.text + "]");
+        var button = g.GetComponent<Button>();
+        if (button != null) buttons.Add(g.name + (button.interactable && button.enabled ? "" : " (disabled)"));
+        foreach (Transform c in g.transform) Describe(c.gameObject, sb, buttons);
+    }
+}

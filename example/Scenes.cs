@@ -1,0 +1,141 @@
+// The scene builders: each makes the objects that the game's code finds by name or tag, the
+// components each window carries, the fields the scene would set, and the buttons the code leaves
+// to the scene. The tests build the same scenes.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static class SceneBuilders
+{
+    /// <summary>Extra lines for show (a game's board).</summary>
+    public static Func<string> ShowExtra;
+
+    public static void Register()
+    {
+        Host.RegisterScene("Loading", Loading);
+        Host.RegisterScene("Lobby", Lobby);
+        Host.RegisterScene("LandScapeLobby", Lobby);
+    }
+
+    static void Camera()
+    {
+        Obj("Main Camera", (Transform)null, "MainCamera", typeof(Camera));
+    }
+
+    static void Loading(string name)
+    {
+        ShowExtra = null;
+        Camera();
+        GameObject canvas = Obj("Canvas", (Transform)null);
+        GameObject loading = Obj("Loading", canvas, null, typeof(Loading), typeof(LoadingManager), typeof(LoadingText), typeof(DynamicWindowLanguage));
+        Wire(loading.GetComponent<DynamicWindowLanguage>());
+    }
+
+    static void Lobby(string name)
+    {
+        ShowExtra = null;
+        Camera();
+        Obj("SoundManager", (Transform)null, null, typeof(SoundManager));
+        Wire(GameObject.Find("SoundManager").GetComponent<SoundManager>());
+
+        GameObject canvas = Obj("Canvas", (Transform)null);
+        var menu = canvas.AddComponent<MenuManager>();
+        menu.IsLobbyMenu = true;
+        menu.soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
+        Wire(menu, "CurrentWindow", "DisabledBackground");
+        menu.DisabledBackground = Window("DisabledBackground", canvas);
+        menu.DisabledBackground.AddComponent<Button>().onClick.AddListener(menu.CloseCurrentWindow);
+        menu.createRoom = menu.FindRoom.AddComponent<Room>();
+        MenuButtons(canvas, menu);
+
+        // The player's panel: LobbyText fills every tagged label.
+        GameObject profile = Obj("Profile", canvas, null, typeof(LobbyText), typeof(AvatarManager));
+        Label("UserName", profile, "UserName");
+        Label("Level", profile, "Level");
+        Label("Coins", profile, "Coin");
+        Label("XP", profile, "XP");
+        Label("Games", profile, "Games");
+        Label("Wins", profile, "Wins");
+        Label("WinPercentage", profile, "WinPercentage");
+        Obj("Avatar", profile, "Avatar", typeof(Image));
+        Obj("AvatarFacebook", profile, "AvatarFacebook", typeof(RawImage));
+        Wire(Obj("XPBar", profile, null, typeof(Image), typeof(UpdateXPBar)).GetComponent<UpdateXPBar>());
+        Wire(Obj("Flag", profile, null, typeof(Image), typeof(FlagImage)).GetComponent<FlagImage>());
+
+        Wire(Obj("Labels", canvas, null, typeof(LobbyLanguageManager)).GetComponent<LobbyLanguageManager>());
+
+        var logout = Obj("LogoutButton", canvas, null, typeof(Logout)).GetComponent<Logout>();
+        logout.menuManager = menu;
+        Wire(logout);
+
+        // Windows' contents.
+        Wire(menu.SignUpMenu.AddComponent<Signup>());
+        Wire(menu.LoginMenu.AddComponent<Login>());
+        Wire(menu.ForgotPassword.AddComponent<ForgotPassword>());
+        Wire(menu.ResetPassword.AddComponent<ResetPassword>());
+        var tips = Obj("Tips", menu.Options, null, typeof(TipManager)).GetComponent<TipManager>();
+        tips.Tips = new string[4];
+        Wire(tips);
+        Wire(menu.HowToPlay.AddComponent<HowToPlayLanguageManager>());
+        foreach (Languages l in Enum.GetValues(typeof(Languages)))
+        {
+            GameObject item = Obj(l.ToString(), menu.Languages, null, typeof(Image), typeof(LanguageSelection), typeof(FlagController));
+            item.GetComponent<LanguageSelection>().Language = l;
+            var flag = item.GetComponent<FlagController>();
+            flag.Lang = l;
+            flag.mySelectedImage = Obj("Tick", item, null, typeof(Image));
+            flag.SelectedFlag = item.GetComponent<Image>();
+        }
+
+        // The dynamic window that RemoteWindow fills.
+        GameObject dynamic = Obj("DynamicWindow", canvas, "DynamicWindow", typeof(WindowManager));
+        var wm = dynamic.GetComponent<WindowManager>();
+        Obj("DynamicWindowContentArea", dynamic, "DynamicWindowContentArea");
+        wm.WindowTitle = Label("WindowTitle", dynamic);
+        wm.DisabledBackground = menu.DisabledBackground;
+        wm.WindowContentPrefabs = new[] { "Login", "SignUp", "ForgotPassword", "ResetPassword", "Support", "Message" }.Select(ContentPrefab).ToArray();
+        var other = Obj("Other", wm.WindowContentPrefabs[0], null, typeof(Button), typeof(OpenOtherWindow)).GetComponent<OpenOtherWindow>();
+        other.DeleteWindow = "Login";
+        other.OpenWindowID = 5;
+        wm.DynamicWindowContent = UnityEngine.Object.Instantiate(wm.WindowContentPrefabs[0], GameObject.Find("DynamicWindowContentArea").transform);
+
+        // The boards' carousel: one tile a board in Resources/Boards.
+        GameObject content = Obj("Boards", canvas);
+        var boards = Resources.LoadAll("Boards", typeof(Board)).Cast<Board>().OrderBy(b => b.id).ToList();
+        foreach (Board b in boards)
+        {
+            GameObject tile = Obj("Board" + b.boardTypes, content, "LobbyBoard", typeof(Image), typeof(Button), typeof(BoardManager));
+            var bm = tile.GetComponent<BoardManager>();
+            bm.boardType = b.boardTypes;
+            bm.BoardImage = Obj("BoardImage", tile, null, typeof(Image)).GetComponent<Image>();
+            bm.BoardType = Label("BoardType", tile);
+            bm.BoardRange = Label("BoardRange", tile);
+            bm.LockedIcon = Obj("LockedIcon", tile, null, typeof(Image));
+        }
+        GameObject bar = Obj("Scrollbar Horizontal", canvas, null, typeof(Scrollbar));
+        var slider = Obj("Slider", canvas, null, typeof(ScrollRect), typeof(SliderUtility)).GetComponent<SliderUtility>();
+        slider.boards = content.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+        slider.scrollRect = slider.GetComponent<ScrollRect>();
+        slider.lobbyScrollbar = bar.GetComponent<Scrollbar>();
+    }
+
+    /// <summary>A content prefab of the dynamic window.</summary>
+    static GameObject ContentPrefab(string name)
+    {
+        GameObject p = Host.Asset(Obj(name, (Transform)null));
+        Label("Message", p, "MessageContent");
+        return p;
+    }
+
+    /// <summary>A button for each of the MenuManager's window commands, as the scene's buttons call them.</summary>
+    static void MenuButtons(GameObject canvas, MenuManager menu)
+    {
+        GameObject panel = Obj("Menu", canvas);
+        foreach (MethodInfo m in typeof(MenuManager).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            if (m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
+                Button(m.Name, panel, () => m.Invoke(menu, null));
+    }
+}
