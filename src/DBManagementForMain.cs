@@ -31,7 +31,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
     #endregion
 
     public RemoteWindow WindowManager;
-    public MenuManager menuManager;
+    public MenuManager menuManager { get { return GameObject.Find("Canvas").GetComponent<MenuManager>(); } }
 
     public EmojiManagement EmojiManager;
 
@@ -1133,8 +1133,8 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
         UserManager.Chat = false;
         UserManager.IsActiveGameReady = "false";
         UserManager.ActiveWindow = string.Empty;
-        UserManager.achievementIDs = null;
-        UserManager.IAPIDs = null;
+        UserManager.achievementIDs = new List<int>();
+        UserManager.IAPIDs = new List<string>();
         _getDB.isIAPready = false;
 
         if (Direction)
