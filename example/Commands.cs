@@ -27,10 +27,13 @@ public static class Commands
     {
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return true;
-        string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         string verb = words[0];
-        string arg = words.Length > 1 ? words[1] : "";
-        string rest = words.Length > 2 ? words[2] : "";
+        string all = words.Length > 1 ? words[1].Trim() : "";
+        // type NAME TEXT and drag NAME NAME split at the first space; set NAME VALUE at the last; the others take the whole line.
+        int cut = verb == "set" ? all.LastIndexOf(' ') : verb == "type" || verb == "drag" ? all.IndexOf(' ') : -1;
+        string arg = cut < 0 ? all : all.Substring(0, cut);
+        string rest = cut < 0 ? "" : all.Substring(cut + 1);
         switch (verb)
         {
             case "click": Host.Run(() => ExecuteEvents.Click(Need(arg))); Host.Step(); break;
@@ -41,9 +44,7 @@ public static class Commands
             case "key":
                 Input.Press(arg.ToLower()); Host.Step();
                 Input.Release(arg.ToLower()); Host.Step(); break;
-            case "set":
-                Host.Run(() => Need(arg).GetComponent<Scrollbar>().value = float.Parse(rest, CultureInfo.InvariantCulture));
-                Input.Press("mouse0"); Host.Step(); Input.Release("mouse0"); Host.Step(); break;
+            case "set": Slide(Need(arg).GetComponent<Scrollbar>(), float.Parse(rest, CultureInfo.InvariantCulture)); break;
             case "wait": Host.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "show": output.Write(Show()); break;
             case "pause": Host.Broadcast("OnApplicationPause", true); Host.Step(); break;
@@ -59,6 +60,15 @@ public static class Commands
         GameObject g = GameObject.Find(name);
         if (g == null) throw new ArgumentException("no active object named " + name);
         return g;
+    }
+
+    /// <summary>Drags a scrollbar to a value over a few frames, then lets go.</summary>
+    static void Slide(Scrollbar bar, float to)
+    {
+        float from = bar.value;
+        Input.Press("mouse0"); Host.Step();
+        for (int i = 1; i <= 8; i++) { Host.Run(() => bar.value = from + (to - from) * i / 8f); Host.Step(); }
+        Input.Release("mouse0"); Host.Step();
     }
 
     static void Tap(Vector2 at)
@@ -106,6 +116,12 @@ public static class Commands
         if (tmp != null && tmp.text != "") sb.AppendLine("  " + g.name + ": " + tmp.text.Replace("\n", " "));
         var field = g.GetComponent<InputField>();
         if (field != null) sb.AppendLine("  " + g.name + ": [" + field.text + "]");
+        var image = g.GetComponent<Image>();
+        if (image != null && image.sprite != null && (g.CompareTag("Avatar") || g.CompareTag("OtherAvatar"))) sb.AppendLine("  " + g.name + ": " + image.sprite.name);
+        var toggle = g.GetComponent<UserSettingsManager>();
+        if (toggle != null && toggle.mytoggle != null) sb.AppendLine("  " + g.name + ": " + (toggle.mytoggle.GetComponent<Animator>().GetBool("On") ? "on" : "off"));
+        var scrollbar = g.GetComponent<Scrollbar>();
+        if (scrollbar != null) sb.AppendLine("  " + g.name + ": " + scrollbar.value.ToString("0.00", CultureInfo.InvariantCulture));
         var button = g.GetComponent<Button>();
         if (button != null) buttons.Add(g.name + (button.interactable && button.enabled ? "" : " (disabled)"));
         foreach (Transform c in g.transform) Describe(c.gameObject, sb, buttons);

@@ -90,6 +90,38 @@ public static class SceneBuilders
             flag.SelectedFlag = item.GetComponent<Image>();
         }
 
+        var profileWindow = Wire(menu.ProfileMenu.AddComponent<ProfileWindow>(), "UsernameText");
+        profileWindow.UsernameText = Label("UsernameText", menu.ProfileMenu, "UserName");
+        foreach (Avatars a in new[] { Avatars.avatar1, Avatars.avatar2, Avatars.avatar3 })
+            Obj(a.ToString(), menu.AvatarMenu, null, typeof(Image), typeof(AvatarWindow)).GetComponent<AvatarWindow>().Avatar = a;
+        foreach (UserSettings u in Enum.GetValues(typeof(UserSettings)))
+        {
+            var toggle = Obj(u.ToString(), menu.Options, null, typeof(Image), typeof(UserSettingsManager)).GetComponent<UserSettingsManager>();
+            toggle.UserSettings = u;
+            toggle.mytoggle = Obj("Toggle", toggle.gameObject, null, typeof(Animator));
+            Wire(toggle, "DB", "UserManager", "soundManager");
+        }
+
+        // Leaderboard: a row prefab with rank, name, Elo, its frame and the player's own mark.
+        GameObject rank = Host.Asset(Obj("Rank", (Transform)null, "RankTag", typeof(Image)));
+        foreach (var part in new[] { "Ranking", "Name", "Elo" }) Label(part, rank);
+        Obj("Frame", rank, null, typeof(Image));
+        Obj("Me", rank, null, typeof(Image)).SetActive(false);
+        var board = menu.LeaderBoard.AddComponent<LeaderboardUIManager>();
+        board.Rank = rank;
+        board.ContentParent = Obj("Content", menu.LeaderBoard);
+        Wire(board, "RankList", "UserManager");
+
+        // Support: the request form and the inbox in one window, the answer in another.
+        Wire(menu.SendSupportMessage.AddComponent<Support>(), "DB", "UserManager");
+        var inbox = menu.SendSupportMessage.AddComponent<SupportInbox>();
+        Obj("Inbox", menu.SendSupportMessage, "SupportInbox");
+        GameObject inboxItem = Host.Asset(Obj("InboxItem", (Transform)null, null, typeof(Image), typeof(SupportDetails)));
+        Wire(inboxItem.GetComponent<SupportDetails>(), "DB", "UserManager", "SupportIsReadImage");
+        inboxItem.GetComponent<SupportDetails>().SupportIsReadImage = Button("SupportIsReadImage", inboxItem).GetComponent<Image>();
+        inbox.InboxItem = inboxItem.GetComponent<Image>();
+        Wire(menu.ReadSupportMessage.AddComponent<ReadSupport>(), "DB", "UserManager");
+
         // The dynamic window that RemoteWindow fills.
         GameObject dynamic = Obj("DynamicWindow", canvas, "DynamicWindow", typeof(WindowManager));
         var wm = dynamic.GetComponent<WindowManager>();

@@ -63,13 +63,13 @@ public class LeaderboardUIManager : MonoBehaviour
             {
                 if (Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID != string.Empty && UserManager.MyRank - i >= 5)
                 {
-                    CreateRankPrefab(UserManager.MyRank - i, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserName,
+                    CreateRankPrefab(UserManager.MyRank - i + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserName,
                         Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID ? true : false);
                     rankCounter++;
                 }
             }
 
-            CreateRankPrefab(UserManager.MyRank, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LUserName,
+            CreateRankPrefab(UserManager.MyRank + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LUserName,
                         Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LUserID ? true : false);
             rankCounter++;
 
@@ -77,7 +77,7 @@ public class LeaderboardUIManager : MonoBehaviour
             {
                 if (UserManager.MyRank + i < Singleton<Leaderboard>.Instance.LeaderboardParams.Count - 1 && Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID != string.Empty)
                 {
-                    CreateRankPrefab(UserManager.MyRank + i, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserName,
+                    CreateRankPrefab(UserManager.MyRank + i + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserName,
                     Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID ? true : false);
                     rankCounter++;
                 }
