@@ -117,7 +117,8 @@ public static class Commands
         var field = g.GetComponent<InputField>();
         if (field != null) sb.AppendLine("  " + g.name + ": [" + field.text + "]");
         var image = g.GetComponent<Image>();
-        if (image != null && image.sprite != null && (g.CompareTag("Avatar") || g.CompareTag("OtherAvatar"))) sb.AppendLine("  " + g.name + ": " + image.sprite.name);
+        if (image != null && image.sprite != null && (g.CompareTag("Avatar") || g.CompareTag("OtherAvatar") || g.GetComponent<RunLuckyScratchProgress>() != null))
+            sb.AppendLine("  " + g.name + ": " + image.sprite.name);
         var toggle = g.GetComponent<UserSettingsManager>();
         if (toggle != null && toggle.mytoggle != null) sb.AppendLine("  " + g.name + ": " + (toggle.mytoggle.GetComponent<Animator>().GetBool("On") ? "on" : "off"));
         var scrollbar = g.GetComponent<Scrollbar>();

@@ -122,6 +122,9 @@ public static class SceneBuilders
         inbox.InboxItem = inboxItem.GetComponent<Image>();
         Wire(menu.ReadSupportMessage.AddComponent<ReadSupport>(), "DB", "UserManager");
 
+        Rewards(canvas, menu);
+        Shop(menu);
+
         // The dynamic window that RemoteWindow fills.
         GameObject dynamic = Obj("DynamicWindow", canvas, "DynamicWindow", typeof(WindowManager));
         var wm = dynamic.GetComponent<WindowManager>();
@@ -152,6 +155,88 @@ public static class SceneBuilders
         slider.boards = content.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
         slider.scrollRect = slider.GetComponent<ScrollRect>();
         slider.lobbyScrollbar = bar.GetComponent<Scrollbar>();
+    }
+
+    /// <summary>The quick spin and lucky scratch tiles, their windows, the clock that unlocks them and the rewarded ad.</summary>
+    static void Rewards(GameObject canvas, MenuManager menu)
+    {
+        var cron = Obj("CronJobs", canvas, null, typeof(CronJobManager)).GetComponent<CronJobManager>();
+        cron.countdownText = Label("Countdown", cron.gameObject);
+        cron.TimeServer = TimeServer.Url;
+
+        var tiles = Obj("QuickSpin", canvas, null, typeof(Animator), typeof(EnableDisableSpinScratch)).GetComponent<EnableDisableSpinScratch>();
+        tiles.cronJobManager = cron;
+        tiles.SpinWheel = Button("SpinWheel", tiles.gameObject, menu.OpenGoldSpin).gameObject;
+        tiles.SpinWheel.AddComponent<Rotating>();
+        tiles.LuckyScratch = Button("LuckyScratchTile", tiles.gameObject, menu.OpenLuckyScratch).gameObject;
+        tiles.LuckyScratch.AddComponent<Animator>();
+        tiles.scratchimage = Button("ScratchImage", tiles.gameObject, menu.OpenLuckyScratch).gameObject;
+        tiles.landscapeSpin = Button("LandscapeSpin", tiles.gameObject, menu.OpenGoldSpin).gameObject;
+        tiles.quickSpinText = Obj("QuickSpinText", tiles.gameObject);
+        Wire(tiles);
+
+        GameObject spin = menu.GoldSpin;
+        spin.AddComponent<SpinWindow>();
+        var run = spin.AddComponent<RunSpin>();
+        for (int i = 0; i < 10; i++) Obj("Slot" + i, spin, null, typeof(Image), typeof(SpinItem));
+        Button("Spin", spin, () => run.StartCoroutine(run.GetReward(false)));
+        var ads = spin.AddComponent<AdsManager>();
+        Button("WatchAd", spin, ads.ShowAd);
+
+        // Lucky scratch: four day cards, the golden fifth, and the pointer ("HiddenObject") that scratches.
+        GameObject scratch = menu.LuckyScratch;
+        scratch.AddComponent<LuckyScratchWindow>();
+        var hidden = Obj("HiddenObject", scratch, null, typeof(Image), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
+        hidden.isTrigger = true;
+        hidden.size = new Vector2(10, 10);
+        var manager = scratch.AddComponent<LuckyScratchManager>();
+        manager.menuManager = menu;
+        manager.cronJobManager = cron;
+        manager.soundManager = menu.soundManager;
+        manager.MousePointerPrefab = Host.Asset(Obj("MousePointer", (Transform)null, "LuckyScratchMousePointer", typeof(Image))).GetComponent<Image>();
+        manager.getRewardButton = Button("GetReward", scratch, manager.GetReward).gameObject;
+        manager.getRewardButton.SetActive(false);
+        manager.buyAllDaysButton = Button("ScratchAll", scratch, manager.BuyActualScratch).gameObject;
+        var golden = Button("GoldenScratch", scratch, manager.BuyActualGoldenScratch).gameObject;
+        golden.SetActive(false);
+        var tomorrow = Label("ComeBackTomorrow", scratch, null, "ComeBackNextScratch".GetLangValue()).gameObject;
+        tomorrow.SetActive(false);
+        manager.ScratchedNumbers = new int[4];
+        Wire(manager, "userManager", "dBManagement", "PointerObj", "Days", "GSDays", "ImageNumbers");
+        manager.Days = new Image[4];
+        for (int i = 0; i < 4; i++)
+        {
+            Obj("Above" + (i + 1), scratch).transform.position = new Vector3(100 * (i + 1), 400);
+            GameObject day = Obj("Day" + (i + 1), scratch, null, typeof(Image), typeof(DynamicAnimation), typeof(BoxCollider2D), typeof(RunLuckyScratchProgress));
+            day.transform.position = new Vector3(100 * (i + 1), 500);
+            day.GetComponent<BoxCollider2D>().isTrigger = true;
+            day.GetComponent<BoxCollider2D>().size = new Vector2(60, 60);
+            var progress = day.GetComponent<RunLuckyScratchProgress>();
+            progress.mydayNumber = i;
+            progress.luckyScratchManager = manager;
+            progress.cronJobManager = cron;
+            progress.GetRewardButton = manager.getRewardButton;
+            progress.buyAllDaysButton = manager.buyAllDaysButton;
+            progress.buyGoldenScratch = golden;
+            progress.ComeBackTomorrow = tomorrow;
+            Wire(progress);
+            manager.Days[i] = day.GetComponent<Image>();
+        }
+        manager.GoldenScratchBoard.SetActive(false);
+        manager.GSDays = Enumerable.Range(0, 5).Select(i => Obj("GoldenDay" + (i + 1), manager.GoldenScratchBoard, null, typeof(Image)).GetComponent<Image>()).ToArray();
+        GameObject fifth = manager.GSDays[4].gameObject;
+        fifth.AddComponent<DynamicAnimation>();
+        fifth.AddComponent<BoxCollider2D>().isTrigger = true;
+        fifth.AddComponent<FifthDigitScratch>().luckyScratchManager = manager;
+    }
+
+    /// <summary>The shop window: seven packs with their prices and names.</summary>
+    static void Shop(MenuManager menu)
+    {
+        var shop = menu.InAppPurchase.AddComponent<IAPWindow>();
+        shop.priceTexts = Enumerable.Range(1, 7).Select(i => Label("Price" + i, menu.InAppPurchase)).ToArray();
+        shop.itemNames = Enumerable.Range(1, 7).Select(i => Label("Item" + i, menu.InAppPurchase)).ToArray();
+        Wire(shop);
     }
 
     /// <summary>A content prefab of the dynamic window.</summary>

@@ -38,6 +38,9 @@ public class CronJobManager : MonoBehaviour {
 
     public int hebebe;
 
+    /// <summary>The web server whose Date header gives today's date.</summary>
+    public string TimeServer = "http://www.microsoft.com";
+
 
     // Use this for initialization
     void Start()
@@ -154,7 +157,7 @@ public class CronJobManager : MonoBehaviour {
     {
         try
         {
-            HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create("http://www.microsoft.com");
+            HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create(TimeServer);
             HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
             DateTime serverTime = DateTime.ParseExact(myHttpWebResponse.Headers["date"], "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat, DateTimeStyles.AssumeUniversal);
 

@@ -31,4 +31,5 @@ public enum Scenes { Gameplay }
 
 public enum AchievementType { }
 
-public enum WheelOfFortuneId { }
+/// <summary>The wheel's slots, in the order of SpinItem.spinId.</summary>
+public enum WheelOfFortuneId { Slot0, Slot1, Slot2, Slot3, Slot4, Slot5, Slot6, Slot7, Slot8, Slot9 }

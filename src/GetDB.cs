@@ -29,6 +29,7 @@ public class GetDB : Singleton<GetDB>
 
         if (UserID != String.Empty)
         {
+            GetIAPs();
             FirebaseDatabase dbReference = FirebaseDatabase.DefaultInstance;
             dbReference.GetReference("Users").GetValueAsync().ContinueWith(task => {
             if (task.IsFaulted)

@@ -188,7 +188,7 @@ public class PurchaseManager : Singleton<PurchaseManager>, IStoreListener
 
     private void AddCoins(int amount)
     {
-        Singleton<EconomyManager>.Instance.SetCoin(Singleton<User>.Instance.Coins + amount);
+        Singleton<EconomyManager>.Instance.SetCoin(amount);
     }
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)

@@ -22,7 +22,17 @@ public static class Play
     /// <summary>The next run on the same machine.</summary>
     public static void Restart()
     {
+        // A new process: the store's controller, static in PurchaseManager, starts empty again.
+        foreach (var f in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(PurchaseManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         Commands.Start();
+    }
+
+    /// <summary>Writes into the database as another party (the support team, a date gone by) would.</summary>
+    public static void Set(string path, object value)
+    {
+        Host.Run(() => Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference(path).SetValueAsync(value));
+        Host.Step();
     }
 
     public static string Do(params string[] lines)
@@ -37,7 +47,7 @@ public static class Play
     public static JsonNode Db(string path)
     {
         JsonNode n = JsonNode.Parse(File.ReadAllText(Path.Combine(Dir, "database.json")))["db"];
-        foreach (var p in path.Split('/')) n = n?[p];
+        foreach (var p in path.Split('/')) n = n is JsonObject o ? o[p] : null;
         return n;
     }
 
