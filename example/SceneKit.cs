@@ -79,7 +79,7 @@ public static class SceneKit
         }
         if (t.IsArray && t.GetElementType() == typeof(Sprite))
         {
-            var a = new Sprite[10];
+            var a = new Sprite[12];
             for (int i = 0; i < a.Length; i++) a[i] = new Sprite { name = name + i };
             return a;
         }

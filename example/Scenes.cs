@@ -18,9 +18,10 @@ public static class SceneBuilders
         Host.RegisterScene("Loading", Loading);
         Host.RegisterScene("Lobby", Lobby);
         Host.RegisterScene("LandScapeLobby", Lobby);
+        GameScenes.Register();
     }
 
-    static void Camera()
+    public static void Camera()
     {
         Obj("Main Camera", (Transform)null, "MainCamera", typeof(Camera));
     }
@@ -137,6 +138,11 @@ public static class SceneBuilders
         other.OpenWindowID = 5;
         wm.DynamicWindowContent = UnityEngine.Object.Instantiate(wm.WindowContentPrefabs[0], GameObject.Find("DynamicWindowContentArea").transform);
 
+        // The training tile: a game against the bot.
+        GameObject training = Obj("TrainingTile", canvas, null, typeof(Image), typeof(Button), typeof(SceneLoadManager));
+        training.GetComponent<Button>().onClick.AddListener(menu.TrainingBetAndTime);
+        training.GetComponent<SceneLoadManager>().SceneName = "Gameplay";
+
         // The boards' carousel: one tile a board in Resources/Boards.
         GameObject content = Obj("Boards", canvas);
         var boards = Resources.LoadAll("Boards", typeof(Board)).Cast<Board>().OrderBy(b => b.id).ToList();
@@ -248,7 +254,7 @@ public static class SceneBuilders
     }
 
     /// <summary>A button for each of the MenuManager's window commands, as the scene's buttons call them.</summary>
-    static void MenuButtons(GameObject canvas, MenuManager menu)
+    public static void MenuButtons(GameObject canvas, MenuManager menu)
     {
         GameObject panel = Obj("Menu", canvas);
         foreach (MethodInfo m in typeof(MenuManager).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))

@@ -823,7 +823,7 @@ public class BotMoveManager : MonoBehaviour
                 return true;
             }
         }
-        if (point.checkerStackCount > 1 && point.owner != gameController.Player)
+        if (point.checkerStackCount > 1 && point.owner == gameController.Player)
         {
             return false;
         }

@@ -36,7 +36,7 @@ public class ResultImageScript : MonoBehaviour
         else if (isGammon)
             myresultTypeText.text = Singleton<DynamicLanguage>.Instance.GetLanguageValue("winmars").ToUpper();
         else if (isBackgammon)
-            myresultTypeText.text = Singleton<DynamicLanguage>.Instance.GetLanguageValue("BackGammon").ToUpper();
+            myresultTypeText.text = Singleton<DynamicLanguage>.Instance.GetLanguageValue("BACKGAMMON").ToUpper();
 
 
         if (isWin)

@@ -84,8 +84,11 @@ namespace UnityEngine
             if (r is IEnumerator e2 && c is MonoBehaviour mb) StartCoroutine(mb, e2);
         }
 
+        static List<Component> deferred;
+
         internal static void Wake(Component c)
         {
+            if (deferred != null) { deferred.Add(c); return; }
             if (!(c is Behaviour b) || b.awoken || c.destroyed) return;
             b.awoken = true;
             Send(c, "Awake");
@@ -286,7 +289,14 @@ namespace UnityEngine
                     foreach (var g in objects.Where(g => g.transform.parent == null && !g.keep).ToList()) Kill(g);
                 ActiveScene = additive ? ActiveScene : name;
                 if (!builders.TryGetValue(name, out var build)) throw new InvalidOperationException("no scene named " + name);
-                build(name);
+                // As a scene loads: every object exists before the first Awake.
+                deferred = new List<Component>();
+                try { build(name); }
+                finally
+                {
+                    var made = deferred; deferred = null;
+                    foreach (var c in made) if (c.gameObject.activeInHierarchy) Wake(c);
+                }
             }
         }
 

@@ -25,6 +25,11 @@ public static class Play
         // A new process: the store's controller, static in PurchaseManager, starts empty again.
         foreach (var f in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(PurchaseManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        // ... and so do the turn's statics and the game events' subscribers.
+        EventManager.TriggerResetEvents();
+        TurnManager.Turn = PlayerID.PlayerA;
+        TurnManager.turnNo = 0;
+        TurnManager.PlayerTurn = TurnManager.isCountingForUs = TurnManager.isOppoDiceRolled = false;
         Commands.Start();
     }
 

@@ -15,13 +15,16 @@ public class RewardTests
 
     static int Coins { get { return (int)Play.Db($"Users/{Play.Uid}/Progression/Coins"); } }
 
+    /// <summary>What a spin can grant: coins or XP.</summary>
+    static int Gains { get { return Coins - 2000 + (int)Play.Db($"Users/{Play.Uid}/Progression/XP"); } }
+
     [Fact]
     public void QuickSpinGrantsARewardThenLocksForFourHours()
     {
         Lobby();
         Assert.True(User.Instance.SpinUnlocked);
         Play.Do("click SpinWheel", "click Spin", "wait 5");
-        Assert.True(Coins > 2000);
+        Assert.True(Gains > 0);
         var last = DateTime.Parse((string)Play.Db($"Users/{Play.Uid}/Spin/LastSpinDate"));
         Assert.True((DateTime.Now - last).TotalMinutes < 1);
         Assert.False(User.Instance.SpinUnlocked);
@@ -30,7 +33,7 @@ public class RewardTests
 
         Play.Set($"Users/{Play.Uid}/Spin/LastSpinDate", DateTime.Now.AddHours(-5).ToString());
         Play.Restart();
-        Play.Do("wait 5");
+        Play.Do("wait 7");
         Assert.True(User.Instance.SpinUnlocked);
     }
 
@@ -106,7 +109,7 @@ public class RewardTests
         string lastSpin = (string)Play.Db($"Users/{Play.Uid}/Spin/LastSpinDate");
         Play.Do("click SpinWheel", "click WatchAd", "wait 5");
         Assert.Contains("ad rewardedVideo shown", Host.Output);
-        Assert.True(Coins > 2000);
+        Assert.True(Gains > 0);
         Assert.Equal(lastSpin, (string)Play.Db($"Users/{Play.Uid}/Spin/LastSpinDate"));
     }
 }

@@ -1,0 +1,188 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class BotGameTests
+{
+    /// <summary>A guest's training game; the dice of the first rolls are loaded.</summary>
+    static GameController Start(int[] player = null, int[] opponent = null, bool autoRoll = true, params (int, int)[] dice)
+    {
+        GameScenes.PlayerLayout = player;
+        GameScenes.OpponentLayout = opponent;
+        Random.InitState(11);
+        Play.Fresh();
+        Play.Do("wait 5", "click AcceptermsofService");
+        if (!autoRoll) Play.Do("click OpenOptions", "click Autoroll", "click CloseCurrentWindow", "wait 1");
+        Play.Do("click TrainingTile", "wait 3");
+        GameScenes.PlayerLayout = GameScenes.OpponentLayout = null;
+        Assert.Equal("Gameplay", Host.ActiveScene);
+        foreach (var (a, b) in dice) Load(a, b);
+        Play.Do("wait 7");
+        return Object.FindObjectOfType<GameController>();
+    }
+
+    static void Load(int a, int b) { Object.FindObjectOfType<DiceRoller>().rolledDiceList.Add(new Dice(a, b)); }
+
+    static int Count(GameController g, int point) { return g.pointList[point].checkerStack.Count; }
+    static int BotOnBoard(GameController g) { return Enumerable.Range(0, 24).Where(p => Count(g, p) > 0 && !Mine(g, p)).Sum(p => Count(g, p)); }
+    static bool Mine(GameController g, int point) { return g.pointList[point].checkerStack.Peek().owner == g.Player; }
+
+    [Fact]
+    public void TrainingTileOpensABotGame()
+    {
+        var game = Start();
+        string show = Play.Show();
+        Assert.Contains("board: P0=2me P5=5bot P7=3bot P11=5me P12=5bot P16=3me P18=5me P23=2bot", show);
+        Assert.Contains("Username: Guest", show);
+        Assert.Contains("OtherUsername: Master", show);
+        Assert.Contains("OtherAvatar: Avatars/avatar27", show);
+        Assert.Contains("turn: me", show);
+        Assert.Equal(2, game.playableDices.Count(d => d > 0) >= 2 ? 2 : 0);
+        Assert.Equal(1, PlayerPrefs.GetInt("IsTutoPlayed"));
+        Assert.True(GameObject.Find("Tutorial").GetComponent<Animator>().parameters.ContainsKey("PlayTuto"));
+    }
+
+    [Fact]
+    public void HumanMovesByTapsAndUndoes()
+    {
+        var game = Start(dice: (6, 5));
+        Assert.Contains("movable: P0 P11 P16\n", Play.Show().Replace("\r", ""));
+        Play.Do("tap P0", "tap P5");
+        Assert.Equal(2, Count(game, 0));
+        Assert.Equal(5, Count(game, 5));
+        Play.Do("tap P16");
+        Assert.Contains("targets: P21 P22", Play.Show());
+        Play.Do("tap P22", "wait 1");
+        Assert.Equal(2, Count(game, 16));
+        Assert.Equal(1, Count(game, 22));
+        Assert.Equal(new[] { 5 }, game.playableDices);
+        Play.Do("click UndoButton", "wait 1");
+        Assert.Equal(3, Count(game, 16));
+        Assert.Equal(0, Count(game, 22));
+        Assert.Equal(2, game.playableDices.Count);
+        Play.Do("tap P16", "tap P22", "wait 1", "tap P16", "tap P21", "wait 1", "click DoneButton", "wait 1");
+        Assert.Equal(PlayerID.PlayerB, TurnManager.Turn);
+    }
+
+    [Fact]
+    public void HitEarnsXpAndTheBarEntersFirst()
+    {
+        var game = Start(new[] { 0, 2, 18, 13 }, new[] { 3, 1, 23, 14 }, true, (3, 2));
+        int xp = (int)Play.Db($"Users/{Play.Uid}/Progression/XP");
+        Play.Do("tap P0", "tap P3", "wait 1");
+        Assert.Equal(1, game.hitCheckers.Count(c => c.owner != game.Player));
+        Assert.Equal(xp + 5, (int)Play.Db($"Users/{Play.Uid}/Progression/XP"));
+        Play.Do("tap P3", "tap P5", "wait 1", "click DoneButton");
+        Load(3, 1);
+        Play.Do("wait 6");
+        // The bot enters from the bar before anything else.
+        Assert.Equal(0, game.hitCheckers.Count);
+        Assert.Equal(15, BotOnBoard(game));
+    }
+
+    [Fact]
+    public void HumanEntersFromTheBar()
+    {
+        // The bot hits the player's blot on 22 with a 1; the player must then enter on 0-5.
+        var game = Start(new[] { 22, 1, 18, 14 }, new[] { 23, 2, 12, 13 }, true, (1, 1));
+        Play.Do("tap P18", "tap P19", "wait 1", "tap P18", "tap P19", "wait 1", "tap P19", "tap P20", "wait 1", "tap P19", "tap P20", "wait 1", "click DoneButton");
+        Load(1, 2);
+        Play.Do("wait 6");
+        Assert.Equal(1, game.hitCheckers.Count(c => c.owner == game.Player));
+        Load(4, 4);
+        Play.Do("wait 6");
+        Assert.Contains("movable: P3", Play.Show());
+        Play.Do("tap P3", "wait 1");
+        Assert.Equal(0, game.hitCheckers.Count(c => c.owner == game.Player));
+        Assert.True(Mine(game, 3));
+    }
+
+    [Fact]
+    public void BearingOffUsesALargerDieAndWinsAGammon()
+    {
+        var game = Start(new[] { 21, 1, 23, 1 }, new[] { 5, 15 }, true, (6, 1));
+        int level = (int)Play.Db($"Users/{Play.Uid}/Progression/Level");
+        Play.Do("tap P21", "tap CollectBar", "wait 1");
+        Assert.Equal(1, game.ourCollectBar.checkerStack.Count);
+        Assert.Equal(new[] { 1 }, game.playableDices);
+        Play.Do("tap P23", "tap CollectBar", "wait 2");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.Equal("gw", User.Instance.ResultPlayer1);
+        Assert.NotNull(GameObject.Find("GWinner(Clone)"));
+        Assert.Equal(200, (int)Play.Db($"Users/{Play.Uid}/Progression/XP") % 192 + 192 * ((int)Play.Db($"Users/{Play.Uid}/Progression/Level") - level));
+        Assert.Equal(level + 1, (int)Play.Db($"Users/{Play.Uid}/Progression/Level"));
+        Play.Do("wait 3", "click Home", "wait 3");
+        Assert.Equal("Lobby", Host.ActiveScene);
+    }
+
+    [Fact]
+    public void BotNeverLandsOnTheHumansPoints()
+    {
+        // With 2-1 the bot's blot on 13 could only reach the player's points of two (12, 11): it cannot move.
+        var game = Start(new[] { 11, 2, 12, 2, 18, 11 }, new[] { 13, 1, 0, 14 }, true, (1, 1));
+        Play.Do("tap P18", "tap P19", "wait 1", "tap P18", "tap P19", "wait 1", "tap P19", "tap P20", "wait 1", "tap P19", "tap P20", "wait 1", "click DoneButton");
+        Load(2, 1);
+        Play.Do("wait 6");
+        Assert.True(Count(game, 12) == 2 && Mine(game, 12) && Count(game, 11) == 2 && Mine(game, 11));
+        Assert.True(Count(game, 13) == 1 && !Mine(game, 13));
+        Assert.Equal(15, BotOnBoard(game));
+        Assert.Equal(PlayerID.PlayerA, TurnManager.Turn);
+    }
+
+    [Fact]
+    public void BotPlaysItsTurnAndGivesItBack()
+    {
+        var game = Start(dice: (6, 5));
+        Play.Do("tap P16", "tap P22", "wait 1", "tap P16", "tap P21", "wait 1", "click DoneButton");
+        Load(3, 1);
+        Play.Do("wait 6");
+        // 3-1 makes the bot's 5 point (index 4) from 7 and 5.
+        Assert.Contains("P4=2bot P5=4bot P7=2bot", Play.Show());
+        Assert.Equal(15, BotOnBoard(game));
+        Assert.Equal(PlayerID.PlayerA, TurnManager.Turn);
+    }
+
+    [Fact]
+    public void ClockRunsOutAndLoses()
+    {
+        Start();
+        string before = GameObject.Find("MyCountdownTimer").GetComponent<Text>().text;
+        Play.Do("wait 5");
+        Assert.True(int.Parse(GameObject.Find("MyCountdownTimer").GetComponent<Text>().text) < int.Parse(before));
+        Assert.InRange(GameObject.Find("MyTimer").GetComponent<Image>().fillAmount, 0.5f, 0.95f);
+        Play.Do("wait 60");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.Equal("gl", User.Instance.ResultPlayer1);
+        Assert.NotNull(GameObject.Find("GLoser(Clone)"));
+    }
+
+    [Fact]
+    public void SurrenderAndLeavingLose()
+    {
+        Start();
+        Play.Do("click SurrenderButton", "wait 1");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.Equal("l", User.Instance.ResultPlayer1);
+        Assert.NotNull(GameObject.Find("Loser(Clone)"));
+
+        Start(autoRoll: false);
+        Play.Do("wait 3");
+        Assert.Contains("RollButton", Play.Show().Split('\n').Single(l => l.Contains("buttons:")));
+        Assert.Empty(Object.FindObjectOfType<GameController>().playableDices);
+        Play.Do("click LeaveTheSession", "wait 1");
+        Assert.Equal("gl", User.Instance.ResultPlayer1);
+        Assert.NotNull(GameObject.Find("GLoser(Clone)"));
+    }
+
+    [Fact]
+    public void ResultLabelsNameTheKindOfWin()
+    {
+        Start();
+        Host.Run(() => { User.Instance.ResultPlayer1 = "bw"; SceneManager.LoadScene("Result"); });
+        Play.Do("wait 3");
+        Assert.Contains("myresultTypeText: " + LanguageDictionary.EN["BACKGAMMON"].ToUpper(), Play.Show());
+        Assert.Contains("MyResultText: " + LanguageDictionary.EN["youwin"].ToUpper(), Play.Show());
+    }
+}
