@@ -119,6 +119,8 @@ public static class Commands
         var image = g.GetComponent<Image>();
         if (image != null && image.sprite != null && (g.CompareTag("Avatar") || g.CompareTag("OtherAvatar") || g.GetComponent<RunLuckyScratchProgress>() != null))
             sb.AppendLine("  " + g.name + ": " + image.sprite.name);
+        var raw = g.GetComponent<RawImage>();
+        if (raw != null && raw.texture != null) sb.AppendLine("  " + g.name + ": " + raw.texture.name);
         var toggle = g.GetComponent<UserSettingsManager>();
         if (toggle != null && toggle.mytoggle != null) sb.AppendLine("  " + g.name + ": " + (toggle.mytoggle.GetComponent<Animator>().GetBool("On") ? "on" : "off"));
         var scrollbar = g.GetComponent<Scrollbar>();

@@ -124,6 +124,19 @@ public static class SceneBuilders
         Wire(menu.ReadSupportMessage.AddComponent<ReadSupport>(), "DB", "UserManager");
 
         Rewards(canvas, menu);
+
+        // Facebook: the connect button shows the state; its window holds FacebookAuth, which prompts when opened.
+        GameObject connect = Window("FacebookConnect", canvas);
+        var fbAuth = connect.AddComponent<FacebookAuth>();
+        Button("FacebookLoginButton", connect, fbAuth.FBlogin);
+        Button("FacebookLogoutButton", connect, fbAuth.FBLogout);
+        GameObject fbButton = Obj("FacebookLogin", canvas, null, typeof(Image), typeof(Button), typeof(FacebookLogin));
+        var fbLogin = fbButton.GetComponent<FacebookLogin>();
+        fbLogin.FacebookLoginButton = fbButton.GetComponent<Button>();
+        fbLogin.FacebookLoginText = Label("FacebookLoginText", fbButton);
+        fbLogin.FacebookLoginButton.onClick.AddListener(() => connect.SetActive(true));
+        var connected = menu.FBAlreadyConnected.AddComponent<FacebookAuth>();
+        Button("FacebookLogout", menu.FBAlreadyConnected, connected.FBLogout);
         Shop(menu);
 
         // The dynamic window that RemoteWindow fills.

@@ -42,8 +42,11 @@ namespace Facebook.Unity
 
     public static class FB
     {
+        static FB() { Host.Resetting += () => { IsInitialized = false; AccessToken.CurrentAccessToken = null; }; }
         static string[] Account { get { return Settings.Get("GAME_FB_ACCOUNT", "1001|Facebook Player|player@facebook.test").Split('|'); } }
         public static bool IsInitialized { get; private set; }
+        /// <summary>The profile name of a Facebook account, as Firebase Auth reads it when the account signs in.</summary>
+        internal static string NameOf(string id) { return Account[0] == id ? Account[1] : null; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
         public static void Init(InitDelegate onInit = null, HideUnityDelegate onHide = null, string authResponse = null)

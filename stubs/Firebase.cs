@@ -241,7 +241,7 @@ namespace Firebase.Database
         internal readonly List<DatabaseReference.Listener> listeners = new List<DatabaseReference.Listener>();
         int seen = -1;
 
-        FirebaseDatabase() { UnityEngine.Host.Resetting += () => { instance = null; Store.Forget(); }; }
+        static FirebaseDatabase() { UnityEngine.Host.Resetting += () => { instance = null; Store.Forget(); }; }
 
         public DatabaseReference GetReference(string path) { return new DatabaseReference(this, Tree.Split(path)); }
         public DatabaseReference RootReference { get { return new DatabaseReference(this, new string[0]); } }
@@ -353,7 +353,7 @@ namespace Firebase.Auth
             string fb = Accounts.FacebookId(c);
             if (fb == null || Accounts.All().Any(kv => kv.Key != UserId && (string)kv.Value["facebook"] == fb))
                 return Answer.Fail<FirebaseUser>("credential already in use");
-            Accounts.Change(a => a[UserId]["facebook"] = fb);
+            Accounts.Change(a => { a[UserId]["facebook"] = fb; a[UserId]["name"] = Facebook.Unity.FB.NameOf(fb); });
             return Answer.Later(() => this);
         }
         public Task<FirebaseUser> UnlinkAsync(string provider)
@@ -390,9 +390,10 @@ namespace Firebase.Auth
         FirebaseUser current;
         static string SessionFile { get { return Path.Combine(UnityEngine.Settings.DataFolder, "auth-session.txt"); } }
 
+        static FirebaseAuth() { UnityEngine.Host.Resetting += () => instance = null; }
+
         FirebaseAuth()
         {
-            UnityEngine.Host.Resetting += () => instance = null;
             if (File.Exists(SessionFile))
             {
                 string uid = File.ReadAllText(SessionFile).Trim();
@@ -443,7 +444,7 @@ namespace Firebase.Auth
             if (uid == null)
             {
                 uid = Accounts.NewUid();
-                Accounts.Change(a => a[uid] = new JsonObject { ["facebook"] = fb });
+                Accounts.Change(a => a[uid] = new JsonObject { ["facebook"] = fb, ["name"] = Facebook.Unity.FB.NameOf(fb) });
             }
             return SignIn(uid);
         }

@@ -13,6 +13,7 @@ namespace UnityEngine.Monetization
     }
     public static class Monetization
     {
+        static Monetization() { Host.Resetting += () => isInitialized = false; }
         public static bool isInitialized { get; private set; }
         public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
         public static bool IsReady(string placementId) { return isInitialized; }

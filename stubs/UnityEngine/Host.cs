@@ -41,10 +41,11 @@ namespace UnityEngine
         public static bool HasScene(string name) { return builders.ContainsKey(name); }
 
         /// <summary>Forgets every object, coroutine and pending work: a fresh engine, as at a new run.</summary>
+        /// <summary>Stand-ins forget what a process would forget at a new run.</summary>
         public static event Action Resetting;
         public static void Reset()
         {
-            Resetting?.Invoke(); Resetting = null;
+            Resetting?.Invoke();
             foreach (var g in objects.ToList()) Kill(g, false);
             objects.Clear(); coroutines.Clear(); toDestroy.Clear(); tickers.Clear(); nextFrame.Clear(); pendingScenes.Clear();
             Time.Reset(); Input.Reset(); ActiveScene = ""; Output.Clear();

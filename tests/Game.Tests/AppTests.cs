@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using Facebook.Unity;
+using Facebook.Unity.Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class AppTests
+{
+    [Fact]
+    public void FacebookSignsUpLinksAndUnlinks()
+    {
+        Play.Fresh();
+        Play.Do("wait 5", "click AcceptermsofService", "click FacebookLogin", "wait 5");
+        Assert.Equal("registered", (string)Play.Db($"Users/{Play.Uid}/UserType"));
+        Assert.Equal("player@facebook.test", (string)Play.Db($"Users/{Play.Uid}/Email"));
+        Assert.Contains("UserName: Facebook Player", Play.Show());
+
+        Play.Fresh();
+        Play.Do("wait 5", "click AcceptermsofService", "click OpenSignUp", "click FBSingleButton", "wait 5");
+        string uid = Play.Uid;
+        Assert.Equal("fb-token-1001", (string)Play.Db($"Users/{uid}/FBID"));
+        Assert.Equal("1001", (string)Play.Db($"Users/{uid}/FBUserID"));
+        string show = Play.Show();
+        Assert.Contains("FacebookLoginText: " + LanguageDictionary.EN["fbconnected"], show);
+        Assert.Contains("AvatarFacebook: https://graph.facebook.com/1001/picture", show);
+
+        Play.Do("click OpenFBAlreadyConnected", "key q", "wait 2");
+        Assert.Equal("", (string)Play.Db($"Users/{uid}/FBID"));
+        Assert.Contains("FacebookLoginText: " + LanguageDictionary.EN["fbconnect"], Play.Show());
+        Play.Do("click OpenFBAlreadyConnected", "click FacebookLogout");
+        Assert.False(FB.IsLoggedIn);
+    }
+
+    [Fact]
+    public void SdkSamplesRunFromTheirObjects()
+    {
+        Play.Fresh();
+        Host.Run(() =>
+        {
+            MenuBase.Fields["Product: "] = "coins100";
+            MenuBase.Pressed.Add("Call Pay");
+            new GameObject("Pay").AddComponent(Type.GetType("Facebook.Unity.Example.Pay, Game"));
+        });
+        Play.Do("wait 0.1");
+        Assert.Contains("FB.Canvas.Pay product=coins100 action=purchaseitem quantity=1", Host.Output);
+
+        foreach (int kind in new[] { 0, 1 })
+        {
+            int before = UnityEngine.Object.FindObjectsOfType<Transform>().Length;
+            Host.Run(() =>
+            {
+                var go = new GameObject("Benchmark");
+                go.SetActive(false);
+                var bench = go.AddComponent<TMPro.Examples.Benchmark03>();
+                bench.SpawnType = kind;
+                bench.TheFont = new Font();
+                go.SetActive(true);
+            });
+            Play.Do("wait 0.1");
+            Assert.Equal(12, kind == 0 ? UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshPro>().Length : UnityEngine.Object.FindObjectsOfType<TextMesh>().Length);
+            Assert.All(UnityEngine.Object.FindObjectsOfType<TextMesh>(), t => Assert.Equal("@", t.text));
+        }
+    }
+
+    [Fact]
+    public void PauseResumeAndQuit()
+    {
+        Play.Fresh();
+        Play.Do("wait 5", "click AcceptermsofService", "click SpinWheel", "click Spin", "wait 5", "pause");
+        var cron = UnityEngine.Object.FindObjectOfType<CronJobManager>();
+        Play.Do("resume");
+        Assert.InRange(cron.SecondsLeftto4Hours, 4 * 3600 - 30, 4 * 3600);
+
+        Play.Do("click TrainingTile", "wait 9");
+        int before = int.Parse(GameObject.Find("MyCountdownTimer").GetComponent<Text>().text);
+        Play.Do("pause");
+        User.Instance.pauseTime = User.Instance.pauseTime.AddSeconds(-20);
+        Play.Do("resume");
+        Assert.InRange(int.Parse(GameObject.Find("MyCountdownTimer").GetComponent<Text>().text), before - 22, before - 19);
+
+        Assert.False(Commands.Run("quit", new System.IO.StringWriter()));
+        Assert.Empty(UnityEngine.Debug.Exceptions.Where(e => e.StackTrace != null && e.StackTrace.Contains("OnApplication")));
+    }
+}
