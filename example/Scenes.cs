@@ -50,6 +50,13 @@ public static class SceneBuilders
         menu.DisabledBackground = Window("DisabledBackground", canvas);
         menu.DisabledBackground.AddComponent<Button>().onClick.AddListener(menu.CloseCurrentWindow);
         menu.createRoom = menu.FindRoom.AddComponent<Room>();
+        menu.FindRoom.AddComponent<QuickplayWindow>();
+        menu.FindRoomButton = Button("Find", menu.FindRoom, () =>
+        {
+            if (!menu.createRoom.CanClick) return;
+            menu.createRoom.CanClick = false;
+            DBManagementForMain.Instance.FindRoom();
+        }).gameObject;
         MenuButtons(canvas, menu);
 
         // The player's panel: LobbyText fills every tagged label.
@@ -168,6 +175,11 @@ public static class SceneBuilders
             bm.BoardType = Label("BoardType", tile);
             bm.BoardRange = Label("BoardRange", tile);
             bm.LockedIcon = Obj("LockedIcon", tile, null, typeof(Image));
+            if (b.boardTypes != 0)
+            {
+                tile.GetComponent<Button>().onClick.AddListener(bm.UpdateBetandTime);
+                tile.GetComponent<Button>().onClick.AddListener(menu.OpenFindRoom);
+            }
         }
         GameObject bar = Obj("Scrollbar Horizontal", canvas, null, typeof(Scrollbar));
         var slider = Obj("Slider", canvas, null, typeof(ScrollRect), typeof(SliderUtility)).GetComponent<SliderUtility>();
