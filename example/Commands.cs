@@ -117,7 +117,7 @@ public static class Commands
         var field = g.GetComponent<InputField>();
         if (field != null) sb.AppendLine("  " + g.name + ": [" + field.text + "]");
         var image = g.GetComponent<Image>();
-        if (image != null && image.sprite != null && (g.CompareTag("Avatar") || g.CompareTag("OtherAvatar") || g.GetComponent<RunLuckyScratchProgress>() != null))
+        if (image != null && image.sprite != null && (g.CompareTag("Avatar") || g.CompareTag("OtherAvatar") || g.name.EndsWith("Emoji") || g.GetComponent<RunLuckyScratchProgress>() != null))
             sb.AppendLine("  " + g.name + ": " + image.sprite.name);
         var raw = g.GetComponent<RawImage>();
         if (raw != null && raw.texture != null) sb.AppendLine("  " + g.name + ": " + raw.texture.name);

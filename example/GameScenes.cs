@@ -148,8 +148,26 @@ public static class GameScenes
         ui.doubleButton = Button("DoubleButton", buttons);
         ui.doubleButtonGmo = ui.doubleButton.gameObject;
         foreach (var b in new[] { ui.rollButton, ui.doneButton, ui.rewindButton, ui.doubleButton }) b.gameObject.SetActive(false);
-        ui.acceptButton = Button("Accept", menu.OpponentSurrender);
-        ui.rejectButton = Button("Reject", menu.OpponentSurrender);
+        ui.acceptButton = Button("Accept", menu.OpponentSurrender, menu.CloseCurrentWindow);
+        ui.rejectButton = Button("Reject", menu.OpponentSurrender, () => { ui.RejectSurrenderButton(); menu.CloseCurrentWindow(); });
+        ui.doubleButton.onClick.AddListener(ui.SendDoubleCheck);
+        Button("AcceptDouble", menu.OpponentDouble, () => { ui.AcceptDouble(); menu.CloseCurrentWindow(); });
+        Button("RejectDouble", menu.OpponentDouble, ui.RejectDouble);
+
+        // Chat: typed text, four quick messages (language keys) and the emoji of User.EmojiTexts.
+        var chat = menu.ChatMenu.AddComponent<ChatManager>();
+        chat.Message = Obj("Message", menu.ChatMenu, null, typeof(InputField)).GetComponent<InputField>();
+        chat.SendButton = Button("Send", menu.ChatMenu);
+        chat.Texts = new[] { Label("MyCloud", canvas), Label("OpponentCloud", canvas) };
+        var quick = menu.ChatMenu.AddComponent<ChatLanguage>();
+        for (int i = 1; i <= 4; i++)
+        {
+            string key = "Chatmsg" + i;
+            GameObject b = Button(key, menu.ChatMenu, () => chat.Send(key)).gameObject;
+            typeof(ChatLanguage).GetField("ChatMsg" + i).SetValue(quick, Label("Label", b));
+        }
+        chat.Emojis = Obj("Emoji", menu.ChatMenu, null, typeof(Emoji)).GetComponent<Emoji>();
+        foreach (string e in new[] { "::bless::", "::cool::", "::angry::" }) Button(e, chat.Emojis.gameObject, () => chat.Send(e));
         ui.collectIndicators = Enumerable.Range(1, 30).Select(i => Obj("Collected" + i, canvas, null, typeof(SpriteRenderer))).ToArray();
         ui.collectIndicatorsOpp = Enumerable.Range(1, 30).Select(i => Obj("CollectedOpp" + i, canvas, null, typeof(SpriteRenderer))).ToArray();
         foreach (var c in ui.collectIndicators.Concat(ui.collectIndicatorsOpp)) c.SetActive(false);
@@ -158,7 +176,7 @@ public static class GameScenes
         ui.OppoDoubleIndicator = Obj("OppoDouble", canvas);
         Label("Value", ui.OppoDoubleIndicator);
         Wire(ui, "soundManager", "userManager", "DB", "rollButtonGmo", "doneButtonGmo", "rewindButtonGmo", "acceptButtonGmo", "rejectButtonGmo", "secondsClock", "secondsClockOpponent");
-        CommandButtons(buttons, ui, "SurrenderButton", "AcceptSurrender", "SendDoubleCheck", "AcceptDouble", "RejectDouble", "RejectSurrenderButton");
+        CommandButtons(buttons, ui, "SurrenderButton");
         SceneBuilders.MenuButtons(canvas, menu);
 
         SceneBuilders.ShowExtra = () => Board(game, ui);

@@ -141,4 +141,83 @@ public class OnlineTests
         Assert.Equal(1, (int)Play.Db($"Users/{uid}/Progression/Games"));
         Assert.True((int)Play.Db($"Users/{uid}/Progression/Elo") < 1500);
     }
+
+    /// <summary>Our client starts (Bob's opening die is 1) and waits for its roll.</summary>
+    static GameController StartWithoutAutoRoll()
+    {
+        Lobby();
+        Play.Do("click OpenOptions", "click Autoroll", "click CloseCurrentWindow", "wait 1", "click BoardClassic", "click Find", "wait 1");
+        room = Firebase.Store.Read()["db"]["Rooms"].AsObject().Single().Key;
+        Player("bob", "Bob");
+        Write("GamePlay/p2", "bob");
+        Write("IsOpen", "false");
+        Write("IsReady", "true");
+        Write("Double/p2Coin", 2000);
+        Write("Double/p2Bet", 100);
+        Play.Do("wait 3");
+        Write("GamePlay/PreDice/1", 1);
+        Play.Do("wait 6");
+        return Object.FindObjectOfType<GameController>();
+    }
+
+    [Fact]
+    public void DoublingSurrenderChatAndTheOpponentsClock()
+    {
+        StartWithoutAutoRoll();
+        Assert.Contains("DoubleButton", Play.Show());
+        Play.Do("click DoubleButton", "wait 1");
+        Assert.Equal("PlayerA", Read("Double/LastDoublePlayerID"));
+        Write("Double/CurrentBetMultiplier", 2);
+        Assert.Contains("betIndicator: 200", Play.Show());
+
+        Write("Double/LastDoublePlayerID", "PlayerB");
+        Assert.Contains("window OpponentDouble", Play.Show());
+        Play.Do("click AcceptDouble", "wait 1");
+        Assert.Equal("3", Read("Double/CurrentBetMultiplier"));
+        Assert.Contains("betIndicator: 400", Play.Show());
+
+        Play.Do("click SurrenderButton", "wait 1");
+        Assert.Equal("1", Read("GamePlay/IsP1Surrender"));
+        Write("GamePlay/IsP2Surrender", 1);
+        Assert.Contains("window OpponentSurrender", Play.Show());
+        Play.Do("click Reject", "wait 1");
+        Assert.Equal(LanguageDictionary.EN["RejectSurrender"], Read("Chat/p1"));
+
+        Play.Do("click OpenChat", "click Chatmsg1", "click ::cool::", "wait 1");
+        Assert.Equal("::cool::", Read("Chat/p1"));
+        Assert.Contains("MyEmoji: EmojiList1", Play.Show());
+        Write("Chat/p2", "Chatmsg2");
+        Play.Do("wait 1");
+        Assert.Contains("OpponentCloud: " + LanguageDictionary.EN["Chatmsg2"], Play.Show());
+        Write("Chat/p2", "::angry::");
+        Play.Do("wait 1");
+        Assert.Contains("OtherEmoji: EmojiList11", Play.Show());
+
+        // Bob rejects a double: he loses.
+        Write("Double/LastDoublePlayerID", "PlayerA");
+        Play.Do("wait 1");
+        Write("GamePlay/Result", new Dictionary<string, object> { ["p1"] = "w", ["p2"] = "l" });
+        Write("IsDone", "true");
+        Play.Do("wait 3");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.NotNull(GameObject.Find("Winner(Clone)"));
+
+        // Our client rejects Bob's double, accepts his surrender; Bob's clock runs out.
+        StartWithoutAutoRoll();
+        Write("Double/LastDoublePlayerID", "PlayerB");
+        Play.Do("click RejectDouble", "wait 0.3");
+        Assert.Equal("l", Read("GamePlay/Result/p1"));
+
+        StartWithoutAutoRoll();
+        Write("GamePlay/IsP2Surrender", 1);
+        Play.Do("click Accept", "wait 0.3");
+        Assert.Equal("w", Read("GamePlay/Result/p1"));
+
+        StartWithoutAutoRoll();
+        Load(6, 5);
+        Play.Do("click RollButton", "wait 2", "tap P16", "tap P22", "wait 1", "tap P16", "tap P21", "wait 1", "click DoneButton");
+        Play.Do("wait 70");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.Equal("gw", User.Instance.ResultPlayer1);
+    }
 }

@@ -37,7 +37,7 @@ public static class Play
     public static void Set(string path, object value)
     {
         Host.Run(() => Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference(path).SetValueAsync(value));
-        Host.Step();
+        Host.Wait(0.2f);
     }
 
     public static string Do(params string[] lines)
