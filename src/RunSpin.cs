@@ -23,7 +23,7 @@ public class RunSpin : MonoBehaviour
 
         Reward reward = rewards[stop.spinId];
         User user = Singleton<User>.Instance;
-        int level = Mathf.Clamp((int)user.Level, 1, reward.maxLevel);
+        int level = (int)Mathf.Clamp(user.Level, 1, reward.maxLevel);
         int amount = reward.isPowOfTwo ? reward.coins * level.GetBetMultiply() : reward.coins + reward.addition * (level - 1);
         if (reward.isMoney)
         {

@@ -9,7 +9,6 @@ namespace TMPro
         public string text = "";
         public float fontSize;
         public TextAlignmentOptions alignment;
-        public void SetText(string t) { text = t; }
     }
     public class TextMeshProUGUI : TMP_Text { }
     public class TextMeshPro : TMP_Text { }

@@ -106,9 +106,9 @@ namespace UnityEngine
                 }
         }
 
-        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method = null)
+        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner, root = routine, method = method };
+            var co = new Coroutine { owner = owner, root = routine };
             co.stack.Push(routine);
             coroutines.Add(co);
             co.Step();
@@ -350,7 +350,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, endOfFrame;
         object waiting;

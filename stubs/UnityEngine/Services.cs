@@ -32,7 +32,7 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; }
-    public enum KeyCode { None, T = 116, Q = 113, R = 114, E = 101, Mouse0 = 323 }
+    public enum KeyCode { None, T = 116, Mouse0 = 323 }
 
     public static class Input
     {
@@ -40,13 +40,11 @@ namespace UnityEngine
         static readonly HashSet<string> down = new HashSet<string>(), up = new HashSet<string>(), held = new HashSet<string>();
         public static Vector3 mousePosition;
         public static Touch[] touches { get { return touches_.ToArray(); } }
-        public static int touchCount { get { return touches_.Count; } }
         static string K(KeyCode k) { return k == KeyCode.Mouse0 ? "mouse0" : k.ToString().ToLower(); }
         public static bool GetKey(string k) { return held.Contains(k); }
         public static bool GetKey(KeyCode k) { return held.Contains(K(k)); }
         public static bool GetKeyUp(string k) { return up.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(K(k)); }
-        public static bool GetKeyDown(string k) { return down.Contains(k); }
         public static bool GetMouseButton(int b) { return held.Contains("mouse" + b); }
         public static bool GetMouseButtonDown(int b) { return down.Contains("mouse" + b); }
         public static bool GetMouseButtonUp(int b) { return up.Contains("mouse" + b); }
@@ -100,11 +98,8 @@ namespace UnityEngine
         }
         public static int GetInt(string key, int d = 0) { return Data().TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : d; }
         public static float GetFloat(string key, float d = 0) { return Data().TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : d; }
-        public static string GetString(string key, string d = "") { return Data().TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : d; }
         public static void SetInt(string key, int v) { Set(key, v); }
         public static void SetFloat(string key, float v) { Set(key, v); }
-        public static void SetString(string key, string v) { Set(key, v); }
-        public static bool HasKey(string key) { return Data().ContainsKey(key); }
         public static void DeleteKey(string key) { if (Data().Remove(key)) File.WriteAllText(file, JsonSerializer.Serialize(data)); }
         /// <summary>Host side: forget the cache, e.g. after the data folder setting changed.</summary>
         public static void Reload() { data = null; }
@@ -112,7 +107,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
     }
 
     public static class Resources
@@ -131,12 +125,8 @@ namespace UnityEngine
                 return o;
             }).Where(type.IsInstanceOfType).ToArray();
         }
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static T Load<T>(string path) where T : Object, new()
-        {
-            if (typeof(T) == typeof(Sprite)) return new T { name = path };
-            return LoadAll(Path.GetDirectoryName(path), typeof(T)).Cast<T>().FirstOrDefault(o => o.name == Path.GetFileName(path));
-        }
+        /// <summary>Blank art named after its path.</summary>
+        public static T Load<T>(string path) where T : Sprite, new() { return new T { name = path }; }
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
             return Host.AllObjects().SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
@@ -145,8 +135,8 @@ namespace UnityEngine
 
     /// <summary>Blank art: a sprite is only its name.</summary>
     public class Sprite : Object { }
-    public class Texture : Object { public int width = 1, height = 1; }
-    public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
     public class Material : Object { }
     public class Font : Object { public Material material = new Material(); }
     public class AudioClip : Object { }
@@ -155,11 +145,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool mute, loop, isPlaying;
+        public bool isPlaying;
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
     }
 
     /// <summary>Keeps its parameters; a scene builder may attach what a clip would do to a trigger.</summary>
@@ -170,12 +157,10 @@ namespace UnityEngine
         public void SetTrigger(string n) { parameters[n] = true; if (clips.TryGetValue(n, out var a)) a(this); }
         public void SetBool(string n, bool v) { parameters[n] = v; }
         public void SetFloat(string n, float v) { parameters[n] = v; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
         public bool GetBool(string n) { return parameters.TryGetValue(n, out var v) && v is bool b && b; }
-        public void Play(string state) { parameters["state"] = state; }
     }
 
-    public class Renderer : Component { public Material sharedMaterial, material; public int sortingOrder; public bool enabled = true; }
+    public class Renderer : Component { public Material sharedMaterial; public int sortingOrder; }
     public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
     public enum TextAnchor { UpperLeft, MiddleCenter }
     public class TextMesh : Component
@@ -188,12 +173,10 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
         public static Camera main { get { var g = GameObject.FindWithTag("MainCamera"); return g == null ? Object.FindObjectOfType<Camera>() : g.GetComponent<Camera>(); } }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         /// <summary>Screen and world are one to one.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
         public void ResetAspect() { }
     }
 
@@ -215,7 +198,6 @@ namespace UnityEngine
         }
     }
     public class BoxCollider2D : Collider2D { }
-    public class Rigidbody2D : Component { }
 
     public struct RaycastHit2D
     {
@@ -258,9 +240,7 @@ namespace UnityEngine
     {
         public string url;
         public WWW(string url) { this.url = url; }
-        public Texture2D texture { get { return new Texture2D(1, 1) { name = url }; } }
-        public bool isDone { get { return true; } }
-        public string error { get { return null; } }
+        public Texture2D texture { get { return new Texture2D { name = url }; } }
         public void Dispose() { }
     }
 }

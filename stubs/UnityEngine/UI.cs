@@ -10,7 +10,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
@@ -21,25 +20,10 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction a) { calls.Add(a); }
-        public void RemoveListener(UnityAction a) { calls.Remove(a); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (var c in calls.ToList()) c(); }
         internal override void CopyFrom(UnityEventBase other, Func<Delegate, Delegate> remap)
         {
             calls.AddRange(((UnityEvent)other).calls.Select(c => (UnityAction)remap(c)));
-        }
-    }
-
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> a) { calls.Add(a); }
-        public void RemoveListener(UnityAction<T0> a) { calls.Remove(a); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke(T0 v) { foreach (var c in calls.ToList()) c(v); }
-        internal override void CopyFrom(UnityEventBase other, Func<Delegate, Delegate> remap)
-        {
-            calls.AddRange(((UnityEvent<T0>)other).calls.Select(c => (UnityAction<T0>)remap(c)));
         }
     }
 }
@@ -66,11 +50,8 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.Assertions
 {
-    public static class Assert
-    {
-        public static void IsTrue(bool c, string m = null) { if (!c) throw new Exception(m ?? "assertion failed"); }
-        public static void IsNotNull(object o, string m = null) { IsTrue(o != null, m); }
-    }
+    /// <summary>Imported by the game, which calls none of its members.</summary>
+    public static class Assert { }
 }
 
 namespace UnityEngine.UI
@@ -78,7 +59,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
@@ -86,14 +66,12 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite, overrideSprite;
         public float fillAmount = 1;
-        public bool preserveAspect;
     }
 
     public class RawImage : Graphic { public Texture texture; }
@@ -108,29 +86,19 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string> { }
         string _text = "";
-        public int characterLimit;
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public OnChangeEvent onEndEdit = new OnChangeEvent();
-        public string text { get { return _text; } set { _text = value ?? ""; onValueChanged.Invoke(_text); } }
+        public string text { get { return _text; } set { _text = value ?? ""; } }
     }
 
     public class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float> { }
         float _value;
-        public float size = 0.2f;
-        public int numberOfSteps;
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        public float value { get { return _value; } set { _value = Mathf.Clamp01(value); onValueChanged.Invoke(_value); } }
+        public float value { get { return _value; } set { _value = Mathf.Clamp01(value); } }
     }
 
     public class ScrollRect : Behaviour
     {
-        public RectTransform content;
         public Vector2 velocity;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
     }
 
     public class CanvasScaler : Behaviour { public float matchWidthOrHeight; }

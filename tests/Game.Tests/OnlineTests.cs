@@ -33,9 +33,10 @@ public class OnlineTests
     }
 
     /// <summary>Our client creates the room; "bob" joins it as the other copy's JoinRoom would.</summary>
-    static GameController HostAMatch()
+    static GameController HostAMatch(bool autoRoll = true)
     {
         Lobby();
+        if (!autoRoll) Play.Do("click OpenOptions", "click Autoroll", "click CloseCurrentWindow", "wait 1");
         Play.Do("click BoardClassic", "click Find", "wait 1");
         room = Firebase.Store.Read()["db"]["Rooms"].AsObject().Single().Key;
         Player("bob", "Bob");
@@ -143,21 +144,11 @@ public class OnlineTests
     }
 
     /// <summary>Our client starts (Bob's opening die is 1) and waits for its roll.</summary>
-    static GameController StartWithoutAutoRoll()
+    static void StartWithoutAutoRoll()
     {
-        Lobby();
-        Play.Do("click OpenOptions", "click Autoroll", "click CloseCurrentWindow", "wait 1", "click BoardClassic", "click Find", "wait 1");
-        room = Firebase.Store.Read()["db"]["Rooms"].AsObject().Single().Key;
-        Player("bob", "Bob");
-        Write("GamePlay/p2", "bob");
-        Write("IsOpen", "false");
-        Write("IsReady", "true");
-        Write("Double/p2Coin", 2000);
-        Write("Double/p2Bet", 100);
-        Play.Do("wait 3");
+        HostAMatch(false);
         Write("GamePlay/PreDice/1", 1);
         Play.Do("wait 6");
-        return Object.FindObjectOfType<GameController>();
     }
 
     [Fact]
