@@ -147,13 +147,10 @@ namespace Firebase.Database
             return new DataSnapshot(Tree.Split(path).LastOrDefault(), n);
         }
         public bool HasChild(string path) { return Child(path).Exists; }
-        public bool HasChildren { get { return ChildrenCount > 0; } }
-        public long ChildrenCount { get { return node is JsonObject o ? o.Count : 0; } }
         public IEnumerable<DataSnapshot> Children
         {
             get { return node is JsonObject o ? o.Select(kv => new DataSnapshot(kv.Key, kv.Value)).ToList() : new List<DataSnapshot>(); }
         }
-        public string GetRawJsonValue() { return node?.ToJsonString(); }
     }
 
     static class Tree
@@ -244,7 +241,6 @@ namespace Firebase.Database
         static FirebaseDatabase() { UnityEngine.Host.Resetting += () => { instance = null; Store.Forget(); }; }
 
         public DatabaseReference GetReference(string path) { return new DatabaseReference(this, Tree.Split(path)); }
-        public DatabaseReference RootReference { get { return new DatabaseReference(this, new string[0]); } }
 
         internal JsonObject Db { get { return (JsonObject)Store.Read()["db"]; } }
 
@@ -281,7 +277,6 @@ namespace Firebase.Database
 
         public string Key { get { return path.LastOrDefault(); } }
         public DatabaseReference Child(string p) { return new DatabaseReference(db, path.Concat(Tree.Split(p)).ToArray()); }
-        public DatabaseReference Parent { get { return path.Length == 0 ? null : new DatabaseReference(db, path.Take(path.Length - 1).ToArray()); } }
 
         public Task<DataSnapshot> GetValueAsync()
         {
@@ -333,9 +328,7 @@ namespace Firebase.Auth
         internal FirebaseUser(FirebaseAuth auth, string uid) { this.auth = auth; UserId = uid; }
         public string UserId { get; }
         JsonObject Account { get { return (JsonObject)Accounts.All()[UserId]; } }
-        public string Email { get { return (string)Account?["email"]; } }
         public string DisplayName { get { return (string)Account?["name"] ?? ""; } }
-        public bool IsAnonymous { get { return Email == null && Account?["facebook"] == null; } }
 
         public Task UpdatePasswordAsync(string password)
         {

@@ -48,7 +48,7 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition { public string id, storeSpecificId; public ProductType type; }
     public class ProductMetadata
     {
-        public string isoCurrencyCode = "USD", localizedDescription = "", localizedPriceString, localizedTitle = "";
+        public string isoCurrencyCode = "USD", localizedDescription = "", localizedPriceString;
         public decimal localizedPrice;
     }
     public class Product
@@ -56,7 +56,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition;
         public ProductMetadata metadata;
         public bool availableToPurchase = true;
-        public bool hasReceipt;
     }
     public class ProductCollection
     {
@@ -79,7 +78,7 @@ namespace UnityEngine.Purchasing
             foreach (var d in builder.products)
             {
                 decimal price = 0.99m + i++;
-                c.products.list.Add(new Product { definition = d, metadata = new ProductMetadata { localizedPrice = price, localizedPriceString = "$" + price.ToString(System.Globalization.CultureInfo.InvariantCulture), localizedTitle = d.id } });
+                c.products.list.Add(new Product { definition = d, metadata = new ProductMetadata { localizedPrice = price, localizedPriceString = "$" + price.ToString(System.Globalization.CultureInfo.InvariantCulture) } });
             }
             listener.OnInitialized(c, new Extensions());
         }
@@ -94,7 +93,6 @@ namespace UnityEngine.Purchasing
             {
                 if (!payNext) { listener.OnPurchaseFailed(p, PurchaseFailureReason.PaymentDeclined); return; }
                 payNext = false;
-                p.hasReceipt = true;
                 listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = p });
             }
         }

@@ -38,7 +38,6 @@ namespace UnityEngine
         public static void Print(string line) { Output.Add(line); Console.WriteLine(line); }
 
         public static void RegisterScene(string name, Action<string> builder) { builders[name] = builder; }
-        public static bool HasScene(string name) { return builders.ContainsKey(name); }
 
         /// <summary>Forgets every object, coroutine and pending work: a fresh engine, as at a new run.</summary>
         /// <summary>Stand-ins forget what a process would forget at a new run.</summary>

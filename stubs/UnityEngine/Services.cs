@@ -73,7 +73,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get { return Enum.Parse<SystemLanguage>(Settings.Get("GAME_LANGUAGE", "English"), true); } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void OpenURL(string url) { Host.Print("open " + url); }
-        public static void Quit() { Host.Broadcast("OnApplicationQuit"); }
     }
 
     public static class PlayerPrefs
@@ -166,7 +165,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text; public Font font; public TextAnchor anchor; public int fontSize; public Color color;
-        public TextMesh() { }
         internal void Init() { if (gameObject.GetComponent<Renderer>() == null) gameObject.AddComponent<MeshRenderer>(); }
     }
     public class MeshRenderer : Renderer { }
@@ -180,7 +178,7 @@ namespace UnityEngine
         public void ResetAspect() { }
     }
 
-    public class Collider : Component { public bool isTrigger; }
+    public class Collider : Component { }
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
