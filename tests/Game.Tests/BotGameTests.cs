@@ -145,6 +145,33 @@ public class BotGameTests
     }
 
     [Fact]
+    public void BotBearsOffAndWins()
+    {
+        // The bot's 15 checkers wait on its last point; with double ones it bears off four a turn.
+        var game = Start(new[] { 5, 15 }, new[] { 0, 15 }, true, (1, 1));
+        int xp = (int)Play.Db($"Users/{Play.Uid}/Progression/XP");
+        for (int turn = 0; turn < 4; turn++)
+        {
+            string from = turn < 3 ? "P5" : "P6", to = turn < 3 ? "P6" : "P7";
+            for (int i = 0; i < 4; i++) Play.Do("tap " + from, "tap " + to, "wait 1");
+            Play.Do("click DoneButton");
+            Load(1, 1);
+            Play.Do("wait 1.5");
+            if (turn < 3)
+            {
+                Load(1, 1);
+                Play.Do("wait 14");
+                Assert.Equal(15 - 4 * (turn + 1), Count(game, 0));
+            }
+        }
+        Play.Do("wait 10");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.Equal("l", User.Instance.ResultPlayer1);
+        Assert.NotNull(GameObject.Find("Loser(Clone)"));
+        Assert.Equal(xp + 10, (int)Play.Db($"Users/{Play.Uid}/Progression/XP"));
+    }
+
+    [Fact]
     public void ClockRunsOutAndLoses()
     {
         Start();
