@@ -22,7 +22,7 @@ public static class Commands
         Host.Wait(0.1f);
     }
 
-    /// <summary>Runs one command line; returns what it printed, false after quit.</summary>
+    /// <summary>Runs one command line, writing what show prints to output; false after quit.</summary>
     public static bool Run(string line, TextWriter output)
     {
         line = line.Trim();

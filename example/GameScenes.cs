@@ -2,7 +2,6 @@
 // LandscapeGameplay) with its board, and Result.
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,16 +23,6 @@ public static class GameScenes
     static void Transaction(string name)
     {
         Obj("Transaction", (Transform)null, null, typeof(TransactionManager));
-    }
-
-    /// <summary>A button for each public, parameterless command of a component, as the scene's buttons call them.</summary>
-    public static void CommandButtons(GameObject panel, MonoBehaviour target, params string[] names)
-    {
-        foreach (string n in names)
-        {
-            MethodInfo m = target.GetType().GetMethod(n);
-            Button(n, panel, () => m.Invoke(target, null));
-        }
     }
 
     static GameObject Point(string name, GameObject parent, Type controller, PointId id, Vector3 at, int layer, string tag)
@@ -69,14 +58,9 @@ public static class GameScenes
     static void Gameplay(string name)
     {
         SceneBuilders.Camera();
-        var sound = Wire(Obj("SoundManager", (Transform)null, null, typeof(SoundManager)).GetComponent<SoundManager>());
+        var sound = SceneBuilders.Sound();
         GameObject canvas = Obj("Canvas", (Transform)null);
-        var menu = canvas.AddComponent<MenuManager>();
-        menu.soundManager = sound;
-        Wire(menu, "CurrentWindow", "DisabledBackground");
-        menu.DisabledBackground = Window("DisabledBackground", canvas);
-        menu.DisabledBackground.AddComponent<Button>().onClick.AddListener(menu.CloseCurrentWindow);
-        menu.createRoom = menu.FindRoom.AddComponent<Room>();
+        var menu = SceneBuilders.Menu(canvas, sound);
 
         GameObject popUp = Obj("IngamePopUp", canvas, null, typeof(Animator));
         Label("PopUpText", popUp);
@@ -176,7 +160,7 @@ public static class GameScenes
         ui.OppoDoubleIndicator = Obj("OppoDouble", canvas);
         Label("Value", ui.OppoDoubleIndicator);
         Wire(ui, "soundManager", "userManager", "DB", "rollButtonGmo", "doneButtonGmo", "rewindButtonGmo", "acceptButtonGmo", "rejectButtonGmo", "secondsClock", "secondsClockOpponent");
-        CommandButtons(buttons, ui, "SurrenderButton");
+        Button("SurrenderButton", buttons, ui.SurrenderButton);
         SceneBuilders.MenuButtons(canvas, menu);
 
         SceneBuilders.ShowExtra = () => Board(game, ui);
@@ -204,7 +188,7 @@ public static class GameScenes
     {
         SceneBuilders.ShowExtra = null;
         SceneBuilders.Camera();
-        Wire(Obj("SoundManager", (Transform)null, null, typeof(SoundManager)).GetComponent<SoundManager>());
+        SceneBuilders.Sound();
         Obj("UtilityThings", (Transform)null, null, typeof(LevelManager));
         GameObject canvas = Obj("Canvas", (Transform)null, null, typeof(ResultText));
         var results = canvas.AddComponent<Results>();

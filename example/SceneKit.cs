@@ -1,6 +1,5 @@
 // Helpers for the scene builders: what Unity's editor would have saved in a scene, made in code.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -94,13 +93,5 @@ public static class SceneKit
             return g.GetComponent(t);
         }
         return null;
-    }
-
-    /// <summary>The path of names from the root, for show and for names that repeat.</summary>
-    public static string PathOf(GameObject g)
-    {
-        var names = new List<string>();
-        for (Transform t = g.transform; t != null; t = t.parent) names.Insert(0, t.gameObject.name);
-        return string.Join("/", names);
     }
 }

@@ -39,17 +39,9 @@ public static class SceneBuilders
     {
         ShowExtra = null;
         Camera();
-        Obj("SoundManager", (Transform)null, null, typeof(SoundManager));
-        Wire(GameObject.Find("SoundManager").GetComponent<SoundManager>());
-
         GameObject canvas = Obj("Canvas", (Transform)null);
-        var menu = canvas.AddComponent<MenuManager>();
+        var menu = Menu(canvas, Sound());
         menu.IsLobbyMenu = true;
-        menu.soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
-        Wire(menu, "CurrentWindow", "DisabledBackground");
-        menu.DisabledBackground = Window("DisabledBackground", canvas);
-        menu.DisabledBackground.AddComponent<Button>().onClick.AddListener(menu.CloseCurrentWindow);
-        menu.createRoom = menu.FindRoom.AddComponent<Room>();
         menu.FindRoom.AddComponent<QuickplayWindow>();
         menu.FindRoomButton = Button("Find", menu.FindRoom, () =>
         {
@@ -268,6 +260,24 @@ public static class SceneBuilders
         shop.priceTexts = Enumerable.Range(1, 7).Select(i => Label("Price" + i, menu.InAppPurchase)).ToArray();
         shop.itemNames = Enumerable.Range(1, 7).Select(i => Label("Item" + i, menu.InAppPurchase)).ToArray();
         Wire(shop);
+    }
+
+    /// <summary>The "SoundManager" object of every scene after Loading.</summary>
+    public static SoundManager Sound()
+    {
+        return Wire(Obj("SoundManager", (Transform)null, null, typeof(SoundManager)).GetComponent<SoundManager>());
+    }
+
+    /// <summary>The Canvas' MenuManager: its windows, the dimmed background that closes them, the find-room window's Room.</summary>
+    public static MenuManager Menu(GameObject canvas, SoundManager sound)
+    {
+        var menu = canvas.AddComponent<MenuManager>();
+        menu.soundManager = sound;
+        Wire(menu, "CurrentWindow", "DisabledBackground");
+        menu.DisabledBackground = Window("DisabledBackground", canvas);
+        menu.DisabledBackground.AddComponent<Button>().onClick.AddListener(menu.CloseCurrentWindow);
+        menu.createRoom = menu.FindRoom.AddComponent<Room>();
+        return menu;
     }
 
     /// <summary>A content prefab of the dynamic window.</summary>

@@ -39,9 +39,10 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action<string> builder) { builders[name] = builder; }
 
-        /// <summary>Forgets every object, coroutine and pending work: a fresh engine, as at a new run.</summary>
         /// <summary>Stand-ins forget what a process would forget at a new run.</summary>
         public static event Action Resetting;
+
+        /// <summary>Forgets every object, coroutine and pending work: a fresh engine, as at a new run.</summary>
         public static void Reset()
         {
             Resetting?.Invoke();
@@ -220,14 +221,7 @@ namespace UnityEngine
 
         // ---------- frames ----------
         /// <summary>Runs one frame inside the frame scheduler, then every continuation it queued.</summary>
-        public static void Step()
-        {
-            var t = new Task(FrameBody);
-            scheduler.frameTask = x => x == t;
-            t.Start(scheduler);
-            scheduler.Drain();
-            if (t.IsFaulted) throw t.Exception.InnerException;
-        }
+        public static void Step() { Run(FrameBody); }
 
         /// <summary>Runs simulated seconds at once.</summary>
         public static void Wait(float seconds)
@@ -236,10 +230,11 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Step();
         }
 
-        /// <summary>Runs code on the frame loop (inside the scheduler), e.g. a host command.</summary>
+        /// <summary>Runs code on the frame loop (inside the scheduler), e.g. a host command; its own exception is thrown to the host.</summary>
         public static void Run(Action a)
         {
             var t = new Task(a);
+            scheduler.hostTask = t;
             t.Start(scheduler);
             scheduler.Drain();
             if (t.IsFaulted) throw t.Exception.InnerException;
@@ -328,9 +323,9 @@ namespace UnityEngine
             public void DrainInline()
             {
                 for (Task t; (t = Next()) != null;)
-                    if (TryExecuteTask(t) && t.IsFaulted && t.Exception.InnerException is Exception e && !frameTask(t)) Debug.LogException(e);
+                    if (TryExecuteTask(t) && t.IsFaulted && t != hostTask) Debug.LogException(t.Exception.InnerException);
             }
-            public Func<Task, bool> frameTask = t => false;
+            public Task hostTask;
         }
     }
 
