@@ -92,6 +92,10 @@ namespace UnityEngine
         static void Set(string key, object v)
         {
             Data()[key] = JsonSerializer.SerializeToElement(v);
+            Save();
+        }
+        static void Save()
+        {
             Directory.CreateDirectory(Settings.DataFolder);
             File.WriteAllText(file, JsonSerializer.Serialize(data));
         }
@@ -99,7 +103,7 @@ namespace UnityEngine
         public static float GetFloat(string key, float d = 0) { return Data().TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : d; }
         public static void SetInt(string key, int v) { Set(key, v); }
         public static void SetFloat(string key, float v) { Set(key, v); }
-        public static void DeleteKey(string key) { if (Data().Remove(key)) File.WriteAllText(file, JsonSerializer.Serialize(data)); }
+        public static void DeleteKey(string key) { if (Data().Remove(key)) Save(); }
         /// <summary>Host side: forget the cache, e.g. after the data folder setting changed.</summary>
         public static void Reload() { data = null; }
     }
