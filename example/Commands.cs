@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Facebook.Unity.Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -12,13 +13,13 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    /// <summary>Starts the game: registers the scenes and loads "Loading".</summary>
+    /// <summary>Starts the game: registers the scenes and loads "Loading", or the scene that GAME_SCENE names (Pay, Benchmark03).</summary>
     public static void Start()
     {
         Host.Reset();
         PlayerPrefs.Reload();
         SceneBuilders.Register();
-        Host.Run(() => SceneManager.LoadScene("Loading"));
+        Host.Run(() => SceneManager.LoadScene(Settings.Get("GAME_SCENE", "Loading")));
         Host.Wait(0.1f);
     }
 
@@ -36,9 +37,15 @@ public static class Commands
         string rest = cut < 0 ? "" : all.Substring(cut + 1);
         switch (verb)
         {
-            case "click": Host.Run(() => ExecuteEvents.Click(Need(arg))); Host.Step(); break;
+            // In an SDK sample's menu, the field and the button are reached by their labels.
+            case "click":
+                if (Sample(arg)) MenuBase.Pressed.Add(arg);
+                else Host.Run(() => ExecuteEvents.Click(Need(arg)));
+                Host.Step(); break;
             case "type":
-                Host.Run(() => Need(arg).GetComponent<InputField>().text = rest); Host.Step(); break;
+                if (Sample(arg)) MenuBase.Fields[arg] = rest;
+                else Host.Run(() => Need(arg).GetComponent<InputField>().text = rest);
+                Host.Step(); break;
             case "tap": Tap(Need(arg).transform.position); break;
             case "drag": Drag(Need(arg).transform.position, Need(rest).transform.position); break;
             case "key":
@@ -54,6 +61,8 @@ public static class Commands
         }
         return true;
     }
+
+    static bool Sample(string label) { return GameObject.Find(label) == null && UnityEngine.Object.FindObjectOfType<MenuBase>() != null; }
 
     static GameObject Need(string name)
     {
@@ -114,6 +123,10 @@ public static class Commands
         if (text != null && text.enabled && text.text != "") sb.AppendLine("  " + g.name + ": " + text.text.Replace("\n", " "));
         var tmp = g.GetComponent<TMPro.TMP_Text>();
         if (tmp != null && tmp.text != "") sb.AppendLine("  " + g.name + ": " + tmp.text.Replace("\n", " "));
+        var mesh = g.GetComponent<TextMesh>();
+        if (mesh != null) sb.AppendLine("  " + g.name + ": " + mesh.text);
+        var ratio = g.GetComponent<LetterboxCamera.ForceCameraRatio>();
+        if (ratio != null && ratio.enabled) sb.AppendLine("  " + g.name + ": letterboxed");
         var field = g.GetComponent<InputField>();
         if (field != null) sb.AppendLine("  " + g.name + ": [" + field.text + "]");
         var image = g.GetComponent<Image>();

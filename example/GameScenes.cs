@@ -57,16 +57,27 @@ public static class GameScenes
 
     static void Gameplay(string name)
     {
-        SceneBuilders.Camera();
-        var sound = SceneBuilders.Sound();
-        GameObject canvas = Obj("Canvas", (Transform)null);
-        var menu = SceneBuilders.Menu(canvas, sound);
+        GameObject canvas = SceneBuilders.Canvas();
+        var menu = SceneBuilders.Menu(canvas, SceneBuilders.Sound());
 
         GameObject popUp = Obj("IngamePopUp", canvas, null, typeof(Animator));
         Label("PopUpText", popUp);
         var texts = Wire(Obj("Params", canvas, null, typeof(GameplayText)).GetComponent<GameplayText>());
         texts.OtherAvatar.gameObject.tag = "OtherAvatar";
+        // The player's own avatar, as in the lobby.
+        Obj("Avatar", texts.gameObject, "Avatar", typeof(Image), typeof(AvatarManager));
+        Obj("AvatarFacebook", texts.gameObject, "AvatarFacebook", typeof(RawImage));
         Wire(Obj("Labels", canvas, null, typeof(GameplayLanguageManager)).GetComponent<GameplayLanguageManager>());
+        SceneBuilders.Labels(canvas, typeof(GamePlayLanguage));
+        SceneBuilders.Labels(menu.WantToDouble, typeof(DoubleLanguage));
+        SceneBuilders.Labels(menu.InGameOptions, typeof(InGameSettingsLanguage));
+        SceneBuilders.Labels(menu.OpponentDouble, typeof(OppDoubleLanguage));
+        SceneBuilders.Labels(menu.OpponentSurrender, typeof(OppSurrenderLanguage));
+        SceneBuilders.Labels(menu.QuitConfirmation, typeof(QuitMatchLanguage));
+        SceneBuilders.Labels(menu.WantToSurrender, typeof(SurrenderLanguage));
+        // The settings window's buttons that only a game shows, or hides.
+        Button("LeaveTheGame", menu.InGameOptions, menu.OpenQuitConfirmation).gameObject.AddComponent<GamePlaySettingButtons>().showOnGameplay = true;
+        Button("Help", menu.InGameOptions, menu.OpenSendSupportMessage).gameObject.AddComponent<GamePlaySettingButtons>();
         Label("MyCountdownTimer", canvas);
         Label("OpponentCountdownTimer", canvas);
         Obj("Tutorial", canvas, null, typeof(Animator), typeof(ShowTutorial));
@@ -138,8 +149,8 @@ public static class GameScenes
         Button("AcceptDouble", menu.OpponentDouble, () => { ui.AcceptDouble(); menu.CloseCurrentWindow(); });
         Button("RejectDouble", menu.OpponentDouble, ui.RejectDouble);
 
-        // Chat: typed text, four quick messages (language keys) and the emoji of User.EmojiTexts.
-        var chat = menu.ChatMenu.AddComponent<ChatManager>();
+        // Chat: typed text, four quick messages (language keys) and the emoji of User.EmojiTexts; its manager listens while the window is closed.
+        var chat = Obj("ChatManager", canvas, null, typeof(ChatManager)).GetComponent<ChatManager>();
         chat.Message = Obj("Message", menu.ChatMenu, null, typeof(InputField)).GetComponent<InputField>();
         chat.SendButton = Button("Send", menu.ChatMenu);
         chat.Texts = new[] { Label("MyCloud", canvas), Label("OpponentCloud", canvas) };

@@ -18,6 +18,7 @@ public static class Program
                 if (!Commands.Run(line, Console.Out)) break;
             }
             catch (ArgumentException e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { UnityEngine.Debug.LogException(e); }
         }
         return 0;
     }

@@ -18,6 +18,8 @@ public static class SceneBuilders
         Host.RegisterScene("Loading", Loading);
         Host.RegisterScene("Lobby", Lobby);
         Host.RegisterScene("LandScapeLobby", Lobby);
+        Host.RegisterScene("Pay", Pay);
+        Host.RegisterScene("Benchmark03", Benchmark03);
         GameScenes.Register();
     }
 
@@ -35,20 +37,27 @@ public static class SceneBuilders
         Wire(loading.GetComponent<DynamicWindowLanguage>());
     }
 
+    /// <summary>The camera and the canvas of a scene with windows: the font, and the fit to the screen that letterboxes a narrow one.</summary>
+    public static GameObject Canvas()
+    {
+        var ratio = Obj("Main Camera", (Transform)null, "MainCamera", typeof(Camera), typeof(LetterboxCamera.ForceCameraRatio)).GetComponent<LetterboxCamera.ForceCameraRatio>();
+        ratio.enabled = false;
+        GameObject canvas = Obj("Canvas", (Transform)null, null, typeof(CanvasScaler), typeof(ResolutionManager), typeof(FontController));
+        canvas.GetComponent<ResolutionManager>().forceCamera = ratio;
+        canvas.GetComponent<ResolutionManager>().canvasScaler = canvas.GetComponent<CanvasScaler>();
+        Wire(canvas.GetComponent<FontController>());
+        return canvas;
+    }
+
     static void Lobby(string name)
     {
         ShowExtra = null;
-        Camera();
-        GameObject canvas = Obj("Canvas", (Transform)null);
+        GameObject canvas = Canvas();
+        Obj("EconomyManager", (Transform)null, null, typeof(EconomyManager));
         var menu = Menu(canvas, Sound());
         menu.IsLobbyMenu = true;
         menu.FindRoom.AddComponent<QuickplayWindow>();
-        menu.FindRoomButton = Button("Find", menu.FindRoom, () =>
-        {
-            if (!menu.createRoom.CanClick) return;
-            menu.createRoom.CanClick = false;
-            DBManagementForMain.Instance.FindRoom();
-        }).gameObject;
+        menu.FindRoomButton = Button("Find", menu.FindRoom, menu.createRoom.FindRoom).gameObject;
         MenuButtons(canvas, menu);
 
         // The player's panel: LobbyText fills every tagged label.
@@ -65,11 +74,14 @@ public static class SceneBuilders
         Wire(Obj("XPBar", profile, null, typeof(Image), typeof(UpdateXPBar)).GetComponent<UpdateXPBar>());
         Wire(Obj("Flag", profile, null, typeof(Image), typeof(FlagImage)).GetComponent<FlagImage>());
 
-        Wire(Obj("Labels", canvas, null, typeof(LobbyLanguageManager)).GetComponent<LobbyLanguageManager>());
+        var lobbyLabels = Obj("Labels", canvas, null, typeof(LobbyLanguageManager)).GetComponent<LobbyLanguageManager>();
 
         var logout = Obj("LogoutButton", canvas, null, typeof(Logout)).GetComponent<Logout>();
         logout.menuManager = menu;
         Wire(logout);
+        var guest = Button("GuestLogin", canvas, menu.OpenLoginMenu).gameObject.AddComponent<GuestLogin>();
+        guest.guestloginimage = guest.GetComponent<Image>();
+        Wire(guest);
 
         // Windows' contents.
         Wire(menu.SignUpMenu.AddComponent<Signup>());
@@ -122,7 +134,8 @@ public static class SceneBuilders
         inbox.InboxItem = inboxItem.GetComponent<Image>();
         Wire(menu.ReadSupportMessage.AddComponent<ReadSupport>(), "DB", "UserManager");
 
-        Rewards(canvas, menu);
+        Rewards(canvas, menu, lobbyLabels, name == "LandScapeLobby");
+        Wire(lobbyLabels);
 
         // Facebook: the connect button shows the state; its window holds FacebookAuth, which prompts when opened.
         GameObject connect = Window("FacebookConnect", canvas);
@@ -178,10 +191,54 @@ public static class SceneBuilders
         slider.boards = content.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
         slider.scrollRect = slider.GetComponent<ScrollRect>();
         slider.lobbyScrollbar = bar.GetComponent<Scrollbar>();
+
+        // Each window's language labels, made last so that a control sharing a label's name is found first.
+        Labels(canvas, typeof(LobbyLanguage), typeof(WelcomeLanguage));
+        Labels(menu.PasswordChanged, typeof(ChangePasswordLanguage));
+        Labels(menu.EmailSent, typeof(EmailSentLanguage));
+        Labels(menu.ForgotPassword, typeof(ForgotPasswordLanguage));
+        Labels(menu.Languages, typeof(LanguageLanguage));
+        Labels(menu.LeaderBoard, typeof(LeaderboardLanguage));
+        Labels(menu.LoginMenu, typeof(LoginLanguage));
+        Labels(menu.LuckyScratch, typeof(LuckyScratchLanguage));
+        Labels(menu.ProfileMenu, typeof(ProfileLanguage));
+        Labels(menu.FindRoom, typeof(QuickplayLanguage));
+        Labels(menu.ReadSupportMessage, typeof(ReadSupportLanguage));
+        Labels(menu.ResetPassword, typeof(ResetPasswordLanguage));
+        Labels(menu.SignUpMenu, typeof(SignupLanguage));
+        Labels(menu.GoldSpin, typeof(SpinLanguage));
+        Labels(menu.SendSupportMessage, typeof(SupportInboxLanguage));
+        Labels(menu.TermsOfService, typeof(TermsofServiceLanguage));
+        Labels(menu.Options, typeof(UserSettingsLanguage));
+    }
+
+    /// <summary>Language components on a window's (or the canvas') "Labels" object, each field a label there.</summary>
+    public static void Labels(GameObject window, params Type[] languages)
+    {
+        GameObject labels = window.transform.Find("Labels")?.gameObject ?? Obj("Labels", window);
+        foreach (Type t in languages) Wire(labels.AddComponent(t));
+    }
+
+    /// <summary>The Facebook SDK's Pay sample: its menu's field and button are typed into and clicked by their labels.</summary>
+    static void Pay(string name)
+    {
+        var pay = (Facebook.Unity.Example.MenuBase)Obj("Pay", (Transform)null, null, Type.GetType("Facebook.Unity.Example.Pay, Game")).GetComponent(typeof(Facebook.Unity.Example.MenuBase));
+        ShowExtra = () => "  LastResponse: " + pay.LastResponse + "\n";
+    }
+
+    /// <summary>TextMesh Pro's Benchmark03 sample, its inspector set from GAME_SPAWNTYPE (0 TextMeshPro, else TextMesh) and GAME_NPC.</summary>
+    static void Benchmark03(string name)
+    {
+        ShowExtra = null;
+        Camera();
+        var bench = Obj("Benchmark03", (Transform)null, null, typeof(TMPro.Examples.Benchmark03)).GetComponent<TMPro.Examples.Benchmark03>();
+        bench.SpawnType = int.Parse(Settings.Get("GAME_SPAWNTYPE", "0"));
+        bench.NumberOfNPC = int.Parse(Settings.Get("GAME_NPC", "12"));
+        Wire(bench);
     }
 
     /// <summary>The quick spin and lucky scratch tiles, their windows, the clock that unlocks them and the rewarded ad.</summary>
-    static void Rewards(GameObject canvas, MenuManager menu)
+    static void Rewards(GameObject canvas, MenuManager menu, LobbyLanguageManager labels, bool landscape)
     {
         var cron = Obj("CronJobs", canvas, null, typeof(CronJobManager)).GetComponent<CronJobManager>();
         cron.countdownText = Label("Countdown", cron.gameObject);
@@ -191,10 +248,11 @@ public static class SceneBuilders
         tiles.cronJobManager = cron;
         tiles.SpinWheel = Button("SpinWheel", tiles.gameObject, menu.OpenGoldSpin).gameObject;
         tiles.SpinWheel.AddComponent<Rotating>();
-        tiles.LuckyScratch = Button("LuckyScratchTile", tiles.gameObject, menu.OpenLuckyScratch).gameObject;
+        // Only the landscape (iPad) lobby has a scratch tile button and a second spin button.
+        tiles.LuckyScratch = landscape ? Button("LuckyScratchTile", tiles.gameObject, menu.OpenLuckyScratch).gameObject : Obj("LuckyScratchTile", tiles.gameObject, null, typeof(Image));
         tiles.LuckyScratch.AddComponent<Animator>();
         tiles.scratchimage = Button("ScratchImage", tiles.gameObject, menu.OpenLuckyScratch).gameObject;
-        tiles.landscapeSpin = Button("LandscapeSpin", tiles.gameObject, menu.OpenGoldSpin).gameObject;
+        tiles.landscapeSpin = landscape ? Button("LandscapeSpin", tiles.gameObject, menu.OpenGoldSpin).gameObject : Obj("LandscapeSpin", tiles.gameObject);
         tiles.quickSpinText = Obj("QuickSpinText", tiles.gameObject);
         Wire(tiles);
 
@@ -222,7 +280,8 @@ public static class SceneBuilders
         manager.buyAllDaysButton = Button("ScratchAll", scratch, manager.BuyActualScratch).gameObject;
         var golden = Button("GoldenScratch", scratch, manager.BuyActualGoldenScratch).gameObject;
         golden.SetActive(false);
-        var tomorrow = Label("ComeBackTomorrow", scratch, null, "ComeBackNextScratch".GetLangValue()).gameObject;
+        labels.scratchTomorrow = Label("ComeBackTomorrow", scratch);
+        GameObject tomorrow = labels.scratchTomorrow.gameObject;
         tomorrow.SetActive(false);
         manager.ScratchedNumbers = new int[4];
         Wire(manager, "userManager", "dBManagement", "PointerObj", "Days", "GSDays", "ImageNumbers");
@@ -274,6 +333,7 @@ public static class SceneBuilders
         var menu = canvas.AddComponent<MenuManager>();
         menu.soundManager = sound;
         Wire(menu, "CurrentWindow", "DisabledBackground");
+        menu.FBAvatarLoadingImage.AddComponent<FBLoading>();
         menu.DisabledBackground = Window("DisabledBackground", canvas);
         menu.DisabledBackground.AddComponent<Button>().onClick.AddListener(menu.CloseCurrentWindow);
         menu.createRoom = menu.FindRoom.AddComponent<Room>();

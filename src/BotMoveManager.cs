@@ -236,6 +236,8 @@ public class BotMoveManager : MonoBehaviour
         // The win check runs one second after the last move is queued, so the last animation can
         // finish. The turn passes back only if the bot has not won.
         yield return new WaitForSeconds(1f);
+        // Dice the bot could not use, and their -1 padding, end with its turn.
+        gameController.playableDices.Clear();
         CheckWinConditionForBot();
         if (!botWon)
             TurnManager.StartPlayerTurn();
@@ -1388,12 +1390,14 @@ public class BotMoveManager : MonoBehaviour
             else
             {
                 // Rakibin taşı varsa direk oyna, otur, hit etme şansı varsa hit et  removed !! PRİORİTY BUYUK ZARI OYNAMAK
+                bool movedWithBiggerDice = false;
                 foreach (PointForBot pa in gameController.pointListForBot.Where(a => a.checkerStackCount == 1 && a.owner != gameController.Player && (int)a.pointId < 6))
                 {
                     if (possibleMovesfromBiggerDiceList.Any(a => a.exPoint.pointId == pa.pointId))
                     {
                         MakeMoveForBot(possibleMovesfromBiggerDiceList.First(a => a.exPoint.pointId == pa.pointId).exPoint, possibleMovesfromBiggerDiceList.First(a => a.exPoint.pointId == pa.pointId).nextPoint);
                         possibleMovesfromBiggerDiceList.Clear();
+                        movedWithBiggerDice = true;
                     }
                 }
                 if (possibleMovesfromBiggerDiceList.Count > 0)
@@ -1404,7 +1408,7 @@ public class BotMoveManager : MonoBehaviour
                     MakeMoveForBot(possibleMovesfromBiggerDiceList.Find(x => (int)x.exPoint.pointId == maxValtoMove).exPoint, possibleMovesfromBiggerDiceList.Find(x => (int)x.exPoint.pointId == maxValtoMove).nextPoint);
                     possibleMovesfromBiggerDiceList.Clear();
                 }
-                else
+                else if (!movedWithBiggerDice)
                 {
                     // A -1 minimum means only the padding is left for the smaller die, so no
                     // smaller-die move exists.

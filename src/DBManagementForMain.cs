@@ -1483,6 +1483,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                     var _LastSpinDate = snapshot.Child(UserID).Child("Spin").Child("LastSpinDate").Value.ToString();
                     var _NextSpinDate = snapshot.Child(UserID).Child("Spin").Child("NextSpinDate").Value.ToString();
                     var _SpinStreak = snapshot.Child(UserID).Child("Spin").Child("SpinStreak").Value.ToString();
+                    var _LastSpinDay = snapshot.Child(UserID).Child("Spin").Child("LastSpinDay").Value.ToString();
 
                     var _FBID = snapshot.Child(UserID).Child("FBID").Value.ToString();
                     var _FBUserID = snapshot.Child(UserID).Child("FBUserID").Value.ToString();
@@ -1535,6 +1536,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                     UserManager.NextSpinDate = _NextSpinDate;
                     UserManager.LastSpinDate = _LastSpinDate;
                     UserManager.SpinStreak = int.Parse(_SpinStreak);
+                    UserManager.LastSpinDay = int.Parse(_LastSpinDay);
 
                     UserManager.FBID = _FBID;
                     UserManager.FBUserID = _FBUserID;

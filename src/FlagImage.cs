@@ -7,7 +7,7 @@ public class FlagImage : MonoBehaviour
     public Sprite[] LanguageImage;
     /// <summary>
     /// The sprite is picked by language code, so LanguageImage needs at least 9 sprites in the
-    /// order tr, en, de, es, fr, it, nl, pl, ru. A code not listed leaves the Image's current
+    /// order tr, en, de, es, fr, it, nl, po, ru. A code not listed leaves the Image's current
     /// sprite.
     /// </summary>
     void Start()

@@ -233,9 +233,9 @@ public class GameController : MonoBehaviour
 
             }
         }
+        PreResultCheck();
         if (CanCollect)
             AlertAndMarkCollectablePoints();
-        PreResultCheck();
 
     }
 

@@ -78,6 +78,7 @@ public class GetDB : Singleton<GetDB>
                 string LuckyScratchDigit4 = snapshot.Child(UserID).Child("LuckyScratch").Child("Digits").Child("3").Value.ToString();
                 string LastSpinDate = snapshot.Child(UserID).Child("Spin").Child("LastSpinDate").Value.ToString();
                 string SpinStreak = snapshot.Child(UserID).Child("Spin").Child("SpinStreak").Value.ToString();
+                string LastSpinDay = snapshot.Child(UserID).Child("Spin").Child("LastSpinDay").Value.ToString();
                 
                 if (snapshot.Child(UserID).HasChild("FirebaseToken"))
                 {
@@ -122,6 +123,7 @@ public class GetDB : Singleton<GetDB>
                 UserManager.LuckyScratchDigit4 = int.Parse(LuckyScratchDigit4);
                 UserManager.LastSpinDate = LastSpinDate;
                 UserManager.SpinStreak = int.Parse(SpinStreak);
+                UserManager.LastSpinDay = int.Parse(LastSpinDay);
 
                 
             }

@@ -26,6 +26,7 @@ public class LeaderboardUIManager : MonoBehaviour
 
         int rankLimit = 10;
         int listCounter = 0;
+        UserManager.MyRank = Singleton<Leaderboard>.Instance.LeaderboardParams.FindIndex(p => p.LUserID == UserManager.UserID);
 
 
         foreach (var item in Singleton<Leaderboard>.Instance.LeaderboardParams)  // Add players to the leaderboard one by one
@@ -57,11 +58,11 @@ public class LeaderboardUIManager : MonoBehaviour
     public void GetMyRankOnTheLeaderboard()
     {
         // People with rankings 10 or below are already shown on the leaderboard so we show my rank if I have 11 or higher
-        if (UserManager.MyRank > 10)
+        if (UserManager.MyRank >= 10)
         {
             for (int i = 4; i >= 1; i--)
             {
-                if (Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID != string.Empty && UserManager.MyRank - i >= 5)
+                if (Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID != string.Empty && UserManager.MyRank - i >= 10)
                 {
                     CreateRankPrefab(UserManager.MyRank - i + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserName,
                         Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID ? true : false);
@@ -75,7 +76,7 @@ public class LeaderboardUIManager : MonoBehaviour
 
             for (int i = 1; i <= 4; i++)
             {
-                if (UserManager.MyRank + i < Singleton<Leaderboard>.Instance.LeaderboardParams.Count - 1 && Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID != string.Empty)
+                if (UserManager.MyRank + i < Singleton<Leaderboard>.Instance.LeaderboardParams.Count && Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID != string.Empty)
                 {
                     CreateRankPrefab(UserManager.MyRank + i + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserName,
                     Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID ? true : false);

@@ -613,8 +613,9 @@ public class MoveManager : MonoBehaviour
         }
         else
         {
-            // The checker is snapped back to its old point without animation.
+            // The checker, shown again if it was borne off, is snapped back to its old point without animation.
             gameController.activeChecker.checkerObject.transform.position = lastPlayedPeek.ownerOld.transform.position;
+            gameController.activeChecker.checkerObject.SetActive(true);
             lastPlayedPeek.ownerOld.checkerStack.Push(lastPlayedPeek.checkerPlayed);
             lastPlayedPeek.ownerOld.ArrangeCheckers();
         }

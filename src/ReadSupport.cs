@@ -9,9 +9,9 @@ public class ReadSupport : MonoBehaviour {
 	public string SupportDetail;
 
 	/// <summary>
-	/// Marks User.SupportID as read once at start. The detail text is copied from User every frame.
+	/// Marks User.SupportID as read each time the window opens. The detail text is copied from User every frame.
 	/// </summary>
-	void Start () {
+	void OnEnable () {
 		DB = Singleton<DBManagementForMain>.Instance;
 		UserManager = Singleton<User>.Instance;
 		DB.EditSupportRead(UserManager.SupportID, true);

@@ -5,4 +5,12 @@ public class Room : MonoBehaviour
 {
     public bool CanClick = true;
     public bool isBotSearchActive;
+
+    /// <summary>The find button: one search until MenuManager.CancelFindingRoom lets it be pressed again.</summary>
+    public void FindRoom()
+    {
+        if (!CanClick) return;
+        CanClick = false;
+        DBManagementForMain.Instance.FindRoom();
+    }
 }

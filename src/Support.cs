@@ -19,7 +19,6 @@ public class Support : MonoBehaviour
     {
         DB = Singleton<DBManagementForMain>.Instance;
         UserManager = Singleton<User>.Instance;
-        DB.GetSupport();
         UsernameText.text = UserManager.UserName;
         SupportButton.onClick.AddListener(SendSupport);
     }

@@ -223,7 +223,8 @@ public class TimeManager : MonoBehaviour
             {                
                 if (seconds - (float)deltaTime.TotalSeconds > 0)
                 {
-                    seconds = seconds - (float)deltaTime.TotalSeconds;
+                    // Whole seconds, so that the countdown meets 0.
+                    seconds = Mathf.Ceil(seconds - (float)deltaTime.TotalSeconds);
                     SetTime(seconds);
                     gameController.gameUIController.UpdateTime((int)seconds);
                 }

@@ -10,8 +10,8 @@ using Facebook.Unity;
 
 /// <summary>
 /// Singleton holding the signed-in player's profile, settings and live match state. Several setters
-/// push changes straight into the game UI, so they need a GameUIController or DiceRoller in the
-/// scene.
+/// push changes straight into the game UI: the DiceRoller's need one in the scene, the
+/// GameUIController's only keep the value where there is none.
 /// </summary>
 public class User : Singleton<User>
 {
@@ -97,8 +97,9 @@ public int LuckyScratchDay;
                 return;
             currentBetMultiplier = value;
             
-            // GameUIController is looked up on every change, and the setter fails without one.
+            // GameUIController is looked up on every change; outside a game there is none to refresh.
             var _gameUIController = FindObjectOfType<GameUIController>();
+            if (_gameUIController == null) return;
             _gameUIController.RefreshBet();
             // On the local player's turn the opponent's indicator is shown; otherwise the local
             // one is. Both labels always get the same GetBetMultiply() value.
@@ -134,6 +135,7 @@ public int LuckyScratchDay;
             // this client's PlayerID.
             if(value != PlayerID){
                 GameUIController _gameUIController = FindObjectOfType<GameUIController>();
+                if (_gameUIController == null) return;
                 _gameUIController.ActivateAcceptDoubleButton();
             }
 
@@ -224,6 +226,7 @@ public int LuckyScratchDay;
                 {
                   
                     var _gameUIController = FindObjectOfType<GameUIController>();
+                    if (_gameUIController == null) return;
                     _gameUIController.ActivateAcceptSurrenderButton();
                     _gameUIController.ActivateRejectButton();
                 }
@@ -242,6 +245,7 @@ public int LuckyScratchDay;
                 if (PlayerID == "PlayerA")
                 {
                     var _gameUIController = FindObjectOfType<GameUIController>();
+                    if (_gameUIController == null) return;
                     _gameUIController.ActivateAcceptSurrenderButton();
                     _gameUIController.ActivateRejectButton();
                 }

@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (Facebook.Unity, and Facebook.Unity.Example.MenuBase for the Pay
-// sample). A sign-in service, not rebuilt: it signs in the account named by the setting
+// sample, with the engine's GUILayout that the sample calls). A sign-in service, not rebuilt: it signs in the account named by the setting
 // GAME_FB_ACCOUNT ("id|name|email"), answers Graph "/me" with that name and e-mail, and
 // FB.Canvas.Pay reports what it was asked.
 using System;
@@ -89,7 +89,7 @@ namespace Facebook.Unity
 
 namespace Facebook.Unity.Example
 {
-    /// <summary>The SDK samples' menu: an immediate-mode GUI whose fields and buttons the host fills and presses.</summary>
+    /// <summary>The SDK samples' menu: an immediate-mode GUI whose fields and buttons the host fills and presses by their labels.</summary>
     public abstract class MenuBase : MonoBehaviour
     {
         public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
@@ -108,7 +108,7 @@ namespace Facebook.Unity.Example
 
         protected void LabelAndTextField(string label, ref string text)
         {
-            if (Fields.TryGetValue(label, out var v)) text = v;
+            if (Fields.TryGetValue(label.Trim(), out var v)) text = v;
         }
 
         protected void HandleResult(IResult result)

@@ -19,7 +19,6 @@ namespace Firebase
     public class FirebaseApp
     {
         public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
-        public string DatabaseUrl;
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync() { return Answer.Later(() => DependencyStatus.Available); }
     }
 
@@ -105,8 +104,8 @@ namespace Firebase.Unity.Editor
 {
     public static class FirebaseEditorExtensions
     {
-        /// <summary>Kept as written; nothing goes to the network.</summary>
-        public static void SetEditorDatabaseUrl(FirebaseApp app, string url) { app.DatabaseUrl = url; }
+        /// <summary>The database is the file that GAME_DB names; the address is not used.</summary>
+        public static void SetEditorDatabaseUrl(FirebaseApp app, string url) { }
     }
 }
 

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.Monetization
 {
-    public enum ShowResult { Finished, Skipped, Failed }
+    public enum ShowResult { Finished, Failed }
     public delegate void ShowAdFinishCallback(ShowResult result);
     public class PlacementContent { public string placementId; }
     public class ShowAdPlacementContent : PlacementContent

@@ -31,7 +31,7 @@ namespace UnityEngine
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; }
+    public struct Touch { public Vector2 position; public TouchPhase phase; }
     public enum KeyCode { None, T = 116, Mouse0 = 323 }
 
     public static class Input
@@ -70,7 +70,11 @@ namespace UnityEngine
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public static class Application
     {
-        public static SystemLanguage systemLanguage { get { return Enum.Parse<SystemLanguage>(Settings.Get("GAME_LANGUAGE", "English"), true); } }
+        /// <summary>The setting GAME_LANGUAGE; a language outside the list is Unknown.</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get { return Enum.TryParse(Settings.Get("GAME_LANGUAGE", "English"), true, out SystemLanguage l) && Enum.IsDefined(l) ? l : SystemLanguage.Unknown; }
+        }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void OpenURL(string url) { Host.Print("open " + url); }
     }
@@ -238,11 +242,10 @@ namespace UnityEngine
     }
 
     /// <summary>No network: completes at once with a blank texture.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         public string url;
         public WWW(string url) { this.url = url; }
         public Texture2D texture { get { return new Texture2D { name = url }; } }
-        public void Dispose() { }
     }
 }

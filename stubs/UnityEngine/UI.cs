@@ -37,13 +37,23 @@ namespace UnityEngine.EventSystems
 
     public static class ExecuteEvents
     {
-        /// <summary>A click: Button.onClick when interactable, then every IPointerClickHandler on the object.</summary>
+        /// <summary>
+        /// A click: Button.onClick when interactable, then every IPointerClickHandler on the object.
+        /// A handler's exception is logged and the click goes on, as the engine's event system does.
+        /// </summary>
         public static void Click(GameObject g)
         {
             var data = new PointerEventData { position = g.transform.position };
-            foreach (var b in g.GetComponents<UI.Button>()) if (b.interactable && b.enabled) b.onClick.Invoke();
+            foreach (var b in g.GetComponents<UI.Button>())
+                if (b.interactable && b.enabled) Execute(b.onClick.Invoke);
             foreach (var h in g.GetComponents<IPointerClickHandler>())
-                if (!(h is Behaviour be) || be.isActiveAndEnabled) h.OnPointerClick(data);
+                if (!(h is Behaviour be) || be.isActiveAndEnabled) Execute(() => h.OnPointerClick(data));
+        }
+
+        static void Execute(Action handler)
+        {
+            try { handler(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
     }
 }
@@ -64,13 +74,15 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        string _text = "";
+        /// <summary>Reads "" after a null is set, as the engine's Text does.</summary>
+        public string text { get { return _text; } set { _text = value ?? ""; } }
         public Font font;
     }
 
     public class Image : Graphic
     {
-        public Sprite sprite, overrideSprite;
+        public Sprite sprite;
         public float fillAmount = 1;
     }
 

@@ -34,33 +34,30 @@ public class AppTests
     }
 
     [Fact]
-    public void SdkSamplesRunFromTheirObjects()
+    public void SdkSamplesStartAsTheirOwnScenes()
     {
-        Play.Fresh();
-        Host.Run(() =>
+        try
         {
-            MenuBase.Fields["Product: "] = "coins100";
-            MenuBase.Pressed.Add("Call Pay");
-            new GameObject("Pay").AddComponent(Type.GetType("Facebook.Unity.Example.Pay, Game"));
-        });
-        Play.Do("wait 0.1");
-        Assert.Contains("FB.Canvas.Pay product=coins100 action=purchaseitem quantity=1", Host.Output);
+            Environment.SetEnvironmentVariable("GAME_SCENE", "Pay");
+            Play.Fresh();
+            Play.Do("type Product: coins100", "click Call Pay");
+            Assert.Contains("FB.Canvas.Pay product=coins100 action=purchaseitem quantity=1", Host.Output);
+            Assert.Contains("LastResponse: coins100", Play.Show());
 
-        foreach (int kind in new[] { 0, 1 })
-        {
-            int before = UnityEngine.Object.FindObjectsOfType<Transform>().Length;
-            Host.Run(() =>
+            Environment.SetEnvironmentVariable("GAME_SCENE", "Benchmark03");
+            foreach (var (kind, count) in new[] { ("0", 12), ("1", 5) })
             {
-                var go = new GameObject("Benchmark");
-                go.SetActive(false);
-                var bench = go.AddComponent<TMPro.Examples.Benchmark03>();
-                bench.SpawnType = kind;
-                bench.TheFont = new Font();
-                go.SetActive(true);
-            });
-            Play.Do("wait 0.1");
-            Assert.Equal(12, kind == 0 ? UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshPro>().Length : UnityEngine.Object.FindObjectsOfType<TextMesh>().Length);
-            Assert.All(UnityEngine.Object.FindObjectsOfType<TextMesh>(), t => Assert.Equal("@", t.text));
+                Environment.SetEnvironmentVariable("GAME_SPAWNTYPE", kind);
+                Environment.SetEnvironmentVariable("GAME_NPC", count == 12 ? null : count.ToString());
+                Play.Restart();
+                Play.Do("wait 0.1");
+                Assert.Equal(count, Play.Show().Split('\n').Count(l => l.Trim() == "New Game Object: @"));
+                Assert.Equal(kind == "0" ? count : 0, UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshPro>().Length);
+            }
+        }
+        finally
+        {
+            foreach (var v in new[] { "GAME_SCENE", "GAME_SPAWNTYPE", "GAME_NPC" }) Environment.SetEnvironmentVariable(v, null);
         }
     }
 

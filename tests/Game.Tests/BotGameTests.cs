@@ -104,6 +104,13 @@ public class BotGameTests
     {
         var game = Start(new[] { 21, 1, 23, 1 }, new[] { 5, 15 }, true, (6, 1));
         int level = (int)Play.Db($"Users/{Play.Uid}/Progression/Level");
+        Assert.Contains("movable: P21 P23\n", Play.Show().Replace("\r", ""));
+        Play.Do("tap P21", "tap CollectBar", "wait 1");
+        Assert.Equal(1, game.ourCollectBar.checkerStack.Count);
+        // Undo puts the borne-off checker back on its point.
+        Play.Do("click UndoButton", "wait 1");
+        Assert.Equal(0, game.ourCollectBar.checkerStack.Count);
+        Assert.Equal(1, Count(game, 21));
         Play.Do("tap P21", "tap CollectBar", "wait 1");
         Assert.Equal(1, game.ourCollectBar.checkerStack.Count);
         Assert.Equal(new[] { 1 }, game.playableDices);
@@ -118,10 +125,11 @@ public class BotGameTests
     }
 
     [Fact]
-    public void BotNeverLandsOnTheHumansPoints()
+    public void BotNeverLandsOnTheHumansPointsAndLeavesNoDice()
     {
         // With 2-1 the bot's blot on 13 could only reach the player's points of two (12, 11): it cannot move.
-        var game = Start(new[] { 11, 2, 12, 2, 18, 11 }, new[] { 13, 1, 0, 14 }, true, (1, 1));
+        var game = Start(new[] { 11, 2, 12, 2, 18, 11 }, new[] { 13, 1, 0, 14 }, false, (1, 1));
+        Play.Do("click RollButton", "wait 2");
         Play.Do("tap P18", "tap P19", "wait 1", "tap P18", "tap P19", "wait 1", "tap P19", "tap P20", "wait 1", "tap P19", "tap P20", "wait 1", "click DoneButton");
         Load(2, 1);
         Play.Do("wait 6");
@@ -129,6 +137,25 @@ public class BotGameTests
         Assert.True(Count(game, 13) == 1 && !Mine(game, 13));
         Assert.Equal(15, BotOnBoard(game));
         Assert.Equal(PlayerID.PlayerA, TurnManager.Turn);
+        // The bot's unused dice are gone: before rolling, a tap moves nothing.
+        Assert.Empty(game.playableDices);
+        Play.Do("tap P12", "tap P13", "wait 1");
+        Assert.Equal(2, Count(game, 12));
+    }
+
+    [Fact]
+    public void BotMovesItsLoneCheckerAndBearsOff()
+    {
+        // All the bot's checkers are home and the player still sits there: the bot's lone checker on 4 moves with the 4,
+        // and the 3 bears one off from 2; then the turn comes back.
+        var game = Start(new[] { 5, 1, 21, 14 }, new[] { 0, 9, 1, 2, 2, 3, 4, 1 }, true, (1, 1));
+        for (int i = 0; i < 4; i++) Play.Do("tap P21", "tap P22", "wait 1");
+        Play.Do("click DoneButton");
+        Load(3, 4);
+        Play.Do("wait 8");
+        Assert.Equal(PlayerID.PlayerA, TurnManager.Turn);
+        Assert.Contains("P0=10bot P1=2bot P2=2bot", Play.Show());
+        Assert.Equal(1, game.botCollectBar.checkerStack.Count);
     }
 
     [Fact]
@@ -179,7 +206,10 @@ public class BotGameTests
         Play.Do("wait 5");
         Assert.True(int.Parse(GameObject.Find("MyCountdownTimer").GetComponent<Text>().text) < int.Parse(before));
         Assert.InRange(GameObject.Find("MyTimer").GetComponent<Image>().fillAmount, 0.5f, 0.95f);
-        Play.Do("wait 60");
+        // A pause of some seconds and a half still lets the clock run out.
+        Play.Do("pause");
+        User.Instance.pauseTime = User.Instance.pauseTime.AddSeconds(-2.5);
+        Play.Do("resume", "wait 60");
         Assert.Equal("Result", Host.ActiveScene);
         Assert.Equal("gl", User.Instance.ResultPlayer1);
         Assert.NotNull(GameObject.Find("GLoser(Clone)"));

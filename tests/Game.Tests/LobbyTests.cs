@@ -54,28 +54,39 @@ public class LobbyTests
         }).ToList();
     }
 
+    static void Rival(string id, int elo)
+    {
+        Host.Run(() => FirebaseDatabase.DefaultInstance.GetReference("Users/" + id).UpdateChildrenAsync(new Dictionary<string, object>
+        {
+            ["UserName"] = id, ["ActiveScene"] = "Lobby", ["Progression"] = new Dictionary<string, object> { ["Elo"] = elo }
+        }));
+    }
+
+    /// <summary>The first opening after a start: the top ten, then the four ahead of the player, the player and the four after, each rank once.</summary>
     [Fact]
-    public void LeaderboardRanksByElo()
+    public void LeaderboardListsTheTopTenAndThePlayersNeighbours()
     {
         Lobby();
         string me = (string)Play.Db($"Users/{Play.Uid}/UserName");
-        Host.Run(() =>
-        {
-            for (int i = 0; i < 12; i++)
-                FirebaseDatabase.DefaultInstance.GetReference("Users/rival" + i).UpdateChildrenAsync(new Dictionary<string, object>
-                {
-                    ["UserName"] = "Rival" + i, ["ActiveScene"] = "Lobby", ["Progression"] = new Dictionary<string, object> { ["Elo"] = 1600 + i }
-                });
-        });
+        for (int i = 0; i < 14; i++) Rival("ahead" + i, 1600 + i);
+        Rival("behind0", 1400);
+        Rival("behind1", 1401);
         Play.Restart();
         Play.Do("wait 5", "click OpenLeaderBoard");
         var rows = Rows();
-        Assert.Equal(new[] { "1", "Rival11", "1611", "" }, rows[0]);
-        Assert.Equal(new[] { "12", "Rival0", "1600", "" }, rows[11]);
-        var mine = rows.Where(r => r[3] == "me").ToList();
-        Assert.NotEmpty(mine);
-        Assert.All(mine, r => Assert.Equal(new[] { "13", me, "1500", "me" }, r));
-        Assert.Contains(rows.Skip(13), r => r[0] == "9" && r[1] == "Rival3");
+        Assert.Equal(Enumerable.Range(1, 17).Select(r => r.ToString()), rows.Select(r => r[0]));
+        Assert.Equal(new[] { "1", "ahead13", "1613", "" }, rows[0]);
+        Assert.Equal(new[] { "14", "ahead0", "1600", "" }, rows[13]);
+        Assert.Equal(new[] { "15", me, "1500", "me" }, rows[14]);
+        Assert.Equal(new[] { "17", "behind0", "1400", "" }, rows[16]);
+
+        // Ten players ahead: the player is 11th, listed after the top ten.
+        for (int i = 0; i < 4; i++) Rival("ahead" + i, 1450 + i);
+        Play.Restart();
+        Play.Do("wait 5", "click OpenLeaderBoard");
+        rows = Rows();
+        Assert.Equal(Enumerable.Range(1, 15).Select(r => r.ToString()), rows.Select(r => r[0]));
+        Assert.Equal(new[] { "11", me, "1500", "me" }, rows[10]);
     }
 
     [Fact]
@@ -90,12 +101,22 @@ public class LobbyTests
 
         Host.Run(() => FirebaseDatabase.DefaultInstance.GetReference($"Support/{uid}/{id}").UpdateChildrenAsync(
             new Dictionary<string, object> { ["Response"] = "In your purse." }));
+        Play.Set($"Support/{uid}/older", new Dictionary<string, object> { ["Request"] = "Hello", ["Response"] = "Hi", ["IsRead"] = false });
         Play.Restart();
         Play.Do("wait 5", "click OpenSendSupportMessage", "wait 1");
+        // Each answered request is listed once.
+        var items = Object.FindObjectsOfType<SupportDetails>();
+        Assert.Equal(new[] { "Hello", "Where are my coins?" }, items.Select(i => i.SupportTitle).OrderBy(t => t));
         Assert.Contains("SupportTitleText: Where are my coins?...", Play.Show());
-        Play.Do("click SupportIsReadImage", "wait 1");
-        Assert.Contains("SupportDetailText: In your purse.", Play.Show());
-        Assert.True((bool)Play.Db($"Support/{uid}/{id}/IsRead"));
+        // Both opened in one run: each is marked read.
+        foreach (var item in items)
+        {
+            Host.Run(() => UnityEngine.EventSystems.ExecuteEvents.Click(item.SupportIsReadImage.gameObject));
+            Play.Do("wait 1");
+            Assert.Contains("SupportDetailText: " + item.SupportDetail, Play.Show());
+            Play.Do("click CloseCurrentWindow", "wait 1");
+            Assert.True((bool)Play.Db($"Support/{uid}/{item.SupportID}/IsRead"));
+        }
     }
 
     [Fact]

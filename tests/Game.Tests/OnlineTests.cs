@@ -37,6 +37,12 @@ public class OnlineTests
     {
         Lobby();
         if (!autoRoll) Play.Do("click OpenOptions", "click Autoroll", "click CloseCurrentWindow", "wait 1");
+        return Match();
+    }
+
+    /// <summary>From the lobby: a room of our client's that "bob" joins.</summary>
+    static GameController Match()
+    {
         Play.Do("click BoardClassic", "click Find", "wait 1");
         room = Firebase.Store.Read()["db"]["Rooms"].AsObject().Single().Key;
         Player("bob", "Bob");
@@ -143,6 +149,15 @@ public class OnlineTests
         Assert.True((int)Play.Db($"Users/{uid}/Progression/Elo") < 1500);
     }
 
+    /// <summary>Bob's result record, as his copy writes it at the end.</summary>
+    static void End(string mine, string his)
+    {
+        Write("GamePlay/Result", new Dictionary<string, object> { ["p1"] = mine, ["p2"] = his });
+        Write("IsDone", "true");
+        Play.Do("wait 3");
+        Assert.Equal("Result", Host.ActiveScene);
+    }
+
     /// <summary>Our client starts (Bob's opening die is 1) and waits for its roll.</summary>
     static void StartWithoutAutoRoll()
     {
@@ -174,12 +189,14 @@ public class OnlineTests
         Play.Do("click Reject", "wait 1");
         Assert.Equal(LanguageDictionary.EN["RejectSurrender"], Read("Chat/p1"));
 
-        Play.Do("click OpenChat", "click Chatmsg1", "click ::cool::", "wait 1");
-        Assert.Equal("::cool::", Read("Chat/p1"));
-        Assert.Contains("MyEmoji: EmojiList1", Play.Show());
+        // Bob's message arrives while our chat window is closed.
+        Assert.DoesNotContain("window ChatMenu", Play.Show());
         Write("Chat/p2", "Chatmsg2");
         Play.Do("wait 1");
         Assert.Contains("OpponentCloud: " + LanguageDictionary.EN["Chatmsg2"], Play.Show());
+        Play.Do("click OpenChat", "click Chatmsg1", "click ::cool::", "wait 1");
+        Assert.Equal("::cool::", Read("Chat/p1"));
+        Assert.Contains("MyEmoji: EmojiList1", Play.Show());
         Write("Chat/p2", "::angry::");
         Play.Do("wait 1");
         Assert.Contains("OtherEmoji: EmojiList11", Play.Show());
@@ -187,11 +204,14 @@ public class OnlineTests
         // Bob rejects a double: he loses.
         Write("Double/LastDoublePlayerID", "PlayerA");
         Play.Do("wait 1");
-        Write("GamePlay/Result", new Dictionary<string, object> { ["p1"] = "w", ["p2"] = "l" });
-        Write("IsDone", "true");
-        Play.Do("wait 3");
-        Assert.Equal("Result", Host.ActiveScene);
+        End("w", "l");
         Assert.NotNull(GameObject.Find("Winner(Clone)"));
+
+        // A second match in the same run, after the doubled one, starts and ends too.
+        Play.Do("click Home", "wait 3");
+        Match();
+        End("l", "w");
+        Assert.Equal(2, (int)Play.Db($"Users/{Play.Uid}/Progression/Games"));
 
         // Our client rejects Bob's double, accepts his surrender; Bob's clock runs out.
         StartWithoutAutoRoll();

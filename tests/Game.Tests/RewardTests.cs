@@ -24,17 +24,31 @@ public class RewardTests
         Lobby();
         Assert.True(User.Instance.SpinUnlocked);
         Play.Do("click SpinWheel", "click Spin", "wait 5");
-        Assert.True(Gains > 0);
+        int gains = Gains;
+        Assert.True(gains > 0);
         var last = DateTime.Parse((string)Play.Db($"Users/{Play.Uid}/Spin/LastSpinDate"));
         Assert.True((DateTime.Now - last).TotalMinutes < 1);
         Assert.False(User.Instance.SpinUnlocked);
         Assert.Contains("Countdown: 03 : 59 :", Play.Show());
         Assert.Contains("SpinWheel (disabled)", Play.Show());
+        // The window is still open; a locked wheel pays nothing.
+        Play.Do("click Spin", "wait 5");
+        Assert.Equal(gains, Gains);
 
-        Play.Set($"Users/{Play.Uid}/Spin/LastSpinDate", DateTime.Now.AddHours(-5).ToString());
+        // The next day: the streak goes on, and a coin reward right after the start is booked.
+        string uid = Play.Uid;
+        int streak = (int)Play.Db($"Users/{uid}/Spin/SpinStreak");
+        Play.Set($"Users/{uid}/Spin/LastSpinDate", DateTime.Now.AddHours(-5).ToString());
+        Play.Set($"Users/{uid}/Spin/LastSpinDay", DateTime.Now.Day - 1);
         Play.Restart();
         Play.Do("wait 7");
         Assert.True(User.Instance.SpinUnlocked);
+        int coins = Coins;
+        Play.Do("click SpinWheel");
+        foreach (var slot in UnityEngine.Object.FindObjectsOfType<SpinItem>()) slot.spinId = 7;
+        Play.Do("click Spin", "wait 5");
+        Assert.Equal(coins + 1000, Coins);
+        Assert.Equal(streak + 1, (int)Play.Db($"Users/{uid}/Spin/SpinStreak"));
     }
 
     static void Scratch(int day)
