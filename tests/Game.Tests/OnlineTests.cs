@@ -207,9 +207,12 @@ public class OnlineTests
         End("w", "l");
         Assert.NotNull(GameObject.Find("Winner(Clone)"));
 
-        // A second match in the same run, after the doubled one, starts and ends too.
+        // The doubled match's values are reset; a second match in the same run starts and ends too.
+        Assert.Equal(1, User.Instance.CurrentBetMultiplier);
+        Assert.Equal("false", User.Instance.IsActiveGameReady);
         Play.Do("click Home", "wait 3");
         Match();
+        Assert.Contains("OtherUsername: Bob", Play.Show());
         End("l", "w");
         Assert.Equal(2, (int)Play.Db($"Users/{Play.Uid}/Progression/Games"));
 
