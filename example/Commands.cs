@@ -66,7 +66,11 @@ public static class Commands
 
     static GameObject Need(string name)
     {
-        GameObject g = GameObject.Find(name);
+        // NAME#N: the Nth active object of that name, where clones share it.
+        string[] nth = name.Split('#');
+        GameObject g = nth.Length == 2
+            ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == nth[0]).Select(t => t.gameObject).ElementAtOrDefault(int.Parse(nth[1]) - 1)
+            : GameObject.Find(name);
         if (g == null) throw new ArgumentException("no active object named " + name);
         return g;
     }

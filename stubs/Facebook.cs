@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK (Facebook.Unity, and Facebook.Unity.Example.MenuBase for the Pay
-// sample, with the engine's GUILayout that the sample calls). A sign-in service, not rebuilt: it signs in the account named by the setting
-// GAME_FB_ACCOUNT ("id|name|email"), answers Graph "/me" with that name and e-mail, and
-// FB.Canvas.Pay reports what it was asked.
+// sample, with the engine's GUILayout that the sample calls). A sign-in service, not rebuilt: it
+// signs in the account named by the setting GAME_FB_ACCOUNT ("id|name|email"), answers Graph "/me"
+// with that name and e-mail, and FB.Canvas.Pay reports what it was asked.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

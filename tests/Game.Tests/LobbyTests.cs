@@ -109,13 +109,12 @@ public class LobbyTests
         Assert.Equal(new[] { "Hello", "Where are my coins?" }, items.Select(i => i.SupportTitle).OrderBy(t => t));
         Assert.Contains("SupportTitleText: Where are my coins?...", Play.Show());
         // Both opened in one run: each is marked read.
-        foreach (var item in items)
+        for (int i = 0; i < items.Length; i++)
         {
-            Host.Run(() => UnityEngine.EventSystems.ExecuteEvents.Click(item.SupportIsReadImage.gameObject));
-            Play.Do("wait 1");
-            Assert.Contains("SupportDetailText: " + item.SupportDetail, Play.Show());
+            Play.Do("click OpenSendSupportMessage", $"click SupportIsReadImage#{i + 1}", "wait 1");
+            Assert.Contains("SupportDetailText: " + items[i].SupportDetail, Play.Show());
             Play.Do("click CloseCurrentWindow", "wait 1");
-            Assert.True((bool)Play.Db($"Support/{uid}/{item.SupportID}/IsRead"));
+            Assert.True((bool)Play.Db($"Support/{uid}/{items[i].SupportID}/IsRead"));
         }
     }
 
