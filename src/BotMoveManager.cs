@@ -118,8 +118,8 @@ public class BotMoveManager : MonoBehaviour
         diceCountFor = gameController.playableDices.Count == 4 ? 4 : 2;
         for (int l = 0; l < diceCountFor; l++)
         {
-            moveManager.BotMoved = false;
-            if (gameController.botMoveQueue.Count > 0)
+            // Only a pass that queued a move has one to apply.
+            if (gameController.botMoveQueue.Count > 0 && moveManager.BotMoved)
             {
                 // A dicePlayed of 0 marks a bear-off (see CollectCheckerForBot), so the only
                 // change is one checker fewer on the source point.
@@ -148,6 +148,7 @@ public class BotMoveManager : MonoBehaviour
                         gameController.pointListForBot.Find(a => a.pointId == lastPlayed.ownerNew.pointId).checkerStackCount++;
                 }
             }
+            moveManager.BotMoved = false;
             if (!botCantMove)
             {
                 // The second half of a two-step move chosen in the previous pass is played without
@@ -1254,10 +1255,6 @@ public class BotMoveManager : MonoBehaviour
                     possibleMovesfromTotalDiceList.Clear();
                     possibleMovesfromBiggerDiceList.Clear();
                     possibleMovesfromSmallerDiceList.Clear();
-                    // In this branch both steps are queued right away, and willMoveNextMove is
-                    // also set.
-                    MakeMoveForBot(exNextfromBiggerDice.nextPoint, exNextfromTotalDice.nextPoint);
-                    possibleMovesfromSmallerDiceList.Clear();
                 }
                 else
                 {
@@ -1427,9 +1424,9 @@ public class BotMoveManager : MonoBehaviour
                                 MakeMoveForBot(possibleMovesfromSmallerDiceList.First(a => a.exPoint.pointId == pa.pointId).exPoint, possibleMovesfromSmallerDiceList.First(a => a.exPoint.pointId == pa.pointId).nextPoint);
                                 possibleMovesfromSmallerDiceList.Clear();
                             }
-                            else if (possibleMovesfromSmallerDiceList.Any(a => a.nextPoint.pointId == pa.pointId)) //Oynama sa rakip âşına varıyor
+                            else if (possibleMovesfromSmallerDiceList.Any(a => a.nextPoint != null && a.nextPoint.pointId == pa.pointId)) //Oynama sa rakip âşına varıyor
                             {
-                                MakeMoveForBot(possibleMovesfromSmallerDiceList.First(a => a.nextPoint.pointId == pa.pointId).exPoint, possibleMovesfromSmallerDiceList.First(a => a.nextPoint.pointId == pa.pointId).nextPoint);
+                                MakeMoveForBot(possibleMovesfromSmallerDiceList.First(a => a.nextPoint != null && a.nextPoint.pointId == pa.pointId).exPoint, possibleMovesfromSmallerDiceList.First(a => a.nextPoint != null && a.nextPoint.pointId == pa.pointId).nextPoint);
                                 possibleMovesfromSmallerDiceList.Clear();
                             }
                         }
@@ -1511,8 +1508,8 @@ public class BotMoveManager : MonoBehaviour
 
     }
     /// <summary>
-    /// The bot has won when no point's top checker is the bot's. Only the top checker is checked,
-    /// because a point holds checkers of a single owner.
+    /// The bot has won when no point's top checker is the bot's and none waits on the bar. Only the
+    /// top checker is checked, because a point holds checkers of a single owner.
     /// </summary>
     public void CheckWinConditionForBot()
     {
@@ -1522,8 +1519,8 @@ public class BotMoveManager : MonoBehaviour
             if (pointfWin.checkerStack.Peek().owner != gameController.Player)
                 oppCount++;
         }
-        //opponent tas yoksa kazandim
-        if (oppCount == 0)
+        //opponent tas yoksa kazandim; a checker of the bot's on the bar is still in play
+        if (oppCount == 0 && !gameController.hitCheckers.Any(x => x.owner != gameController.Player))
         {
             //Won
             Singleton<User>.Instance.ResultPlayer1 = "l";

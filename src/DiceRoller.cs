@@ -340,9 +340,8 @@ public class DiceRoller : MonoBehaviour
         dices[2].GetComponent<Animator>().enabled = false;
         dices[3].GetComponent<Animator>().enabled = false;
 
-        gameController.gameDice = diceGame;
-
         yield return new WaitUntil(() => Singleton<User>.Instance.Dice1 != 0 && Singleton<User>.Instance.Dice2 != 0);
+        gameController.gameDice = new Dice(Singleton<User>.Instance.Dice1, Singleton<User>.Instance.Dice2);
 
         ShowDiceResultForBot(Singleton<User>.Instance.Dice1, Singleton<User>.Instance.Dice2);
     }

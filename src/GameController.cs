@@ -110,7 +110,6 @@ public class GameController : MonoBehaviour
         }
 
         ClearTargetMarks();
-        soundManager.PlaySoundEffect(soundManager.down);
         activeChecker = newActive;
 
         // The bot's own selections skip this block and its sound, but the checker is still
@@ -441,7 +440,7 @@ public class GameController : MonoBehaviour
                 Debug.Log("total have");
                 return true;
             }
-            else if (playableDices.Count > 2 && availabilityTest % playableDices.First() == 0 && availabilityTest / playableDices.First() < playableDices.Count)
+            else if (playableDices.Count > 2 && availabilityTest % playableDices.First() == 0 && availabilityTest / playableDices.First() <= playableDices.Count)
             {
                 Debug.LogError(availabilityTest / playableDices.First());
                 Debug.Log("multi have");
@@ -546,7 +545,7 @@ public class GameController : MonoBehaviour
                     moveManager.CollectChecker(availabilityTest, totalHave);
                     activeChecker.checkerController.Collect(activeChecker);
                 }
-                else if (playableDices.Count > 2 && availabilityTest % playableDices.First() == 0 && availabilityTest / playableDices.First() < playableDices.Count)
+                else if (playableDices.Count > 2 && availabilityTest % playableDices.First() == 0 && availabilityTest / playableDices.First() <= playableDices.Count)
                 {
                     Debug.Log("multi have in");
                     List<int> multiHave = new List<int>();

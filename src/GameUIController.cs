@@ -233,8 +233,8 @@ public class GameUIController : MonoBehaviour
     public void ActivateAcceptSurrenderButton()
     {
         menuManager.OpenOpponentSurrender();
-        // A new listener is added on every call, so repeated offers leave several AcceptSurrender
-        // handlers on the same button.
+        // One AcceptSurrender handler, however many offers come.
+        acceptButton.onClick.RemoveListener(AcceptSurrender);
         acceptButton.onClick.AddListener(AcceptSurrender);
     }
     public void ActivateAcceptDoubleButton()
@@ -301,6 +301,7 @@ public class GameUIController : MonoBehaviour
         diceRoller.doubleDice = false;
         diceRoller.DeactivateAllMarkers();
         moveManager.singleMoveMarkerToRemove = 0;
+        moveManager.multiCollectToRewind = moveManager.multiCollectCount = 0;
         doubleButtonGmo.SetActive(false);
     }
     private void RollButton()
@@ -366,10 +367,9 @@ public class GameUIController : MonoBehaviour
         DB.EditCurrentBetMultiplier(incmultiplier);
         OppoDoubleIndicator.SetActive(true);
         myDoubleIndicator.SetActive(false);
-        // Both labels read the multiplier held locally, which may still be the old value until the
-        // database change comes back.
-        OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = userManager.CurrentBetMultiplier.GetBetMultiply().ToString();
-        myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = userManager.CurrentBetMultiplier.GetBetMultiply().ToString();
+        // Both labels show the new multiplier.
+        OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = incmultiplier.GetBetMultiply().ToString();
+        myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = incmultiplier.GetBetMultiply().ToString();
     }
 
     public void RejectSurrenderButton()

@@ -46,13 +46,13 @@ public class GameplayText : MonoBehaviour
                 int SexRandoms = UnityEngine.Random.Range(0,2);
                 if (SexRandoms == 0)
                 {
-                    BotName = UserManager.MaleNames[UnityEngine.Random.Range(0,UserManager.MaleNames.Count-1)];
-                    BotAvatar = UserManager.AvatarMale[UnityEngine.Random.Range(0,UserManager.AvatarMale.Count-1)];
+                    BotName = UserManager.MaleNames[UnityEngine.Random.Range(0,UserManager.MaleNames.Count)];
+                    BotAvatar = UserManager.AvatarMale[UnityEngine.Random.Range(0,UserManager.AvatarMale.Count)];
                 }
                 else
                 {
-                    BotName = UserManager.FemaleNames[UnityEngine.Random.Range(0,UserManager.FemaleNames.Count-1)];
-                    BotAvatar = UserManager.AvatarFemale[UnityEngine.Random.Range(0,UserManager.AvatarFemale.Count-1)];
+                    BotName = UserManager.FemaleNames[UnityEngine.Random.Range(0,UserManager.FemaleNames.Count)];
+                    BotAvatar = UserManager.AvatarFemale[UnityEngine.Random.Range(0,UserManager.AvatarFemale.Count)];
                 }
 
                 if (UserManager.Level > 1)

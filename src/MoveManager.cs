@@ -100,10 +100,10 @@ public class MoveManager : MonoBehaviour
             Transform checkerToMove = tempChecker.checkerObject.transform;
             Vector2 startPos = checkerToMove.position;
 
-            // For a put, the checker is not on any point stack, so there is nothing to pop.
+            // For a put, the checker leaves the bar's stack; its owner is already the target.
             if (isPut)
             {
-
+                gameController.hitPointControllers.Find(x => x.pointId == PointId.hitBot).checkerStack.Pop();
             }
             else
             {
@@ -398,19 +398,19 @@ public class MoveManager : MonoBehaviour
         {
             if(pController.checkerStack.Peek().owner != gameController.Player)
             {
-                p = new Played((int)pController.pointId + 1, gameController.activeChecker, null, pController, pController.checkerStack.Peek(), true);
+                p = new Played((int)pController.pointId + 1, tempHitChecker, null, pController, pController.checkerStack.Peek(), true);
                 gameController.playedStack.Push(p);
                 HitChecker(pController);
             }
             else
             {
-                p = new Played((int)pController.pointId + 1, gameController.activeChecker, null, pController, null, true);
+                p = new Played((int)pController.pointId + 1, tempHitChecker, null, pController, null, true);
                 gameController.playedStack.Push(p);
             }
         }
         else
         {
-            p = new Played((int)pController.pointId + 1, gameController.activeChecker, null, pController, null, true);
+            p = new Played((int)pController.pointId + 1, tempHitChecker, null, pController, null, true);
             gameController.playedStack.Push(p);
         }
 
@@ -437,6 +437,7 @@ public class MoveManager : MonoBehaviour
             targetHitPoint = gameController.hitPointControllers.Find(x => x.pointId == PointId.hitBot);
         }
 
+        targetHitPoint.checkerStack.Pop();
         pController.checkerStack.Push(tempHitChecker);
         pController.DeactivateMarker();
         tempHitChecker.checkerController.owner = pController;
@@ -600,6 +601,8 @@ public class MoveManager : MonoBehaviour
         Played lastPlayedPeek = new Played(0);
 
         lastPlayedPeek = gameController.playedStack.Pop();
+        // The marker flags follow the move being undone, not the last bear-off made.
+        isIgnoreNormalRewind = isMultiMove = lastPlayedPeek.multiDiceList != null;
         gameController.ChangeActiveChecker(lastPlayedPeek.checkerPlayed);
 
         // Undoing a put sends the checker back to the bar through HitChecker. This also pops it
@@ -736,6 +739,7 @@ public class MoveManager : MonoBehaviour
             // A hit checker goes back on the target point, and the hit XP is taken back.
             lastPlayedPeek.checkerHit.checkerObject.transform.position = lastPlayedPeek.ownerNew.transform.position;
             gameController.hitCheckers.Remove(lastPlayedPeek.checkerHit);
+            gameController.hitPointControllers.Find(x => x.pointId == PointId.hitBot).checkerStack.Pop();
             lastPlayedPeek.ownerNew.checkerStack.Push(lastPlayedPeek.checkerHit);
             Economy.RewindHitPointXp();
         }
@@ -885,6 +889,8 @@ public class MoveManager : MonoBehaviour
         // The first hit checker not owned by the player is the one that re-enters.
         Checker checker = gameController.hitCheckers.First(x => x.owner != gameController.Player);
         gameController.hitCheckers.Remove(checker);
+        gameController.hitPointControllers.Find(x => x.pointId == PointId.hitBot).checkerStack.Pop();
+        checker.checkerController.owner = target;
 
         if (target.checkerStack.Count == 1)
         {

@@ -221,12 +221,16 @@ public class TimeManager : MonoBehaviour
 
             if(TurnManager.Turn == gameController.Player)
             {                
-                if (seconds - (float)deltaTime.TotalSeconds > 0)
+                if (SecondsLeft - (float)deltaTime.TotalSeconds > 0)
                 {
                     // Whole seconds, so that the countdown meets 0.
-                    seconds = Mathf.Ceil(seconds - (float)deltaTime.TotalSeconds);
-                    SetTime(seconds);
-                    gameController.gameUIController.UpdateTime((int)seconds);
+                    SetTime(Mathf.Ceil(SecondsLeft - (float)deltaTime.TotalSeconds));
+                    gameController.gameUIController.UpdateTime((int)SecondsLeft);
+                }
+                else if (user.IsBotOn)
+                {
+                    user.ResultPlayer1 = "gl";
+                    SceneManager.LoadScene("Result");
                 }
                 else
                 {

@@ -9,8 +9,8 @@ public class Training : MonoBehaviour
 
     void Update()
     {
-        // GetKey is true on every frame the key is held, not only on press.
-        if (Input.GetKey("e"))
+        // Once a press.
+        if (Input.GetKeyDown("e"))
         {
             SceneManager.LoadScene("Training");
         }

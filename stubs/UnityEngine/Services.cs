@@ -43,6 +43,7 @@ namespace UnityEngine
         static string K(KeyCode k) { return k == KeyCode.Mouse0 ? "mouse0" : k.ToString().ToLower(); }
         public static bool GetKey(string k) { return held.Contains(k); }
         public static bool GetKey(KeyCode k) { return held.Contains(K(k)); }
+        public static bool GetKeyDown(string k) { return down.Contains(k); }
         public static bool GetKeyUp(string k) { return up.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(K(k)); }
         public static bool GetMouseButton(int b) { return held.Contains("mouse" + b); }

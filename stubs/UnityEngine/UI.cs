@@ -20,6 +20,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction a) { calls.Add(a); }
+        public void RemoveListener(UnityAction a) { calls.Remove(a); }
         public void Invoke() { foreach (var c in calls.ToList()) c(); }
         internal override void CopyFrom(UnityEventBase other, Func<Delegate, Delegate> remap)
         {

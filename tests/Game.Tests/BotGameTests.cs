@@ -97,6 +97,59 @@ public class BotGameTests
         Play.Do("tap P3", "wait 1");
         Assert.Equal(0, game.hitCheckers.Count(c => c.owner == game.Player));
         Assert.True(Mine(game, 3));
+        // Undo sends that very checker back to the bar and gives the die back.
+        Play.Do("click UndoButton", "wait 1");
+        Assert.Equal(1, game.hitCheckers.Count(c => c.owner == game.Player));
+        Assert.Equal(4, game.playableDices.Count);
+        Assert.All(game.pointList, p => Assert.All(p.checkerStack, c => Assert.Same(p, c.checkerController.owner)));
+        Play.Do("tap P3", "wait 1");
+        Assert.True(Mine(game, 3));
+    }
+
+    [Fact]
+    public void BotWithACheckerOnTheBarHasNotWon()
+    {
+        // The bot's only checker is hit and the player's home is closed: the bot cannot enter, and plays on.
+        var game = Start(new[] { 0, 1, 12, 2, 18, 2, 19, 2, 20, 2, 21, 2, 22, 2, 23, 2 }, new[] { 3, 1 }, true, (3, 1));
+        Play.Do("tap P0", "tap P3", "wait 1", "tap P12", "tap P13", "wait 1", "click DoneButton");
+        Load(1, 2);
+        Play.Do("wait 6");
+        Assert.Equal("Gameplay", Host.ActiveScene);
+        Assert.Equal(PlayerID.PlayerA, TurnManager.Turn);
+        Assert.Equal(1, game.hitCheckers.Count(c => c.owner != game.Player));
+    }
+
+    [Fact]
+    public void BotBearsOffWhenItsBlotCanOnlyBeReached()
+    {
+        // The player holds the bot's last point: with 5-2 the bot's 5 is blocked, its blot on 2 can't move,
+        // and it bears off from 1 with the 2.
+        var game = Start(new[] { 0, 2, 21, 13 }, new[] { 5, 12, 2, 1, 1, 2 }, true, (1, 1));
+        for (int i = 0; i < 4; i++) Play.Do("tap P21", "tap P22", "wait 1");
+        Play.Do("click DoneButton");
+        Load(5, 2);
+        Play.Do("wait 8");
+        Assert.Equal(PlayerID.PlayerA, TurnManager.Turn);
+        Assert.Equal(1, game.botCollectBar.checkerStack.Count);
+        Assert.Equal(1, Count(game, 1));
+    }
+
+    [Fact]
+    public void UndoOnDoublesShowsTheDiceLeft()
+    {
+        // 2-2: the 20 bears off with two dice, the 22 with one; undoing the single one gives one die back.
+        var game = Start(new[] { 20, 1, 22, 1, 18, 13 }, new[] { 5, 15 }, true, (2, 2));
+        var markers = Object.FindObjectOfType<DiceRoller>().playableMarkers;
+        string Lit() { return string.Concat(markers.Select(m => m.activeSelf ? "1" : "0")); }
+        Play.Do("tap P20", "tap CollectBar", "wait 1", "tap P22", "tap CollectBar", "wait 1", "click UndoButton", "wait 1");
+        Assert.Equal(2, game.playableDices.Count);
+        Assert.Equal("0011", Lit());
+        // A move after the two-dice bear-off, undone, then both dice played: no marker stays lit.
+        Play.Do("tap P18", "tap P20", "wait 1", "click UndoButton", "wait 1");
+        Assert.Equal("0011", Lit());
+        Play.Do("tap P18", "tap P20", "wait 1", "tap P18", "tap P20", "wait 1");
+        Assert.Empty(game.playableDices);
+        Assert.Equal("0000", Lit());
     }
 
     [Fact]
@@ -213,6 +266,26 @@ public class BotGameTests
         Assert.Equal("Result", Host.ActiveScene);
         Assert.Equal("gl", User.Instance.ResultPlayer1);
         Assert.NotNull(GameObject.Find("GLoser(Clone)"));
+    }
+
+    [Fact]
+    public void ResumeKeepsTheMinuteAndAPauseTooLongLoses()
+    {
+        Random.InitState(11);
+        Play.Fresh();
+        Play.Do("wait 5", "click AcceptermsofService", "click TrainingTile", "wait 5.5");
+        var clock = Object.FindObjectOfType<TimeManager>();
+        Assert.Equal(60, clock.SecondsLeft);
+        Play.Do("pause");
+        User.Instance.pauseTime = User.Instance.pauseTime.AddSeconds(-2);
+        Play.Do("resume", "wait 0.1");
+        Assert.Equal(58, clock.SecondsLeft);
+        Assert.Equal("58", GameObject.Find("MyCountdownTimer").GetComponent<Text>().text);
+        Play.Do("pause");
+        User.Instance.pauseTime = User.Instance.pauseTime.AddSeconds(-70);
+        Play.Do("resume", "wait 1");
+        Assert.Equal("Result", Host.ActiveScene);
+        Assert.Equal("gl", User.Instance.ResultPlayer1);
     }
 
     [Fact]
