@@ -127,7 +127,7 @@ public static class SceneBuilders
         // Support: the request form and the inbox in one window, the answer in another.
         Wire(menu.SendSupportMessage.AddComponent<Support>(), "DB", "UserManager");
         var inbox = menu.SendSupportMessage.AddComponent<SupportInbox>();
-        Obj("Inbox", menu.SendSupportMessage, "SupportInbox");
+        Obj("Inbox", menu.SendSupportMessage, "SupportInbox").transform.position = new Vector3(0, -600);
         GameObject inboxItem = Host.Asset(Obj("InboxItem", (Transform)null, null, typeof(Image), typeof(SupportDetails)));
         Wire(inboxItem.GetComponent<SupportDetails>(), "DB", "UserManager", "SupportIsReadImage");
         inboxItem.GetComponent<SupportDetails>().SupportIsReadImage = Button("SupportIsReadImage", inboxItem).GetComponent<Image>();

@@ -34,11 +34,12 @@ public class LuckyScratchManager : MonoBehaviour
         dBManagement = DBManagementForMain.Instance;
         scratchedDays = userManager.LuckyScratchDay;
         UpdateDay();
-        if (userManager.LuckyScratchDay == scratchedDays)
+        // After the fourth day no card is left to open until the reward is taken.
+        if (userManager.LuckyScratchDay == scratchedDays && scratchedDays < 4)
         {
             PointerObj = Instantiate(MousePointerPrefab, Days[scratchedDays].transform);
         }
-        Days[scratchedDays].GetComponent<Image>().sprite = OpenImageValue;
+        if (scratchedDays < 4) Days[scratchedDays].GetComponent<Image>().sprite = OpenImageValue;
 
         if (userManager.LuckyScratchDay == 3)
         {

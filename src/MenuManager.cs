@@ -459,7 +459,7 @@ public class MenuManager : MonoBehaviour
             DisabledBackground.GetComponent<Button>().enabled = true;
             soundManager.PlaySoundEffect(soundManager.disappears);
         }
-        else 
+        else if (CurrentWindow != null)
         {  
             CancelFindingRoom(); 
         }

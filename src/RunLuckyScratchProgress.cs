@@ -96,8 +96,7 @@ public class RunLuckyScratchProgress : MonoBehaviour
                 // the database and User fields.
                 luckyScratchManager.ScratchedNumbers[mydayNumber] = scratchedImage + 1; 
 
-                // The database day is one-based, while User.LuckyScratchDay below gets the
-                // zero-based mydayNumber.
+                // The day saved here and in User.LuckyScratchDay below is the count of days scratched.
                 Singleton<DBManagementForMain>.Instance.EditLuckyScratchDay((mydayNumber+1));
 
                 if(mydayNumber==0)
@@ -119,8 +118,7 @@ public class RunLuckyScratchProgress : MonoBehaviour
                     Singleton<User>.Instance.LuckyScratchDigit3 = scratchedImage;
                 if(mydayNumber==3)
                     Singleton<User>.Instance.LuckyScratchDigit4 = scratchedImage;
-                // This stores the zero-based index, so day 1 is saved as 0.
-                Singleton<User>.Instance.LuckyScratchDay = mydayNumber;
+                Singleton<User>.Instance.LuckyScratchDay = mydayNumber + 1;
 
 
                 // The come-back notice is skipped once all four days are scratched or all days are

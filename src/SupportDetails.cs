@@ -44,12 +44,12 @@ public class SupportDetails : MonoBehaviour
     {
         if (SupportIsRead == false)
         {
-            SupportIsReadImage.sprite = Read;
+            SupportIsReadImage.sprite = Unread;
 
         }
         else
         {
-            SupportIsReadImage.sprite = Unread;
+            SupportIsReadImage.sprite = Read;
         }
     }
 }

@@ -63,8 +63,8 @@ public class SupportInbox : MonoBehaviour
                 aimage.GetComponent<SupportDetails>().SupportDetail = item.Response;
                 aimage.GetComponent<SupportDetails>().SupportIsRead = item.IsRead;
                 aimage.GetComponent<SupportDetails>().SupportID = item.SupportID;
-                SupportInboxObject.GetComponent<RectTransform>().sizeDelta = new Vector2(SupportInboxObject.GetComponent<RectTransform>().transform.position.x,
-                SupportInboxObject.GetComponent<RectTransform>().transform.position.y + 240 * counter);
+                SupportInboxObject.GetComponent<RectTransform>().sizeDelta = new Vector2(SupportInboxObject.GetComponent<RectTransform>().sizeDelta.x,
+                SupportInboxObject.GetComponent<RectTransform>().sizeDelta.y + 240);
                 counter += 1;
                 
             }

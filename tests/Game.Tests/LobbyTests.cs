@@ -108,6 +108,9 @@ public class LobbyTests
         var items = Object.FindObjectsOfType<SupportDetails>();
         Assert.Equal(new[] { "Hello", "Where are my coins?" }, items.Select(i => i.SupportTitle).OrderBy(t => t));
         Assert.Contains("SupportTitleText: Where are my coins?...", Play.Show());
+        Assert.All(items, i => Assert.Equal("Unread", i.SupportIsReadImage.sprite.name));
+        // The inbox grows from its own height by 240 an answer.
+        Assert.Equal(100 + 2 * 240, GameObject.FindWithTag("SupportInbox").GetComponent<RectTransform>().sizeDelta.y);
         // Both opened in one run: each is marked read.
         for (int i = 0; i < items.Length; i++)
         {

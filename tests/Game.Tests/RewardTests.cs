@@ -83,6 +83,12 @@ public class RewardTests
         Play.Do("wait 5", "click ScratchImage");
         Scratch(4);
         int fourth = (int)Play.Db($"Users/{uid}/LuckyScratch/Digits/3");
+        // The card of four scratched days opens again the next day, before the reward is taken.
+        int errors = Debug.Exceptions.Count;
+        Play.Set($"Users/{uid}/LuckyScratch/LastScratchDate", DateTime.Now.AddDays(-1).ToString());
+        Play.Restart();
+        Play.Do("wait 5", "click ScratchImage", "wait 1");
+        Assert.Equal(errors, Debug.Exceptions.Count);
         Play.Do("click GetReward", "wait 2");
         Assert.Equal(2000 + fourth * 1000 + 3 * 100 + 2 * 10 + digit, Coins);
         Assert.Equal(0, (int)Play.Db($"Users/{uid}/LuckyScratch/Day"));

@@ -76,6 +76,10 @@ public class StartTests
         Assert.NotNull(GameObject.Find("Languages/de/Tick"));
         Assert.Null(GameObject.Find("Languages/en/Tick"));
         Assert.Equal("LanguageImage2", GameObject.Find("Flag").GetComponent<Image>().sprite.name);
+        // The in-game question before doubling is German too.
+        Play.Do("click CloseCurrentWindow", "click AcceptermsofService", "click TrainingTile", "wait 9");
+        Assert.Equal(LanguageDictionary.DE["Double?"], Object.FindObjectOfType<GameplayLanguageManager>().wantToDouble.text);
+        Assert.NotEmpty(LanguageDictionary.DE["Double?"]);
     }
 
     [Fact]
