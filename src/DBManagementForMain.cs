@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -126,7 +127,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                 Debug.LogError(System.String.Format(
                   "Could not resolve all Firebase dependencies: {0}", dependencyStatus));
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     public void OnTokenReceived(object sender, TokenReceivedEventArgs token)
@@ -265,7 +266,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
             Debug.Log("Signup işlemi tamamlandı");
             LoginWithSignup(Email, Password);
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     /***DoSignup After GuestProcess */
@@ -457,7 +458,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                 {
                     SceneManager.LoadScene("LandScapeLobby");
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         else
@@ -614,7 +615,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             {
                 SceneManager.LoadScene("LandScapeLobby");
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     /***If transfer user information register. */
@@ -726,7 +727,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                 {
                     SceneManager.LoadScene("LandScapeLobby");
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         else
@@ -793,7 +794,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
                 menuManager.OpenPasswordChanged();
 
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -814,7 +815,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
             Debug.Log("Password reset email sent successfully.");
             menuManager.OpenEmailSent();
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     /***Facebook Auth and  Login With Firebase */
@@ -877,7 +878,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                     SceneManager.LoadScene("LandScapeLobby");
                 }
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     public void GetCoins(string uid)
@@ -958,7 +959,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             {
                 SceneManager.LoadScene("LandScapeLobby");
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
 
     }
     public IEnumerator GetFBPhoto()
@@ -1032,7 +1033,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             {
                 SceneManager.LoadScene("LandScapeLobby");
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     //Delete User
@@ -1059,7 +1060,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                     }
 
                     Debug.Log("User deleted successfully.");
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
         else
@@ -1212,7 +1213,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                             CreateRoom();
                         }
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -1386,7 +1387,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                 }
 
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     public void CheckAllUnavailableRooms()
@@ -1415,7 +1416,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                 }
 
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
     /***Listening Methods */
 
@@ -1550,7 +1551,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                     UserManager.LuckyScratchDigit4 = int.Parse(_LuckyScratchD4);
                 }
 
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
     }
@@ -1653,7 +1654,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
                 }
 
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -1691,7 +1692,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
 
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -1722,7 +1723,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                     UserManager.IsActiveGameDone = "true";
                     UserManager.IsActiveGameReady = "false";
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -1752,7 +1753,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
                     FinishGame();
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -1812,7 +1813,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
                     StartCoroutine(GetOtherUserFBPhoto());
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 

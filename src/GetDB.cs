@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Collections;
 using System.Collections.Generic;
 using System;
@@ -242,7 +243,7 @@ public class GetDB : Singleton<GetDB>
                     FindObjectOfType<SupportInbox>().AddSupport(SupportID, Request, Response, bool.Parse(IsRead));
                 }
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -423,7 +424,7 @@ public class GetDB : Singleton<GetDB>
                 }
 
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop: the frame loop, messages (Awake, OnEnable, Start,
 // Update, OnDisable, OnDestroy, application pause and quit), coroutines, end-of-frame destruction,
 // cloning for Instantiate, scene loading through builders that the host registers, and a
-// single-threaded TaskScheduler so that ContinueWith callbacks run on the frame loop.
+// single-threaded TaskScheduler so that ContinueWith callbacks run on the frame loop; the loop's
+// SynchronizationContext, as Unity's main thread has one, posts onto that scheduler.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -235,9 +236,24 @@ namespace UnityEngine
         {
             var t = new Task(a);
             scheduler.hostTask = t;
-            t.Start(scheduler);
-            scheduler.Drain();
+            var caller = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try { t.Start(scheduler); scheduler.Drain(); }
+            finally { SynchronizationContext.SetSynchronizationContext(caller); }
             if (t.IsFaulted) throw t.Exception.InnerException;
+        }
+
+        static readonly LoopContext context = new LoopContext();
+        sealed class LoopContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    d(state);
+                    if (state is Task t && t.IsFaulted) Debug.LogException(t.Exception.InnerException);
+                }, CancellationToken.None, TaskCreationOptions.None, scheduler);
+            }
         }
 
         static void FrameBody()
