@@ -61,13 +61,13 @@ public class AddDB : Singleton<AddDB>
                 else if (task.IsCompleted)
                 {
 
-                    var Day = DateTime.Now.Day.ToString();
-                    var Month = DateTime.Now.Month.ToString();
+                    var Day = DateTime.Now.Day.ToString("00");
+                    var Month = DateTime.Now.Month.ToString("00");
                     var Year = DateTime.Now.Year.ToString();
-                    var Hour = DateTime.Now.Hour.ToString();
-                    var Minute = DateTime.Now.Minute.ToString();
-                    var Second = DateTime.Now.Second.ToString();
-                    var NewSupportID = Day + Month + Year + Hour + Minute + Second;
+                    var Hour = DateTime.Now.Hour.ToString("00");
+                    var Minute = DateTime.Now.Minute.ToString("00");
+                    var Second = DateTime.Now.Second.ToString("00");
+                    var NewSupportID = Day + Month + Year + Hour + Minute + Second + DateTime.Now.Millisecond.ToString("000");
                     Dictionary<string, object> userData = new Dictionary<string, object>();
                     userData["Request"] = SDetail;
                     userData["Response"] = string.Empty;

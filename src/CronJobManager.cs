@@ -158,7 +158,7 @@ public class CronJobManager : MonoBehaviour {
         try
         {
             HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create(TimeServer);
-            HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
+            using HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
             DateTime serverTime = DateTime.ParseExact(myHttpWebResponse.Headers["date"], "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat, DateTimeStyles.AssumeUniversal);
 
             return serverTime.ToString();
@@ -275,7 +275,7 @@ public class CronJobManager : MonoBehaviour {
         {
             Debug.Log("normal spin");
         }
-        else if (userManager.LastSpinDay + 1 == DateTime.Parse(now).Day)
+        else if (userManager.LastSpinDay == DateTime.Parse(now).AddDays(-1).Day)
         {
             Debug.LogWarning("increase streak");
             Debug.Log("streak sayısı" + userManager.SpinStreak);

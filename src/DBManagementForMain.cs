@@ -500,7 +500,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             _Email["FBID"] = string.Empty;
             _Email["FBUserID"] = string.Empty;
             _Email["UserType"] = "anonymous";
-            _Email["UserIDAnonymous"] = "UserID";
+            _Email["UserIDAnonymous"] = userid;
             _Email["UserIDFacebook"] = string.Empty;
             _Email["UserIDRegistered"] = string.Empty;
             _Email["CreatedTime"] = Extentions.SetNowTimestamp();
@@ -1193,11 +1193,9 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
                                 Debug.Log("Room ID" + RoomID);
                                 Debug.Log("p1" + snapshot.Child(RoomID).Child("GamePlay").Child("p1").Value);
                                 string p1 = snapshot.Child(RoomID).Child("GamePlay").Child("p1").Value.ToString();
-                                if (p1 == UserID)
-                                {
-                                    UserSelfStatus = true;
-                                }
-                                break;
+                                // The player's own open room is passed over for another.
+                                UserSelfStatus = p1 == UserID;
+                                if (!UserSelfStatus) break;
                             }
                         }
 
@@ -2010,7 +2008,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
 
     public void EditLevelLoop(float LevelLoop)
     {
-        _editDB.EditLevel(LevelLoop);
+        _editDB.EditLevelLoop(LevelLoop);
     }
 
     public void EditLastSpinDate(string LastSpinDate)

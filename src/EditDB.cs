@@ -1443,13 +1443,13 @@ public class EditDB : Singleton<EditDB>
                 else if (task.IsCompleted)
                 {
                     #region Get Date
-                    string Day = DateTime.Now.Day.ToString();
-                    string Month = DateTime.Now.Month.ToString();
+                    string Day = DateTime.Now.Day.ToString("00");
+                    string Month = DateTime.Now.Month.ToString("00");
                     string Year = DateTime.Now.Year.ToString();
-                    string Hour = DateTime.Now.Hour.ToString();
-                    string Minute = DateTime.Now.Minute.ToString();
-                    string Second = DateTime.Now.Second.ToString();
-                    string LastUpdatedTime = Day + Month + Year + Hour + Minute + Second;
+                    string Hour = DateTime.Now.Hour.ToString("00");
+                    string Minute = DateTime.Now.Minute.ToString("00");
+                    string Second = DateTime.Now.Second.ToString("00");
+                    string LastUpdatedTime = Year + Month + Day + Hour + Minute + Second;
                     #endregion
                     Dictionary<string, object> result = new Dictionary<string, object>();
                     result["LastUpdatedTime"] = LastUpdatedTime;

@@ -66,6 +66,12 @@ public class FacebookSingle : Singleton<FacebookSingle> {
 
     private void DisplayEmail(IResult result)
     {
+	    // A failed profile request, or one without an e-mail, gives nothing to sign up with.
+	    if (result.Error != null || result.ResultDictionary == null || !result.ResultDictionary.ContainsKey("email"))
+	    {
+		    Debug.Log(result.Error);
+		    return;
+	    }
 	    Debug.Log("Email: " + result.ResultDictionary["email"]);
 	    Debug.Log("Name: " + result.ResultDictionary["name"]);
 	    Email = result.ResultDictionary["email"].ToString();
@@ -93,11 +99,11 @@ public class FacebookSingle : Singleton<FacebookSingle> {
     }
 
     /// <summary>
-    /// Linking runs 1.5 s after the sign-up call was made, not after it completes.
+    /// Linking runs once the sign-up has made the account (its e-mail is the user's).
     /// </summary>
     IEnumerator FacebookSDK(String _Email,String _Name)
     {
-	    yield return new WaitForSeconds(1.5f);
+	    yield return new WaitUntil(() => UserManager.Email == _Email);
 	    var token = Facebook.Unity.AccessToken.CurrentAccessToken;
 	    DB.LinkFacebookAccount(token.TokenString,token.UserId,_Email,_Name);
 	    

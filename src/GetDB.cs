@@ -112,8 +112,8 @@ public class GetDB : Singleton<GetDB>
                 UserManager.Music = bool.Parse(Music);
                 UserManager.AutoRoll = bool.Parse(AutoRoll);
                 UserManager.Chat = bool.Parse(Chat);
-                UserManager.PreWinValue = int.Parse(PreWinValue);
-                UserManager.CurrentLevelBet = int.Parse(CurrentLevelBet);
+                UserManager.PreWinValue = float.Parse(PreWinValue);
+                UserManager.CurrentLevelBet = float.Parse(CurrentLevelBet);
                 UserManager.UserType = UserType;
                 UserManager.LastLuckyScratchDate = LastLuckyScratchDate;
                 UserManager.NextLuckyScratchDate = NextLuckyScratchDate;

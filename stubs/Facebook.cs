@@ -69,7 +69,7 @@ namespace Facebook.Unity
             {
                 r.ResultDictionary["id"] = Account[0];
                 r.ResultDictionary["name"] = Account[1];
-                r.ResultDictionary["email"] = Account[2];
+                if (Account.Length > 2) r.ResultDictionary["email"] = Account[2];
             }
             else r.Error = "unknown query " + query;
             callback?.Invoke(r);

@@ -31,6 +31,18 @@ public class AppTests
         Assert.Contains("FacebookLoginText: " + LanguageDictionary.EN["fbconnect"], Play.Show());
         Play.Do("click OpenFBAlreadyConnected", "click FacebookLogout");
         Assert.False(FB.IsLoggedIn);
+
+        // An account that shares no e-mail signs nothing up, and nothing throws.
+        Environment.SetEnvironmentVariable("GAME_FB_ACCOUNT", "1002|No Mail");
+        try
+        {
+            Play.Fresh();
+            int errors = Debug.Exceptions.Count;
+            Play.Do("wait 5", "click AcceptermsofService", "click OpenSignUp", "click FBSingleButton", "wait 5");
+            Assert.Equal(errors, Debug.Exceptions.Count);
+            Assert.Equal("anonymous", (string)Play.Db($"Users/{Play.Uid}/UserType"));
+        }
+        finally { Environment.SetEnvironmentVariable("GAME_FB_ACCOUNT", null); }
     }
 
     [Fact]

@@ -39,7 +39,7 @@ public class RewardTests
         string uid = Play.Uid;
         int streak = (int)Play.Db($"Users/{uid}/Spin/SpinStreak");
         Play.Set($"Users/{uid}/Spin/LastSpinDate", DateTime.Now.AddHours(-5).ToString());
-        Play.Set($"Users/{uid}/Spin/LastSpinDay", DateTime.Now.Day - 1);
+        Play.Set($"Users/{uid}/Spin/LastSpinDay", DateTime.Now.AddDays(-1).Day);
         Play.Restart();
         Play.Do("wait 7");
         Assert.True(User.Instance.SpinUnlocked);

@@ -101,8 +101,13 @@ public class StartTests
             "type Canvas/SignUpMenu/UserNameInput Ada",
             "type Canvas/SignUpMenu/PasswordInput secret1",
             "click Canvas/SignUpMenu/SignupButton", "wait 3");
+        // A bet stored with a fraction is read as the number it is.
+        Play.Set($"Users/{Play.Uid}/Progression/CurrentLevelBet", 240.5);
+        int errors = Debug.Exceptions.Count;
         Play.Restart();
         Play.Do("wait 5");
+        Assert.Equal(errors, Debug.Exceptions.Count);
+        Assert.Equal(240.5f, User.Instance.CurrentLevelBet);
         string show = Play.Show();
         Assert.Contains("UserName: Ada", show);
         Assert.Contains("Coins: 2000", show);
