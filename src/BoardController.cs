@@ -44,8 +44,7 @@ public class BoardController : MonoBehaviour
        
         // Every PointsController in the scene is collected, so point ids are expected to be unique
         // for the Find calls below.
-        var x = FindObjectsOfType<PointsController>();
-        pointsList = x.ToList();
+        pointsList = FindObjectsOfType<PointsController>().ToList();
         gameBoard = user.activeBoard;
 
 	}
@@ -89,11 +88,8 @@ public class BoardController : MonoBehaviour
                     // Points 0-11 stack downward and points 12-23 stack upward, each checker
                     // offset 0.82 units from the previous one, so the third checker (i = 2) sits
                     // 1.64 units from the point's pivot.
-                    tempCheckerPos = new Vector2(point.gameObject.transform.position.x, point.gameObject.transform.position.y + ((int)point.pointId < 12 ? i * -0.82f : i * 0.82f));
-                    // PlayerID is compared with the literal 0, so the light prefab goes to
-                    // whichever player has enum value 0, while the sprite below is chosen by
-                    // PlayerA.
-                    var checkerGo = Instantiate(currentPlayer == 0 ? checkerLightPrefab : checkerDarkPrefab, tempCheckerPos, Quaternion.identity, checkersRoot) as GameObject;
+                    tempCheckerPos = new Vector2(point.gameObject.transform.position.x, point.gameObject.transform.position.y + ((int)point.pointId < 12 ? i * -Constants.checkerHeight : i * Constants.checkerHeight));
+                    var checkerGo = Instantiate(currentPlayer == PlayerID.PlayerA ? checkerLightPrefab : checkerDarkPrefab, tempCheckerPos, Quaternion.identity, checkersRoot);
                     var checkerController = checkerGo.GetComponent<CheckerController>();
                     var spriteR = checkerGo.GetComponentInChildren<SpriteRenderer>();
                     spriteR.sprite = currentPlayer == PlayerID.PlayerA ? gameBoard.lightChecker : gameBoard.darkChecker;
@@ -103,16 +99,12 @@ public class BoardController : MonoBehaviour
                     checkerController.playerOwner = currentPlayer;
                     point.checkerStack.Push(new Checker(checkerGo, currentPlayer));
                 }
-                // The constructor arguments are placeholders; the initializer below overwrites
-                // owner, count and point id.
-                PointForBot point1 = new PointForBot(PlayerID.PlayerB, PointId.P99, 0, false)
+                pointListForBot.Add(new PointForBot
                 {
                     owner = currentPlayer,
                     checkerStackCount = item.startCount,
                     pointId = item.pointId
-                };
-
-                pointListForBot.Add(point1);
+                });
             }
         }
         // The opponent's checkers get the reversed player id and the opposite prefab and sprite
@@ -124,8 +116,8 @@ public class BoardController : MonoBehaviour
                 for (int i = 0; i < item.startCount; i++)
                 {
                     var point = pointsList.Find(x => x.pointId == item.pointId);
-                    tempCheckerPos = new Vector2(point.gameObject.transform.position.x, point.gameObject.transform.position.y + ((int)point.pointId < 12 ? i * -0.82f : i * 0.82f));
-                    var checkerGo = Instantiate(currentPlayer == 0 ? checkerDarkPrefab : checkerLightPrefab, tempCheckerPos, Quaternion.identity, checkersRoot) as GameObject;
+                    tempCheckerPos = new Vector2(point.gameObject.transform.position.x, point.gameObject.transform.position.y + ((int)point.pointId < 12 ? i * -Constants.checkerHeight : i * Constants.checkerHeight));
+                    var checkerGo = Instantiate(currentPlayer == PlayerID.PlayerA ? checkerDarkPrefab : checkerLightPrefab, tempCheckerPos, Quaternion.identity, checkersRoot);
                     var spriteR = checkerGo.GetComponentInChildren<SpriteRenderer>();
                     spriteR.sprite = currentPlayer == PlayerID.PlayerA ? gameBoard.darkChecker : gameBoard.lightChecker;
                     var checkerController = checkerGo.GetComponent<CheckerController>();
@@ -133,14 +125,12 @@ public class BoardController : MonoBehaviour
                     checkerController.playerOwner = currentPlayer.GetReverse();
                     point.checkerStack.Push(new Checker(checkerGo, currentPlayer.GetReverse()));
                 }
-                PointForBot point1 = new PointForBot(PlayerID.PlayerB, PointId.P99, 0, false)
+                pointListForBot.Add(new PointForBot
                 {
                     owner = currentPlayer.GetReverse(),
                     checkerStackCount = item.startCount,
                     pointId = item.pointId
-                };
-
-                pointListForBot.Add(point1);
+                });
             }
         }
         // Adds an empty entry for every point 0-23 not yet listed, so the bot model covers all 24
@@ -149,13 +139,7 @@ public class BoardController : MonoBehaviour
         {
             if (!pointListForBot.Any(a => (int)a.pointId == i))
             {
-                PointForBot point1 = new PointForBot(PlayerID.PlayerB, PointId.P99, 0, false)
-                {
-                    checkerStackCount = 0,
-                    pointId = (PointId)i
-                };
-
-                pointListForBot.Add(point1);
+                pointListForBot.Add(new PointForBot { pointId = (PointId)i });
             }
         }
 

@@ -6,7 +6,7 @@ using System.Collections;
 
 /// <summary>
 /// Drives one lobby tile: finds its Board asset by type, shows label and icon, then either the
-/// stake, free-game count and level lock, or the starter-pack offer for type value 0.
+/// stake, free-game count and level lock, or the starter-pack offer.
 /// </summary>
 public class BoardManager : MonoBehaviour
 {
@@ -25,11 +25,11 @@ public class BoardManager : MonoBehaviour
         boardsList = ReadAll();
         thisBoard = boardsList.Find(x => x.boardTypes == boardType);
         user = Singleton<User>.Instance;
-        if(thisBoard.boardTypes != BoardTypes.Fast && (int)thisBoard.boardTypes != 0)
+        if(thisBoard.boardTypes != BoardTypes.Fast && thisBoard.boardTypes != BoardTypes.StarterPack)
         {
             BoardType.text = Singleton<DynamicLanguage>.Instance.GetLanguageValue(thisBoard.boardTypes.ToString().ToUpper());
         }
-        else if((int)thisBoard.boardTypes == 0)
+        else if(thisBoard.boardTypes == BoardTypes.StarterPack)
         {
 
         }
@@ -39,12 +39,7 @@ public class BoardManager : MonoBehaviour
 
     List<Board> ReadAll()
     {
-        List<Board> list = new List<Board>();
-        Board[] resources = Resources.LoadAll(path, typeof(Board)).Cast<Board>().ToArray();
-        foreach (Board item in resources)
-        {
-            list.Add(item);
-        }
+        List<Board> list = Resources.LoadAll(path, typeof(Board)).Cast<Board>().ToList();
         // Sorting relies on Board providing its own comparison.
         list.Sort();
         return list;
@@ -58,13 +53,12 @@ public class BoardManager : MonoBehaviour
 
     public void AssambleTheLobby()
     {
-        // Fast and BackGammon tiles get no stake or lock check; type value 0 is the starter-pack
-        // tile.
-        if (thisBoard.boardTypes != BoardTypes.Fast && (int)thisBoard.boardTypes != 0 && thisBoard.boardTypes != BoardTypes.BackGammon)
+        // Fast and BackGammon tiles get no stake or lock check.
+        if (thisBoard.boardTypes != BoardTypes.Fast && thisBoard.boardTypes != BoardTypes.StarterPack && thisBoard.boardTypes != BoardTypes.BackGammon)
         {
             StartCoroutine(CheckActivity());
         }
-        else if ((int)thisBoard.boardTypes == 0)
+        else if (thisBoard.boardTypes == BoardTypes.StarterPack)
         {
             StartCoroutine(SellPackageControl());
         }
@@ -77,7 +71,7 @@ public class BoardManager : MonoBehaviour
         {
             BoardRange.text = (3 - user.Games).ToString() + "X " + Extentions.GetLangValue("3Free").ToUpper();
         }
-        else if ((int)thisBoard.boardTypes == 0)
+        else if (thisBoard.boardTypes == BoardTypes.StarterPack)
         {
         }
         else

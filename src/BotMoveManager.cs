@@ -95,7 +95,7 @@ public class BotMoveManager : MonoBehaviour
         // through to "available".
         foreach (var item in gameController.pointList)
         {
-            PointForBot pfb = new PointForBot(PlayerID.PlayerB, PointId.P99, 0, false);
+            PointForBot pfb = new PointForBot();
             pfb.pointId = item.pointId;
             pfb.checkerStackCount = item.checkerStack.Count;
             if (item.checkerStack.Count > 0)
@@ -112,7 +112,7 @@ public class BotMoveManager : MonoBehaviour
         }
         // Counts only the bot's checkers waiting in the hit area. Re-entry moves decrement this
         // copy, and the live list is not touched until replay.
-        hitCheckerListCount = gameController.hitCheckers.Where(x => !(x.owner == gameController.Player)).ToList().Count;
+        hitCheckerListCount = gameController.hitCheckers.Count(x => x.owner != gameController.Player);
         // Doubles give four playable dice and any other roll gives two, so this is the number of
         // planning passes.
         diceCountFor = gameController.playableDices.Count == 4 ? 4 : 2;
@@ -213,7 +213,7 @@ public class BotMoveManager : MonoBehaviour
             {
                 // Re-entry takes the first bot checker in the hit area and removes it from the
                 // live list. The UI counter is updated only here, not during planning.
-                var removedChecker = gameController.hitCheckers.First(x => !(x.owner == gameController.Player));
+                var removedChecker = gameController.hitCheckers.First(x => x.owner != gameController.Player);
                 gameController.hitCheckers.Remove(removedChecker);
                 removedChecker.checkerController.owner = item.ownerNew;
                 gameController.ChangeActiveChecker(removedChecker);
@@ -309,15 +309,15 @@ public class BotMoveManager : MonoBehaviour
         possibleMovesfromSmallerDiceList.Clear();
         possibleMovesfromTotalDiceList.Clear();
         possibleBeHitPoints.Clear();
-        foreach (var pointNeedtoCalcuated in gameController.pointListForBot.Where(a => a.checkerStackCount > 0 && a.owner != gameController.Player)) //saha dolu ve üzerindeki playerB'ye ait taslar
+        foreach (var point in gameController.pointListForBot.Where(a => a.checkerStackCount > 0 && a.owner != gameController.Player)) //saha dolu ve üzerindeki playerB'ye ait taslar
         {
             // Distance to bear off is pointId + 1. For example, three checkers on point 5 add 6 ×
             // 3 = 18.
-            pipCount += ((int)pointNeedtoCalcuated.pointId + 1) * pointNeedtoCalcuated.checkerStackCount;
+            pipCount += ((int)point.pointId + 1) * point.checkerStackCount;
             if (gameController.playableDices.Count != 0)
-                if (pointNeedtoCalcuated.checkerStackCount == 1)
-                    if (!possibleBeHitPoints.Contains(pointNeedtoCalcuated.pointId))
-                        possibleBeHitPoints.Add(pointNeedtoCalcuated.pointId);
+                if (point.checkerStackCount == 1)
+                    if (!possibleBeHitPoints.Contains(point.pointId))
+                        possibleBeHitPoints.Add(point.pointId);
             if (gameController.playableDices.Count != 0)
             {
 
@@ -327,77 +327,77 @@ public class BotMoveManager : MonoBehaviour
                 gameController.playableDices.Sort();
                 if (diceCount == 2) //Normal zar 
                 {
-                    if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[1]))
+                    if (IsPointAvailableForBot((int)point.pointId - gameController.playableDices[1]))
                     {
                         ExNext enb = new ExNext
                         {
-                            exPoint = gameController.pointList.Find(x => x.pointId == pointNeedtoCalcuated.pointId),
-                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)pointNeedtoCalcuated.pointId - gameController.playableDices[1])
+                            exPoint = gameController.pointList.Find(x => x.pointId == point.pointId),
+                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)point.pointId - gameController.playableDices[1])
                         };
                         possibleMovesfromBiggerDiceList.Add(enb);
                     }
                     // Skipping -1 stops a padded die from producing a move one point backward.
-                    if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[0]) && gameController.playableDices[0] != -1)
+                    if (IsPointAvailableForBot((int)point.pointId - gameController.playableDices[0]) && gameController.playableDices[0] != -1)
                     {
                         ExNext enb = new ExNext
                         {
-                            exPoint = gameController.pointList.Find(x => x.pointId == pointNeedtoCalcuated.pointId),
-                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)pointNeedtoCalcuated.pointId - gameController.playableDices[0])
+                            exPoint = gameController.pointList.Find(x => x.pointId == point.pointId),
+                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)point.pointId - gameController.playableDices[0])
                         };
                         possibleMovesfromSmallerDiceList.Add(enb);
                     }
                     // A combined move needs the final point open and at least one intermediate
                     // landing point open.
-                    if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - (gameController.playableDices[0] + gameController.playableDices[1])))
+                    if (IsPointAvailableForBot((int)point.pointId - (gameController.playableDices[0] + gameController.playableDices[1])))
                     {
-                        if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[0]) || IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[1]))
+                        if (IsPointAvailableForBot((int)point.pointId - gameController.playableDices[0]) || IsPointAvailableForBot((int)point.pointId - gameController.playableDices[1]))
                         {
                             if (gameController.playableDices[0] != -1 && gameController.playableDices[1] != -1)
                             {
                                 ExNext enb = new ExNext
                                 {
-                                    exPoint = gameController.pointList.Find(x => x.pointId == pointNeedtoCalcuated.pointId),
-                                    nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)pointNeedtoCalcuated.pointId - (gameController.playableDices[0] + gameController.playableDices[1]))
+                                    exPoint = gameController.pointList.Find(x => x.pointId == point.pointId),
+                                    nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)point.pointId - (gameController.playableDices[0] + gameController.playableDices[1]))
                                 };
                                 possibleMovesfromTotalDiceList.Add(enb);
                             }
                         }
                     }
                 }
-                else if (diceCount == 4) // Dubulde
+                else if (diceCount == 4) // Doubles
                 {
                     // With doubles every die is equal, so index 1 is the die value. A source with
                     // two or more checkers goes into both lists so that two separate checkers can
                     // each use a die.
-                    if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[1]) && pointNeedtoCalcuated.checkerStackCount >= 2)
+                    if (IsPointAvailableForBot((int)point.pointId - gameController.playableDices[1]) && point.checkerStackCount >= 2)
                     {
                         ExNext enb = new ExNext
                         {
-                            exPoint = gameController.pointList.Find(x => x.pointId == pointNeedtoCalcuated.pointId),
-                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)pointNeedtoCalcuated.pointId - gameController.playableDices[1])
+                            exPoint = gameController.pointList.Find(x => x.pointId == point.pointId),
+                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)point.pointId - gameController.playableDices[1])
                         };
                         possibleMovesfromBiggerDiceList.Add(enb);
                         possibleMovesfromSmallerDiceList.Add(enb);
                     }
                     // An odd stack has one checker that cannot pair up, so it is offered to the
                     // bigger list only.
-                    if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[1]) && pointNeedtoCalcuated.checkerStackCount % 2 == 1)
+                    if (IsPointAvailableForBot((int)point.pointId - gameController.playableDices[1]) && point.checkerStackCount % 2 == 1)
                     {
                         ExNext enb = new ExNext
                         {
-                            exPoint = gameController.pointList.Find(x => x.pointId == pointNeedtoCalcuated.pointId),
-                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)pointNeedtoCalcuated.pointId - gameController.playableDices[1])
+                            exPoint = gameController.pointList.Find(x => x.pointId == point.pointId),
+                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)point.pointId - gameController.playableDices[1])
                         };
                         possibleMovesfromBiggerDiceList.Add(enb);
                     }
                     // With doubles, "total" means the same checker moving two steps, for example
                     // 2+2 lands 4 points down. It needs the intermediate point open too.
-                    if (IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - (gameController.playableDices[1] + gameController.playableDices[2])) && IsPointAvailableForBot((int)pointNeedtoCalcuated.pointId - gameController.playableDices[1]))
+                    if (IsPointAvailableForBot((int)point.pointId - (gameController.playableDices[1] + gameController.playableDices[2])) && IsPointAvailableForBot((int)point.pointId - gameController.playableDices[1]))
                     {
                         ExNext enb = new ExNext
                         {
-                            exPoint = gameController.pointList.Find(x => x.pointId == pointNeedtoCalcuated.pointId),
-                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)pointNeedtoCalcuated.pointId - (gameController.playableDices[1] + gameController.playableDices[2]))
+                            exPoint = gameController.pointList.Find(x => x.pointId == point.pointId),
+                            nextPoint = gameController.pointList.Find(x => (int)x.pointId == (int)point.pointId - (gameController.playableDices[1] + gameController.playableDices[2]))
                         };
                         possibleMovesfromTotalDiceList.Add(enb);
                     }
@@ -422,10 +422,10 @@ public class BotMoveManager : MonoBehaviour
         bool tryOnceBiggerDice = false;
         // The smaller die is treated as already used when it is the -1 padding, so a lone die only
         // produces bigger-die candidates.
-        bool tryOnceSmallerDice = 0 != 0 || gameController.playableDices[0] == -1;
+        bool tryOnceSmallerDice = gameController.playableDices[0] == -1;
         //Toplam toplanilan taslar;
-        int CurrentTotCollCheckers = 0;
-        int CurrentTotCollCheckersForBigger = 0;
+        int checkersBehind = 0;
+        int checkersBehindForBigger = 0;
 
 
         // After sorting, odd indices handle the bigger die and even indices the smaller one. This
@@ -440,10 +440,7 @@ public class BotMoveManager : MonoBehaviour
                     // with this die. Its checkers count as checkers still behind.
                     if ((int)pa.pointId > gameController.playableDices[l] - 1)
                     {
-                        for (int j = 0; j < pa.checkerStackCount; j++)
-                        {
-                            CurrentTotCollCheckers++;
-                        }
+                        checkersBehind += pa.checkerStackCount;
                     }
                     else if ((int)pa.pointId == gameController.playableDices[l] - 1)
                     {
@@ -462,7 +459,7 @@ public class BotMoveManager : MonoBehaviour
                     {
                         // Using a die larger than needed is only allowed while fewer than two
                         // checkers sit on higher points. Only the first such point is taken.
-                        if (!tryOnceSmallerDice && CurrentTotCollCheckers < 2 && !pa.singleCheckerCollectedByBiggerDice)
+                        if (!tryOnceSmallerDice && checkersBehind < 2 && !pa.singleCheckerCollectedByBiggerDice)
                         {
                             ExNext enb = new ExNext
                             {
@@ -478,11 +475,8 @@ public class BotMoveManager : MonoBehaviour
                 {
                     if ((int)pa.pointId > gameController.playableDices[l] - 1)
                     {
-                        for (int j = 0; j < pa.checkerStackCount; j++)
-                        {
-                            CurrentTotCollCheckers++;
-                            CurrentTotCollCheckersForBigger++;
-                        }
+                        checkersBehind += pa.checkerStackCount;
+                        checkersBehindForBigger += pa.checkerStackCount;
                     }
                     else if ((int)pa.pointId == gameController.playableDices[l] - 1)
                     {
@@ -498,7 +492,7 @@ public class BotMoveManager : MonoBehaviour
                     {
                         // The bigger die may bear off from a lower point only when no bot checker
                         // is on a higher point.
-                        if (!tryOnceBiggerDice && CurrentTotCollCheckersForBigger < 1)
+                        if (!tryOnceBiggerDice && checkersBehindForBigger < 1)
                         {
                             ExNext enb = new ExNext
                             {
@@ -778,30 +772,30 @@ public class BotMoveManager : MonoBehaviour
     /// </summary>
     void MakeMoveForBot(PointsController exPoint, PointsController nextPoint)
     {
-        Checker ownerPoint;
+        Checker movingChecker;
         // The live board is unchanged during planning. A source point that is empty there is one
         // the bot only reaches earlier in this queue, so the last played checker is the one that
         // moves again.
         if (exPoint.checkerStack.Count == 0)
         {
-            ownerPoint = lastPlayed.checkerPlayed;
+            movingChecker = lastPlayed.checkerPlayed;
         }
         else
         {
-            ownerPoint = exPoint.checkerStack.Peek();
+            movingChecker = exPoint.checkerStack.Peek();
         }
-        Played neB = new Played
+        Played played = new Played
         {
             dicePlayed = (int)exPoint.pointId - (int)nextPoint.pointId, //distanceControlForBot  pointler arasi distance, zari bulmak icin
-            checkerPlayed = ownerPoint,
+            checkerPlayed = movingChecker,
             ownerOld = exPoint,
             ownerNew = nextPoint,
             checkerHit = null,
             isPutChecker = false
         };
-        gameController.botMoveQueue.Enqueue(neB);
+        gameController.botMoveQueue.Enqueue(played);
         moveManager.BotMoved = true;
-        lastPlayed = neB;
+        lastPlayed = played;
         // The -1 padding is dropped first so that removing the actual distance targets a real die.
         if (gameController.playableDices.Contains(-1))
             gameController.playableDices.Remove(-1);
@@ -875,7 +869,7 @@ public class BotMoveManager : MonoBehaviour
         for (int i = (int)PointId.P23; i > (int)PointId.P17; i--)
         {
             PointForBot point = gameController.pointListForBot.Find(x => (int)x.pointId == i);
-            if (point.checkerStackCount < 2 || (point.checkerStackCount >= 2 && point.owner != gameController.Player))
+            if (point.checkerStackCount < 2 || point.owner != gameController.Player)
                 return false;
         }
         return true;
@@ -886,7 +880,7 @@ public class BotMoveManager : MonoBehaviour
     /// </summary>
     bool IsBreakingOwnBlockForBot(int pointId)
     {
-        if (pointId == (int)PointId.P0 || pointId == (int)PointId.P1 || pointId == (int)PointId.P2 || pointId == (int)PointId.P3 || pointId == (int)PointId.P4 || pointId == (int)PointId.P5 ||pointId == (int)PointId.P6)
+        if (pointId >= (int)PointId.P0 && pointId <= (int)PointId.P6)
         {
             PointForBot point = gameController.pointListForBot.Find(x => (int)x.pointId == pointId);
             if (point.checkerStackCount == 2 && point.owner != gameController.Player)
@@ -1011,22 +1005,21 @@ public class BotMoveManager : MonoBehaviour
     /// </summary>
     private void PutProcess(PointsController pc, int dice)
     {
-        Checker ownerPoint;
-        ownerPoint = gameController.hitCheckers.First(x => !(x.owner == gameController.Player));
+        Checker movingChecker = gameController.hitCheckers.First(x => x.owner != gameController.Player);
 
-        Played neB = new Played
+        Played played = new Played
         {
             dicePlayed = dice,
-            checkerPlayed = ownerPoint,
+            checkerPlayed = movingChecker,
             ownerOld = null,
             ownerNew = pc,
             checkerHit = null,
             isPutChecker = true
         };
-        gameController.botMoveQueue.Enqueue(neB);
+        gameController.botMoveQueue.Enqueue(played);
         moveManager.BotMoved = true;
 
-        lastPlayed = neB;
+        lastPlayed = played;
         if (gameController.playableDices.Contains(-1))
             gameController.playableDices.Remove(-1);
         gameController.playableDices.Remove(dice);
@@ -1302,7 +1295,7 @@ public class BotMoveManager : MonoBehaviour
         homeCheckersCountForBot += gameController.gameUIController.collectedNoOpp;
         // Bear-offs already queued this turn have left the shadow board but are not yet in
         // collectedNoOpp, so they are counted here.
-        homeCheckersCountForBot += gameController.botMoveQueue.Where(x => x.dicePlayed == 0).ToList().Count;
+        homeCheckersCountForBot += gameController.botMoveQueue.Count(x => x.dicePlayed == 0);
 
         if (homeCheckersCountForBot != 15)
         {
@@ -1337,7 +1330,7 @@ public class BotMoveManager : MonoBehaviour
     {
         if (canCollectForBot)
         {
-            Played neB = new Played
+            Played played = new Played
             {
                 dicePlayed = 0,
                 checkerPlayed = gameController.activeChecker,
@@ -1346,9 +1339,9 @@ public class BotMoveManager : MonoBehaviour
                 checkerHit = null,
                 isPutChecker = false
             };
-            gameController.botMoveQueue.Enqueue(neB);
+            gameController.botMoveQueue.Enqueue(played);
 
-            lastPlayed = neB;
+            lastPlayed = played;
             moveManager.BotMoved = true;
         }
         if (gameController.playableDices.Contains(-1))
@@ -1514,9 +1507,9 @@ public class BotMoveManager : MonoBehaviour
     public void CheckWinConditionForBot()
     {
         int oppCount = 0;
-        foreach (PointsController pointfWin in gameController.pointList.Where(a => a.checkerStack.Count > 0))
+        foreach (PointsController point in gameController.pointList.Where(a => a.checkerStack.Count > 0))
         {
-            if (pointfWin.checkerStack.Peek().owner != gameController.Player)
+            if (point.checkerStack.Peek().owner != gameController.Player)
                 oppCount++;
         }
         //opponent tas yoksa kazandim; a checker of the bot's on the bar is still in play

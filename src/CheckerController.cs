@@ -12,7 +12,7 @@ public class CheckerController : MonoBehaviour
 	MoveManager moveManager;
     CollectBarController collectBarController;
     PointsController destination;
-    Collider2D destionationPointCollider;
+    Collider2D destinationPointCollider;
     public bool isCollecting;
 
     void Start()
@@ -75,11 +75,11 @@ public class CheckerController : MonoBehaviour
     {
         if (collision.gameObject.tag == "Points")
         {
-            var admPoint = collision.gameObject.GetComponent<PointsController>();
-            if (admPoint.isOkToMove)
+            var point = collision.gameObject.GetComponent<PointsController>();
+            if (point.isOkToMove)
             {
-                destionationPointCollider = collision;
-                destination = admPoint;
+                destinationPointCollider = collision;
+                destination = point;
             }
         }
         else if (collision.gameObject.tag == "CollectBar" && gameController.CanCollect)
@@ -92,9 +92,9 @@ public class CheckerController : MonoBehaviour
 	{
 		// Clears the target only if the checker leaves that same point, so leaving a neighbouring
 		// point keeps the current target.
-		if (collision.gameObject.tag == "Points" && destionationPointCollider == collision)
+		if (collision.gameObject.tag == "Points" && destinationPointCollider == collision)
 		{
-			destionationPointCollider = null;
+			destinationPointCollider = null;
 			destination = null;
 		}
 	}

@@ -161,9 +161,8 @@ public class DiceRoller : MonoBehaviour
         soundManager.PlaySoundEffect(soundManager.roll);
         yield return new WaitForSeconds(1.25f);
         dices[1].GetComponent<Animator>().enabled = false;
-        // The upper bound is exclusive, so indices 0-10 cover all 11 pairs.
-        int randomStart = Random.Range(0, 11);
-        startDice = fakePlayerStart[randomStart];
+        // The upper bound is exclusive, so every pair can be drawn.
+        startDice = fakePlayerStart[Random.Range(0, fakePlayerStart.Count)];
 
         Singleton<User>.Instance.PlayerID = "PlayerA";
         Singleton<User>.Instance.PreDice1 = startDice.roll1;

@@ -55,7 +55,7 @@ public class ElementsController : MonoBehaviour
         int i = 0, j = 0;
         // Sorting orders are set so that overlapping checkers draw correctly for the stack's
         // direction on the board.
-        if (checkerStack.Count <= 5)
+        if (checkerStack.Count <= Constants.maxCheckerPerTower)
         {
             int k = checkerStack.Count;
             if ((int)pointId < 12)
@@ -88,13 +88,13 @@ public class ElementsController : MonoBehaviour
         // point's pivot.
         foreach (var item in checkerStack.Reverse())
         {
-            if (checkerStack.Count <= 5)
+            if (checkerStack.Count <= Constants.maxCheckerPerTower)
             {
-                item.checkerObject.transform.position = new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y + ((int)pointId < 12 ? -(i * .82f) : (i * .82f)));
+                item.checkerObject.transform.position = new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y + ((int)pointId < 12 ? -(i * Constants.checkerHeight) : (i * Constants.checkerHeight)));
             }
             else
             {
-                item.checkerObject.transform.position = new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y + ((int)pointId < 12 ? -(i * (4f / this.checkerStack.Count)) : (i * (4f / this.checkerStack.Count))));
+                item.checkerObject.transform.position = new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y + ((int)pointId < 12 ? -(i * (Constants.maxTowerHeight / checkerStack.Count)) : (i * (Constants.maxTowerHeight / checkerStack.Count))));
             }
             i++;
         }

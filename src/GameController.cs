@@ -114,7 +114,7 @@ public class GameController : MonoBehaviour
 
         // The bot's own selections skip this block and its sound, but the checker is still
         // activated below in every case.
-        if (user.IsBotOn && TurnManager.Turn == 0 || !Singleton<User>.Instance.IsBotOn)
+        if (user.IsBotOn && TurnManager.Turn == PlayerID.PlayerA || !Singleton<User>.Instance.IsBotOn)
         {
             activeChecker.checkerController.Activate();
             soundManager.PlaySoundEffect(soundManager.down);
@@ -145,7 +145,7 @@ public class GameController : MonoBehaviour
             playableDices.Add(gameDice.roll2);
         }
 
-        if (user.IsBotOn && TurnManager.Turn == 0)
+        if (user.IsBotOn && TurnManager.Turn == PlayerID.PlayerA)
         {
             diceRoller.ActivatePlayableMarkers();
         }
@@ -248,7 +248,7 @@ public class GameController : MonoBehaviour
         List<PointsController> pointCons = pointList.Where(r => r.checkerStack.Count > 0 && r.checkerStack.Peek().owner == Player).ToList();
         if (pointCons.Count == 0)
             return;
-        var anyControl = 0;
+        var exactMatches = 0;
         for (int i = 0; i < playableDices.Count; i++)
         {
             
@@ -257,13 +257,13 @@ public class GameController : MonoBehaviour
                 PointsController target = pointCons.Find(x => x.pointId.GetCollectId() == playableDices[i]);
                 activatedPoints.Add(target);
                 target.ActivateMarker();
-                anyControl++;
+                exactMatches++;
             }
             
         }
         // With no exact match, the farthest checker may be borne off by a larger die, e.g.
         // farthest at distance 4 and a 6 rolled.
-        if (anyControl == 0)
+        if (exactMatches == 0)
         {
 
             try
@@ -274,7 +274,7 @@ public class GameController : MonoBehaviour
                 if (maxVal < playableDices.Max())
                 {
                     Debug.Log(((PointId)maxVal).GetReverseId());
-                    PointsController target = pointCons.Find(x => (int)(x.pointId.GetReverseId()) + 1 == maxVal);
+                    PointsController target = pointCons.Find(x => (int)x.pointId.GetReverseId() + 1 == maxVal);
                     Debug.Log(target);
                     activatedPoints.Add(target);
                     target.ActivateMarker();
@@ -432,17 +432,17 @@ public class GameController : MonoBehaviour
     {
         try
         {
-            int availabilityTest = activeChecker.checkerController.owner.pointId.GetCollectId();
-            if (playableDices.Contains(availabilityTest))
+            int collectDistance = activeChecker.checkerController.owner.pointId.GetCollectId();
+            if (playableDices.Contains(collectDistance))
                 return true;
-            else if (playableDices.Count > 1 && availabilityTest == playableDices[0] + playableDices[1])
+            else if (playableDices.Count > 1 && collectDistance == playableDices[0] + playableDices[1])
             {
                 Debug.Log("total have");
                 return true;
             }
-            else if (playableDices.Count > 2 && availabilityTest % playableDices.First() == 0 && availabilityTest / playableDices.First() <= playableDices.Count)
+            else if (playableDices.Count > 2 && collectDistance % playableDices.First() == 0 && collectDistance / playableDices.First() <= playableDices.Count)
             {
-                Debug.LogError(availabilityTest / playableDices.First());
+                Debug.LogError(collectDistance / playableDices.First());
                 Debug.Log("multi have");
                 return true;
             }
@@ -450,7 +450,7 @@ public class GameController : MonoBehaviour
             {
                 PointsController[] maxOfOurs = pointList.Where(r => r.checkerStack.Count > 0 && r.checkerStack.Peek().owner == Player).ToArray();
                 int maxVal = 24 - maxOfOurs.Min(x => (int)x.pointId);
-                if (availabilityTest == maxVal && playableDices.Max() > maxVal)
+                if (collectDistance == maxVal && playableDices.Max() > maxVal)
                 {
                     return true;
                 }
@@ -524,34 +524,32 @@ public class GameController : MonoBehaviour
     {
         if (CanCollect && IsCheckerAvailableToCollect())
         {
-            int availabilityTest = activeChecker.checkerController.owner.pointId.GetCollectId();
+            int collectDistance = activeChecker.checkerController.owner.pointId.GetCollectId();
             if (playableDices.Count > 0)
             {
-                if (playableDices.Contains(availabilityTest))
+                if (playableDices.Contains(collectDistance))
                 {
                     Debug.Log("bura");
-                    playableDices.Remove(availabilityTest);
-                    moveManager.CollectChecker(availabilityTest);
+                    playableDices.Remove(collectDistance);
+                    moveManager.CollectChecker(collectDistance);
                     activeChecker.checkerController.Collect(activeChecker);
                 }
-                else if (playableDices.Count > 1 && availabilityTest == playableDices[0] + playableDices[1])
+                else if (playableDices.Count > 1 && collectDistance == playableDices[0] + playableDices[1])
                 {
                     Debug.Log("total have in");
-                    List<int> totalHave = new List<int>();
-                    totalHave.Add(playableDices[1]);
-                    totalHave.Add(playableDices[0]);
+                    List<int> totalHave = new List<int> { playableDices[1], playableDices[0] };
                     playableDices.Remove(playableDices[1]);
                     playableDices.Remove(playableDices[0]);
-                    moveManager.CollectChecker(availabilityTest, totalHave);
+                    moveManager.CollectChecker(collectDistance, totalHave);
                     activeChecker.checkerController.Collect(activeChecker);
                 }
-                else if (playableDices.Count > 2 && availabilityTest % playableDices.First() == 0 && availabilityTest / playableDices.First() <= playableDices.Count)
+                else if (playableDices.Count > 2 && collectDistance % playableDices.First() == 0 && collectDistance / playableDices.First() <= playableDices.Count)
                 {
                     Debug.Log("multi have in");
                     List<int> multiHave = new List<int>();
-                    int mutliplier = availabilityTest / playableDices.First();
-                    Debug.Log(mutliplier + "-" + availabilityTest + "-" + playableDices.First());
-                    for (int i = 0; i < mutliplier; i++)
+                    int multiplier = collectDistance / playableDices.First();
+                    Debug.Log(multiplier + "-" + collectDistance + "-" + playableDices.First());
+                    for (int i = 0; i < multiplier; i++)
                     {
                         Debug.Log("Removing");
                         multiHave.Add(playableDices.First());
@@ -559,7 +557,7 @@ public class GameController : MonoBehaviour
                         // removes the right amount.
                         playableDices.RemoveAt(playableDices.Count - 1);
                     }
-                    moveManager.CollectChecker(availabilityTest, multiHave);
+                    moveManager.CollectChecker(collectDistance, multiHave);
                     activeChecker.checkerController.Collect(activeChecker);
                     Debug.LogWarning(playableDices.Count + " remaining");
                 }
@@ -589,18 +587,18 @@ public class GameController : MonoBehaviour
                 if (!user.IsBotOn)
                 {
                     string result = GammonBackgammonCheck();
-                    string result2 = string.Empty;
+                    string opponentResult = string.Empty;
 
                     switch (result)
                     {
                         case "w":
-                            result2 = "l";
+                            opponentResult = "l";
                             break;
                         case "gw":
-                            result2 = "gl";
+                            opponentResult = "gl";
                             break;
                         case "bw":
-                            result2 = "bl";
+                            opponentResult = "bl";
                             break;
                         default:
                             break;
@@ -608,11 +606,11 @@ public class GameController : MonoBehaviour
 
                     if (user.PlayerID == "PlayerA")
                     {
-                        DB.SetWinnerLoser(result, result2);
+                        DB.SetWinnerLoser(result, opponentResult);
                     }
                     else if (user.PlayerID == "PlayerB")
                     {
-                        DB.SetWinnerLoser(result2, result);
+                        DB.SetWinnerLoser(opponentResult, result);
                     }
                 }
                 else

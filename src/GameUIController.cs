@@ -16,7 +16,7 @@ public class GameUIController : MonoBehaviour
     private MoveManager moveManager;
     public SoundManager soundManager;
     public MenuManager menuManager;
-    public User userManager;
+    public User user;
     public DBManagementForMain DB;
     public Button rollButton;
     public Button doneButton;
@@ -59,7 +59,7 @@ public class GameUIController : MonoBehaviour
         opponentMoveController = GetComponent<OpponentMoveController>();
         moveManager = GetComponent<MoveManager>();
         gameController.gameUIController = this;
-        userManager = Singleton<User>.Instance;
+        user = Singleton<User>.Instance;
         DB = Singleton<DBManagementForMain>.Instance;
         secondsClock = GameObject.Find("MyCountdownTimer").GetComponent<Text>();
         secondsClockOpponent = GameObject.Find("OpponentCountdownTimer").GetComponent<Text>();
@@ -76,7 +76,7 @@ public class GameUIController : MonoBehaviour
     {
         diceRoller = GetComponent<DiceRoller>();
         soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
-        if (userManager.PlayerID == "PlayerB")
+        if (user.PlayerID == "PlayerB")
         {
             // PlayerB starts both counters at 15, so its pieces fill indicator slots 15 and up;
             // Collect picks the sprite by whether the index is below 15, so the two seats get
@@ -84,15 +84,15 @@ public class GameUIController : MonoBehaviour
             collectedNo += 15;
             collectedNoOpp += 15;
         }
-        betIndicator.text = ((userManager.ActiveGameBet * userManager.CurrentBetMultiplier.GetBetMultiply()).ToString());
+        betIndicator.text = (user.ActiveGameBet * user.CurrentBetMultiplier.GetBetMultiply()).ToString();
         secondsClock.gameObject.SetActive(false);
         secondsClockOpponent.gameObject.SetActive(false);
         Init();
     }
     public void RefreshBet()
     {
-        Debug.Log("refreshing bet - " + ((userManager.ActiveGameBet * userManager.CurrentBetMultiplier.GetBetMultiply()).ToString() + " " + userManager.CurrentBetMultiplier + "  " + userManager.ActiveGameBet));
-        betIndicator.text = (Singleton<EconomyManager>.Instance.CalculateBetForResult().ToString());
+        Debug.Log("refreshing bet - " + ((user.ActiveGameBet * user.CurrentBetMultiplier.GetBetMultiply()).ToString() + " " + user.CurrentBetMultiplier + "  " + user.ActiveGameBet));
+        betIndicator.text = Singleton<EconomyManager>.Instance.CalculateBetForResult().ToString();
     }
 
     public void RejectDouble()
@@ -193,11 +193,11 @@ public class GameUIController : MonoBehaviour
                     // Doubling is offered only against a person, when both sides can pay, when we
                     // were not the last to double, before bearing off starts, and while the
                     // multiplier is below the board maximum.
-                    if (userManager.IsBotOn == false && Singleton<EconomyManager>.Instance.CanOpponentPAyDouble() && 
+                    if (user.IsBotOn == false && Singleton<EconomyManager>.Instance.CanOpponentPAyDouble() && 
                         Singleton<EconomyManager>.Instance.CanIDouble()
-                        && userManager.LastDoublePlayerID != userManager.PlayerID
+                        && user.LastDoublePlayerID != user.PlayerID
                         && !gameController.CanCollect &&
-                      userManager.CurrentBetMultiplier < userManager.activeBoard.maxMultiplier)
+                      user.CurrentBetMultiplier < user.activeBoard.maxMultiplier)
                     {
                         ActivateDoubleButton();
                     }
@@ -254,11 +254,11 @@ public class GameUIController : MonoBehaviour
         ourText.gameObject.SetActive(true);
         // Counts our pieces on the bar; the label keeps its last number when the count drops to
         // zero, and only the image is hidden.
-        int a = gameController.hitCheckers.FindAll(c => c.owner == gameController.Player).Count;
-        if (a > 0)
+        int barCount = gameController.hitCheckers.FindAll(c => c.owner == gameController.Player).Count;
+        if (barCount > 0)
         {
             myHitImage.SetActive(true);
-            ourText.text = string.Empty + a;
+            ourText.text = string.Empty + barCount;
         }
         else
         {
@@ -269,11 +269,11 @@ public class GameUIController : MonoBehaviour
     {
 
         oppText.gameObject.SetActive(true);
-        int a = gameController.hitCheckers.FindAll(c => c.owner != gameController.Player).Count;
-        if (a > 0)
+        int barCount = gameController.hitCheckers.FindAll(c => c.owner != gameController.Player).Count;
+        if (barCount > 0)
         {
             oppoHitImage.SetActive(true);
-            oppText.text = string.Empty + a;
+            oppText.text = string.Empty + barCount;
         }
         else
         {
@@ -317,7 +317,7 @@ public class GameUIController : MonoBehaviour
         if (gameController.playedStack.Count > 0)
         {
             moveManager.RewindMove();
-            doneButtonGmo.gameObject.SetActive(false);
+            doneButtonGmo.SetActive(false);
             soundManager.PlaySoundEffect(soundManager.undo);
 
         }
@@ -329,7 +329,7 @@ public class GameUIController : MonoBehaviour
         // surrender flag is set in the database for our seat and the other side decides.
         if(Singleton<User>.Instance.IsBotOn)
         {
-            userManager.ResultPlayer1 = "l"; 
+            user.ResultPlayer1 = "l"; 
             SceneManager.LoadScene("Result");
         }
         else if (gameController.Player == PlayerID.PlayerA)
@@ -363,13 +363,13 @@ public class GameUIController : MonoBehaviour
     {
         // The multiplier step goes up by one; the displayed factor comes from GetBetMultiply, not
         // the step itself.
-        var incmultiplier = userManager.CurrentBetMultiplier + 1;
-        DB.EditCurrentBetMultiplier(incmultiplier);
+        var newMultiplier = user.CurrentBetMultiplier + 1;
+        DB.EditCurrentBetMultiplier(newMultiplier);
         OppoDoubleIndicator.SetActive(true);
         myDoubleIndicator.SetActive(false);
         // Both labels show the new multiplier.
-        OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = incmultiplier.GetBetMultiply().ToString();
-        myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = incmultiplier.GetBetMultiply().ToString();
+        OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = newMultiplier.GetBetMultiply().ToString();
+        myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = newMultiplier.GetBetMultiply().ToString();
     }
 
     public void RejectSurrenderButton()
@@ -385,13 +385,13 @@ public class GameUIController : MonoBehaviour
             // needs at least collectedNo + 1 entries; for PlayerB the 15 offset means 30 slots are
             // needed for a full bear-off.
             collectIndicators[collectedNo].SetActive(true);
-            collectIndicators[collectedNo].GetComponent<SpriteRenderer>().sprite = collectedNo < 15 ? userManager.activeBoard.lightCollectChecker : userManager.activeBoard.darkCollectChecker;
+            collectIndicators[collectedNo].GetComponent<SpriteRenderer>().sprite = collectedNo < 15 ? user.activeBoard.lightCollectChecker : user.activeBoard.darkCollectChecker;
             collectedNo++;
         }
         else
         {
             collectIndicatorsOpp[collectedNoOpp].SetActive(true);
-            collectIndicatorsOpp[collectedNoOpp].GetComponent<SpriteRenderer>().sprite = collectedNoOpp < 15 ? userManager.activeBoard.darkCollectChecker : userManager.activeBoard.lightCollectChecker;
+            collectIndicatorsOpp[collectedNoOpp].GetComponent<SpriteRenderer>().sprite = collectedNoOpp < 15 ? user.activeBoard.darkCollectChecker : user.activeBoard.lightCollectChecker;
 
 
             collectedNoOpp++;

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public class GameplayText : MonoBehaviour
 {
     public DBManagementForMain DB;
-    public User UserManager;
+    public User user;
     public Text Username;
     public Text OtherUsername;
     public Text Level;
@@ -29,35 +29,35 @@ public class GameplayText : MonoBehaviour
     void Start()
     {
         DB = Singleton<DBManagementForMain>.Instance;
-        UserManager = Singleton<User>.Instance;
-        UserManager.ActiveScene = "Gameplay";
+        user = Singleton<User>.Instance;
+        user.ActiveScene = "Gameplay";
 
-        if (UserManager.UserID != String.Empty)
+        if (user.UserID != String.Empty)
         {
             DB.EditActiveScene("Gameplay");
         }
 
-        UserManager.WaitForOtherPlayer = false;
+        user.WaitForOtherPlayer = false;
 
-        if (UserManager.IsBotOn)
+        if (user.IsBotOn)
         {
-            if (UserManager.FakePlayer)
+            if (user.FakePlayer)
             {
-                int SexRandoms = UnityEngine.Random.Range(0,2);
-                if (SexRandoms == 0)
+                int gender = UnityEngine.Random.Range(0,2);
+                if (gender == 0)
                 {
-                    BotName = UserManager.MaleNames[UnityEngine.Random.Range(0,UserManager.MaleNames.Count)];
-                    BotAvatar = UserManager.AvatarMale[UnityEngine.Random.Range(0,UserManager.AvatarMale.Count)];
+                    BotName = user.MaleNames[UnityEngine.Random.Range(0,user.MaleNames.Count)];
+                    BotAvatar = user.AvatarMale[UnityEngine.Random.Range(0,user.AvatarMale.Count)];
                 }
                 else
                 {
-                    BotName = UserManager.FemaleNames[UnityEngine.Random.Range(0,UserManager.FemaleNames.Count)];
-                    BotAvatar = UserManager.AvatarFemale[UnityEngine.Random.Range(0,UserManager.AvatarFemale.Count)];
+                    BotName = user.FemaleNames[UnityEngine.Random.Range(0,user.FemaleNames.Count)];
+                    BotAvatar = user.AvatarFemale[UnityEngine.Random.Range(0,user.AvatarFemale.Count)];
                 }
 
-                if (UserManager.Level > 1)
+                if (user.Level > 1)
                 {
-                    BotLevel = (int)UnityEngine.Random.Range(UserManager.Level-1f,UserManager.Level+2f);
+                    BotLevel = (int)UnityEngine.Random.Range(user.Level-1f,user.Level+2f);
                 }
                 else
                 {
@@ -72,22 +72,22 @@ public class GameplayText : MonoBehaviour
                 BotAvatar = 27;
             }
 
-            UserManager.PlayerID = "PlayerA";
+            user.PlayerID = "PlayerA";
         }
     }
 
     void Update()
     {
-        Username.text = UserManager.UserName;
-        Level.text = UserManager.Level.ToString();
+        Username.text = user.UserName;
+        Level.text = user.Level.ToString();
 
-        if (UserManager.OtherPlayerUserID != String.Empty)
+        if (user.OtherPlayerUserID != String.Empty)
         {
             OtherUsername.text = Singleton<OtherUser>.Instance.UserName;
             OtherLevel.text = Singleton<OtherUser>.Instance.Level.ToString();
             if (Singleton<OtherUser>.Instance.FBUserID == String.Empty)
             {
-                OtherAvatar.sprite = Resources.Load<Sprite>("Avatars/" + (((string)Singleton<OtherUser>.Instance.Avatar).ToLower()));
+                OtherAvatar.sprite = Resources.Load<Sprite>("Avatars/" + Singleton<OtherUser>.Instance.Avatar.ToLower());
                 if (PlayerPrefs.GetInt("isIpad") == 0)
                 {
                     OtherAvatar.rectTransform.sizeDelta = new Vector2(154.86f,153.86f);

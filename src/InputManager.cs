@@ -101,9 +101,8 @@ public class InputManager : MonoBehaviour {
         }
         else if ((hit.collider == null && dragChecker != null) || (hit.collider != null && dragChecker != null))  // suruklenen bir checker var ve boste tiklandi ise, suruklenen bir checker varsa ve  bir checker ürüne tıklandıysa bu fonk. çalışıyor
         {
-            Vector2 screenMouse = new Vector2(myInput.x, myInput.y);
             Vector2 oldPos = dragChecker.transform.position;
-            oldPos = Vector2.Lerp(oldPos, Camera.main.ScreenToWorldPoint(screenMouse), Time.deltaTime * 10);  // x=screenMouse.x y=screenMouse.y lineerdirecek şekilde calisiyor
+            oldPos = Vector2.Lerp(oldPos, Camera.main.ScreenToWorldPoint(myInput), Time.deltaTime * 10);  // x=screenMouse.x y=screenMouse.y lineerdirecek şekilde calisiyor
             dragChecker.transform.position = oldPos;
             
             
@@ -112,8 +111,7 @@ public class InputManager : MonoBehaviour {
         {
             if (dragChecker != null)  // dragcheckera ıstedigimiz kadar checker attiktan sonraki donguyu gerceklestiren kisim
             {
-                Vector2 screenMouse = new Vector2(myInput.x, myInput.y);                   // ScreenMouse yeni bir vektor2 objesi yaratmak gibi
-                Vector2 pos = Camera.main.ScreenToWorldPoint(screenMouse);                        // bi kere pos variable'a espmişi / aktaracag gibi
+                Vector2 pos = Camera.main.ScreenToWorldPoint(myInput);
                 dragChecker.transform.position = pos;
             }
             else if ((touchStart - myInput).x < -minDrag
@@ -180,8 +178,7 @@ public class InputManager : MonoBehaviour {
         }
         else                                                    
         {
-            PointsController hittedPointController = hit.collider.gameObject.GetComponent<PointsController>();
-            hittedPointController.ActivatePoint(isDrag);
+            hit.collider.gameObject.GetComponent<PointsController>().ActivatePoint(isDrag);
         }
 
         

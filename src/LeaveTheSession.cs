@@ -5,14 +5,14 @@ using UnityEngine.SceneManagement;
 public class LeaveTheSession : MonoBehaviour, IPointerClickHandler
 {
     public DBManagementForMain DB;
-    public User UserManager;
+    public User user;
     public string P1Status;
     public string P2Status;
 
     void Start()
     {
         DB = Singleton<DBManagementForMain>.Instance;
-        UserManager = Singleton<User>.Instance;
+        user = Singleton<User>.Instance;
     }
 
     #region IPointerClickHandler implementation
@@ -20,28 +20,28 @@ public class LeaveTheSession : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         EventManager.TriggerResetEvents();
-        if (!UserManager.IsBotOn)
+        if (!user.IsBotOn)
         {
-            if (UserManager.PlayerID == "PlayerA")
+            if (user.PlayerID == "PlayerA")
             {
                 P1Status = "gl";
                 P2Status = "gw";
-                UserManager.ResultPlayer1 = "gl";
+                user.ResultPlayer1 = "gl";
             }
-            else if (UserManager.PlayerID == "PlayerB")
+            else if (user.PlayerID == "PlayerB")
             {
                 P1Status = "gw";
                 P2Status = "gl";
-                UserManager.ResultPlayer2 = "gl";
+                user.ResultPlayer2 = "gl";
             }
             DB.SetWinnerLoser(P1Status, P2Status);
             DB.FinishGame();
         }
         else
         {
-            UserManager.PlayerID = "PlayerA";
-            UserManager.ResultPlayer1 = "gl";
-            UserManager.ResultPlayer2 = "gw";
+            user.PlayerID = "PlayerA";
+            user.ResultPlayer1 = "gl";
+            user.ResultPlayer2 = "gw";
             SceneManager.LoadScene("Result");
         }
     }

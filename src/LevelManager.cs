@@ -8,7 +8,7 @@ public class LevelManager : MonoBehaviour
 
     public DBManagementForMain DB;
 
-    public User UserManager;
+    public User user;
 
     public float Level;
 
@@ -23,44 +23,44 @@ public class LevelManager : MonoBehaviour
     void Start()
     {
         DB = Singleton<DBManagementForMain>.Instance;
-        UserManager = Singleton<User>.Instance;
+        user = Singleton<User>.Instance;
         TierCalculator();
     }
 
 
     public void TierCalculator()
     {
-        if (UserManager.Level < 6)
+        if (user.Level < 6)
         {
-            UserManager.levelTiers = LevelTiers.A;
+            user.levelTiers = LevelTiers.A;
         }
-        else if (UserManager.Level >= 6 && UserManager.Level < 11)
+        else if (user.Level >= 6 && user.Level < 11)
         {
-            UserManager.levelTiers = LevelTiers.B;
+            user.levelTiers = LevelTiers.B;
         }
-        else if (UserManager.Level >= 11 && UserManager.Level < 16)
+        else if (user.Level >= 11 && user.Level < 16)
         {
-            UserManager.levelTiers = LevelTiers.C;
+            user.levelTiers = LevelTiers.C;
         }
-        else if (UserManager.Level >= 16 && UserManager.Level < 26)
+        else if (user.Level >= 16 && user.Level < 26)
         {
-            UserManager.levelTiers = LevelTiers.D;
+            user.levelTiers = LevelTiers.D;
         }
-        else if (UserManager.Level >= 26 && UserManager.Level < 41)
+        else if (user.Level >= 26 && user.Level < 41)
         {
-            UserManager.levelTiers = LevelTiers.E;
+            user.levelTiers = LevelTiers.E;
         }
-        else if (UserManager.Level >= 41 && UserManager.Level < 61)
+        else if (user.Level >= 41 && user.Level < 61)
         {
-            UserManager.levelTiers = LevelTiers.F;
+            user.levelTiers = LevelTiers.F;
         }
-        else if (UserManager.Level >= 61 && UserManager.Level < 81)
+        else if (user.Level >= 61 && user.Level < 81)
         {
-            UserManager.levelTiers = LevelTiers.G;
+            user.levelTiers = LevelTiers.G;
         }
-        else if (UserManager.Level >= 81 && UserManager.Level < 101)
+        else if (user.Level >= 81 && user.Level < 101)
         {
-            UserManager.levelTiers = LevelTiers.H;
+            user.levelTiers = LevelTiers.H;
         }
     }
 
@@ -68,9 +68,9 @@ public class LevelManager : MonoBehaviour
     public void LevelCalculator()
     {
 
-        Level = UserManager.Level;              //Get level, xp and level xp from firebase
-        LevelXP = UserManager.LevelXP;
-        XP = UserManager.XP;
+        Level = user.Level;              //Get level, xp and level xp from firebase
+        LevelXP = user.LevelXP;
+        XP = user.XP;
 
         if (XP - LevelXP >= 0) //Level calculation with these math formulas
         {
@@ -78,9 +78,9 @@ public class LevelManager : MonoBehaviour
             XP = XP - LevelXP;
             levelUp = true;
             LevelXP = ((Level * 2) / (1 + Mathf.Sqrt(1 + (8 * Level / 50)))) * 100 * 2;
-            UserManager.LevelXP = LevelXP;
-            UserManager.Level = Level;
-            UserManager.XP = XP;
+            user.LevelXP = LevelXP;
+            user.Level = Level;
+            user.XP = XP;
             DB.EditLevel(Level);        //Edit level in firebase
             DB.EditXP(Mathf.Floor(XP));     //Edit xp in firebase
             DB.EditLevelXP(LevelXP);    //Edit level xp in firebase

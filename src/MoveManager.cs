@@ -73,7 +73,7 @@ public class MoveManager : MonoBehaviour
     {
         // The checker's starting point is saved before the owner is reassigned, so the old stack
         // can be re-arranged after the animation.
-        PointsController temp = gameController.activeChecker.checkerController.owner;
+        PointsController startPoint = gameController.activeChecker.checkerController.owner;
 
         // A dice value of zero means the bot bears the checker off instead of moving it.
         if (playedDice == 0)
@@ -120,11 +120,11 @@ public class MoveManager : MonoBehaviour
                 // The vertical offset depends on the current stack count, so the checker lands on
                 // top. Points below 12 stack downward and the rest stack upward, 0.82 units per
                 // checker. For example, with 3 checkers on point 14 the target is y + 2.46.
-                checkerToMove.position = Vector2.Lerp(startPos, new Vector2(targetPoint.transform.position.x, targetPoint.transform.position.y + ((int)targetPoint.pointId < 12 ? targetPoint.checkerStack.Count * -0.82f : targetPoint.checkerStack.Count * 0.82f)), (Time.time - startTime) / (overtime / 1.1f));
+                checkerToMove.position = Vector2.Lerp(startPos, new Vector2(targetPoint.transform.position.x, targetPoint.transform.position.y + ((int)targetPoint.pointId < 12 ? targetPoint.checkerStack.Count * -Constants.checkerHeight : targetPoint.checkerStack.Count * Constants.checkerHeight)), (Time.time - startTime) / (overtime / 1.1f));
 
                 yield return new WaitForEndOfFrame();
             }
-            temp.ArrangeCheckers();
+            startPoint.ArrangeCheckers();
             // The push comes after the animation, so the count used for the landing offset
             // excludes this checker.
             targetPoint.checkerStack.Push(tempChecker);
@@ -144,7 +144,7 @@ public class MoveManager : MonoBehaviour
             // FOR NORMAL SINGLE MOVES
             int playedDice = (int)targetPoint.pointId - (int)gameController.activeChecker.checkerController.owner.pointId;
 
-            List<int> multiPdicelist = new List<int>();
+            List<int> multiDiceList = new List<int>();
 
             //FOR MULTIPLE DICE MOVES
             bool isMultipleDicesPlayed;
@@ -157,17 +157,17 @@ public class MoveManager : MonoBehaviour
                 // into equal steps. For example, 3-3 with a distance of 9 gives three steps of 3.
                 if (gameController.playableDices.Count > 2)
                 {
-                    int count = gameController.playableDices[0];
-                    int iterator = playedDice / count;
-                    for (int i = 0; i < iterator; i++)
+                    int dieValue = gameController.playableDices[0];
+                    int steps = playedDice / dieValue;
+                    for (int i = 0; i < steps; i++)
                     {
-                        multiPdicelist.Add(count);
+                        multiDiceList.Add(dieValue);
                     }
                 }
                 else if (gameController.playableDices[0] + gameController.playableDices[1] == playedDice)
                 {
-                    multiPdicelist.Add(gameController.playableDices[0]);
-                    multiPdicelist.Add(gameController.playableDices[1]);
+                    multiDiceList.Add(gameController.playableDices[0]);
+                    multiDiceList.Add(gameController.playableDices[1]);
                 }
             }
             else
@@ -211,16 +211,16 @@ public class MoveManager : MonoBehaviour
                 //FOR DOUBLE DICE MOVE
                 int subId = (int)gameController.activeChecker.checkerController.owner.pointId;
 
-                for (int i = 0; i < multiPdicelist.Count; i++)
+                for (int i = 0; i < multiDiceList.Count; i++)
                 {
-                    subId += multiPdicelist[i];
-                    int subOwnerId = subId - multiPdicelist[i];
+                    subId += multiDiceList[i];
+                    int subOwnerId = subId - multiDiceList[i];
                     PointsController subPoint = gameController.pointList.Find(d => (int)d.pointId == subId);
                     PointsController subOwner = gameController.pointList.Find(d => (int)d.pointId == subOwnerId);
                     Played p;//plays the moves in rewind in exact order
                     if (subPoint.checkerStack.Count == 1 && subPoint.checkerStack.Peek().owner != gameController.Player)
                     {
-                        p = new Played(multiPdicelist[i], gameController.activeChecker, subOwner, subPoint, subPoint.checkerStack.Peek());
+                        p = new Played(multiDiceList[i], gameController.activeChecker, subOwner, subPoint, subPoint.checkerStack.Peek());
                         gameController.playedStack.Push(p);
                         HitChecker(subPoint);
 
@@ -233,7 +233,7 @@ public class MoveManager : MonoBehaviour
                     }
                     else
                     {
-                        p = new Played(multiPdicelist[i], gameController.activeChecker, subOwner, subPoint);
+                        p = new Played(multiDiceList[i], gameController.activeChecker, subOwner, subPoint);
                         gameController.playedStack.Push(p);
 
                         if (!Singleton<User>.Instance.IsBotOn)
@@ -265,13 +265,13 @@ public class MoveManager : MonoBehaviour
 
                 // Above 5 checkers the landing offset is fixed at 4 units, so checkers on tall
                 // stacks stay within the point.
-                if (targetPoint.checkerStack.Count <= 5)
+                if (targetPoint.checkerStack.Count <= Constants.maxCheckerPerTower)
                 {
-                    checkerToMove.position = Vector2.Lerp(startPos, new Vector2(targetPoint.transform.position.x, targetPoint.transform.position.y + ((int)targetPoint.pointId < 12 ? targetPoint.checkerStack.Count * -0.82f : targetPoint.checkerStack.Count * 0.82f)), (Time.time - startTime) / (overtime / 1.1f));
+                    checkerToMove.position = Vector2.Lerp(startPos, new Vector2(targetPoint.transform.position.x, targetPoint.transform.position.y + ((int)targetPoint.pointId < 12 ? targetPoint.checkerStack.Count * -Constants.checkerHeight : targetPoint.checkerStack.Count * Constants.checkerHeight)), (Time.time - startTime) / (overtime / 1.1f));
                 }
                 else
                 {
-                    checkerToMove.position = Vector2.Lerp(startPos, new Vector2(targetPoint.transform.position.x, targetPoint.transform.position.y + ((int)targetPoint.pointId < 12 ? -4f : 4f)), (Time.time - startTime) / (overtime / 1.1f));
+                    checkerToMove.position = Vector2.Lerp(startPos, new Vector2(targetPoint.transform.position.x, targetPoint.transform.position.y + ((int)targetPoint.pointId < 12 ? -Constants.maxTowerHeight : Constants.maxTowerHeight)), (Time.time - startTime) / (overtime / 1.1f));
                 }
                 yield return new WaitForEndOfFrame();
             }
@@ -288,11 +288,11 @@ public class MoveManager : MonoBehaviour
             {
                 if (gameController.playableDices.Count > 2)
                 {
-                    int count = gameController.playableDices[0];
-                    int iterator = playedDice / count;
-                    for (int i = 0; i < iterator; i++)
+                    int dieValue = gameController.playableDices[0];
+                    int steps = playedDice / dieValue;
+                    for (int i = 0; i < steps; i++)
                     {
-                        gameController.playableDices.Remove(count);
+                        gameController.playableDices.Remove(dieValue);
                         diceRoller.playableMarkers[singleMoveMarkerToRemove].SetActive(false);
                         singleMoveMarkerToRemove++;
 
@@ -417,13 +417,13 @@ public class MoveManager : MonoBehaviour
 
         // The checker is placed directly without animation, using the same stacking offsets as
         // Move, before it is pushed onto the stack.
-        if(pController.checkerStack.Count <= 5)
+        if(pController.checkerStack.Count <= Constants.maxCheckerPerTower)
         {
-            tempHitChecker.checkerObject.transform.position = new Vector2(pController.transform.position.x, pController.transform.position.y + ((int)pController.pointId < 12 ? pController.checkerStack.Count * -0.82f : pController.checkerStack.Count * 0.82f));
+            tempHitChecker.checkerObject.transform.position = new Vector2(pController.transform.position.x, pController.transform.position.y + ((int)pController.pointId < 12 ? pController.checkerStack.Count * -Constants.checkerHeight : pController.checkerStack.Count * Constants.checkerHeight));
         }
         else
         {
-            tempHitChecker.checkerObject.transform.position = new Vector2(pController.transform.position.x, pController.transform.position.y + ((int)pController.pointId < 12 ? -4f : 4f));
+            tempHitChecker.checkerObject.transform.position = new Vector2(pController.transform.position.x, pController.transform.position.y + ((int)pController.pointId < 12 ? -Constants.maxTowerHeight : Constants.maxTowerHeight));
         }
 
         HitPointController targetHitPoint;
@@ -477,8 +477,7 @@ public class MoveManager : MonoBehaviour
 
 
         // The bar flag is cleared only when none of the player's checkers are left hit.
-        IEnumerable<Checker> OurHitCheckersList = gameController.hitCheckers.Where(d => d.owner == gameController.Player);
-        if (!OurHitCheckersList.Any())
+        if (!gameController.hitCheckers.Any(d => d.owner == gameController.Player))
         {
             gameController.IsHitChecker = false;
         }
@@ -598,34 +597,32 @@ public class MoveManager : MonoBehaviour
             return;
         }
 
-        Played lastPlayedPeek = new Played(0);
-
-        lastPlayedPeek = gameController.playedStack.Pop();
+        Played lastPlayed = gameController.playedStack.Pop();
         // The marker flags follow the move being undone, not the last bear-off made.
-        isIgnoreNormalRewind = isMultiMove = lastPlayedPeek.multiDiceList != null;
-        gameController.ChangeActiveChecker(lastPlayedPeek.checkerPlayed);
+        isIgnoreNormalRewind = isMultiMove = lastPlayed.multiDiceList != null;
+        gameController.ChangeActiveChecker(lastPlayed.checkerPlayed);
 
         // Undoing a put sends the checker back to the bar through HitChecker. This also pops it
         // from the entry point, so the removal from ownerNew below is skipped.
-        if (lastPlayedPeek.isPutChecker)
+        if (lastPlayed.isPutChecker)
         {
-            Debug.Log(lastPlayedPeek.ownerNew.pointId + " - " + lastPlayedPeek.ownerNew.checkerStack.Count);
-            HitChecker(lastPlayedPeek.ownerNew);
-            Debug.Log(lastPlayedPeek.ownerNew.pointId + " - " + lastPlayedPeek.ownerNew.checkerStack.Count);
+            Debug.Log(lastPlayed.ownerNew.pointId + " - " + lastPlayed.ownerNew.checkerStack.Count);
+            HitChecker(lastPlayed.ownerNew);
+            Debug.Log(lastPlayed.ownerNew.pointId + " - " + lastPlayed.ownerNew.checkerStack.Count);
 
         }
         else
         {
             // The checker, shown again if it was borne off, is snapped back to its old point without animation.
-            gameController.activeChecker.checkerObject.transform.position = lastPlayedPeek.ownerOld.transform.position;
+            gameController.activeChecker.checkerObject.transform.position = lastPlayed.ownerOld.transform.position;
             gameController.activeChecker.checkerObject.SetActive(true);
-            lastPlayedPeek.ownerOld.checkerStack.Push(lastPlayedPeek.checkerPlayed);
-            lastPlayedPeek.ownerOld.ArrangeCheckers();
+            lastPlayed.ownerOld.checkerStack.Push(lastPlayed.checkerPlayed);
+            lastPlayed.ownerOld.ArrangeCheckers();
         }
 
 
         // if is collect, remove collected, SetActive true, isCollecting = false, additional
-        if (lastPlayedPeek.isCollectChecker)
+        if (lastPlayed.isCollectChecker)
         {
             Debug.LogWarning("rewind collect");
             // The most recent checker in the collect bar is assumed to be the one in this record.
@@ -705,7 +702,7 @@ public class MoveManager : MonoBehaviour
                 }
                 else
                 {
-                    if (diceRoller.diceGame.roll1 == lastPlayedPeek.dicePlayed)
+                    if (diceRoller.diceGame.roll1 == lastPlayed.dicePlayed)
                     {
                         diceRoller.playableMarkers[2].SetActive(false);
                         singleMoveMarkerToRemove--;
@@ -719,7 +716,7 @@ public class MoveManager : MonoBehaviour
             }
         }
         // if is put, we already removed when it is out of bar
-        else if (lastPlayedPeek.isPutChecker)
+        else if (lastPlayed.isPutChecker)
         {
             Debug.Log("we already removed for put rewind");
         }
@@ -727,36 +724,36 @@ public class MoveManager : MonoBehaviour
         else
         {
             // Guards against popping an empty stack if the point was already cleared.
-            if(lastPlayedPeek.ownerNew.checkerStack.Count > 0)
+            if(lastPlayed.ownerNew.checkerStack.Count > 0)
             {
-                lastPlayedPeek.ownerNew.checkerStack.Pop();
-                lastPlayedPeek.ownerNew.ArrangeCheckers();
+                lastPlayed.ownerNew.checkerStack.Pop();
+                lastPlayed.ownerNew.ArrangeCheckers();
             }
         }
         // if we have hit, do the hit things in reverse
-        if (lastPlayedPeek.checkerHit != null)
+        if (lastPlayed.checkerHit != null)
         {
             // A hit checker goes back on the target point, and the hit XP is taken back.
-            lastPlayedPeek.checkerHit.checkerObject.transform.position = lastPlayedPeek.ownerNew.transform.position;
-            gameController.hitCheckers.Remove(lastPlayedPeek.checkerHit);
+            lastPlayed.checkerHit.checkerObject.transform.position = lastPlayed.ownerNew.transform.position;
+            gameController.hitCheckers.Remove(lastPlayed.checkerHit);
             gameController.hitPointControllers.Find(x => x.pointId == PointId.hitBot).checkerStack.Pop();
-            lastPlayedPeek.ownerNew.checkerStack.Push(lastPlayedPeek.checkerHit);
+            lastPlayed.ownerNew.checkerStack.Push(lastPlayed.checkerHit);
             Economy.RewindHitPointXp();
         }
 
-        gameController.activeChecker.checkerController.owner = lastPlayedPeek.ownerOld;
+        gameController.activeChecker.checkerController.owner = lastPlayed.ownerOld;
 
         // Every die the move used is returned, so a combined move restores both or all of its
         // dice.
-        if (lastPlayedPeek.multiDiceList == null)
+        if (lastPlayed.multiDiceList == null)
         {
-            gameController.playableDices.Add(lastPlayedPeek.dicePlayed);
+            gameController.playableDices.Add(lastPlayed.dicePlayed);
         }
         else
         {
-            for (int i = 0; i < lastPlayedPeek.multiDiceList.Count; i++)
+            for (int i = 0; i < lastPlayed.multiDiceList.Count; i++)
             {
-                gameController.playableDices.Add(lastPlayedPeek.multiDiceList[i]);
+                gameController.playableDices.Add(lastPlayed.multiDiceList[i]);
             }
         }
 
@@ -769,7 +766,7 @@ public class MoveManager : MonoBehaviour
         }
         else
         {
-            if (lastPlayedPeek.dicePlayed == diceRoller.diceGame.roll1)
+            if (lastPlayed.dicePlayed == diceRoller.diceGame.roll1)
             {
                 diceRoller.playableMarkers[2].SetActive(true);
             }
@@ -781,19 +778,19 @@ public class MoveManager : MonoBehaviour
 
         gameController.activeChecker.checkerController.Deactivate();
         // A put has no origin point, so there is nothing to mark as movable again.
-        if (!lastPlayedPeek.isPutChecker)
+        if (!lastPlayed.isPutChecker)
         {
-            lastPlayedPeek.ownerOld.isOkToMove = true;
+            lastPlayed.ownerOld.isOkToMove = true;
 
         }
 
         if (!Singleton<User>.Instance.IsBotOn)
         {
-            if (lastPlayedPeek.isCollectChecker)
+            if (lastPlayed.isCollectChecker)
             {
                 opponentMoveController.RewindCollect();
             }
-            else if (lastPlayedPeek.isPutChecker)
+            else if (lastPlayed.isPutChecker)
             {
                 opponentMoveController.RewindPut();
             }
@@ -857,13 +854,13 @@ public class MoveManager : MonoBehaviour
         {
             overtime += Time.deltaTime;
 
-            if (target.checkerStack.Count <= 5)
+            if (target.checkerStack.Count <= Constants.maxCheckerPerTower)
             {
-                checkerToMove.position = Vector2.Lerp(startPos, new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? target.checkerStack.Count * -0.82f : target.checkerStack.Count * 0.82f)), (Time.time - startTime) / (overtime / 1.1f));
+                checkerToMove.position = Vector2.Lerp(startPos, new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? target.checkerStack.Count * -Constants.checkerHeight : target.checkerStack.Count * Constants.checkerHeight)), (Time.time - startTime) / (overtime / 1.1f));
             }
             else
             {
-                checkerToMove.position = Vector2.Lerp(startPos, new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? -4f : 4f)), (Time.time - startTime) / (overtime / 1.1f));
+                checkerToMove.position = Vector2.Lerp(startPos, new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? -Constants.maxTowerHeight : Constants.maxTowerHeight)), (Time.time - startTime) / (overtime / 1.1f));
             }
 
             yield return new WaitForEndOfFrame();
@@ -903,13 +900,13 @@ public class MoveManager : MonoBehaviour
         target.checkerStack.Push(checker);
 
 
-        if (target.checkerStack.Count <= 5)
+        if (target.checkerStack.Count <= Constants.maxCheckerPerTower)
         {
-            checker.checkerObject.transform.position = new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? target.checkerStack.Count * -0.82f : target.checkerStack.Count * 0.82f));
+            checker.checkerObject.transform.position = new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? target.checkerStack.Count * -Constants.checkerHeight : target.checkerStack.Count * Constants.checkerHeight));
         }
         else
         {
-            checker.checkerObject.transform.position = new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? -4f : 4f));
+            checker.checkerObject.transform.position = new Vector2(target.transform.position.x, target.transform.position.y + ((int)target.pointId < 12 ? -Constants.maxTowerHeight : Constants.maxTowerHeight));
         }
         target.ArrangeCheckers();
 

@@ -69,41 +69,41 @@ public class OpponentMoveController : MonoBehaviour
         // same text as the last one still counts as a fresh write.
         DB.EditAction(string.Empty);
         DB.EditDice(0, 0);
-        string str = string.Empty;
+        string record = string.Empty;
 
         // An empty list sends an empty string, which the reader splits to a single empty piece and
         // replays nothing.
         for (int i = 0; i < moveId.Count; i++)
         {
-            str += moveId[i];
+            record += moveId[i];
         }
-        Debug.LogWarning(str);
+        Debug.LogWarning(record);
 
-        DB.EditAction(str);
+        DB.EditAction(record);
     }
     public void CollectIdConnector()
     {
         DB.EditOtherActions(string.Empty);
         DB.EditDice(0, 0);
-        string str = string.Empty;
+        string record = string.Empty;
 
         for (int i = 0; i < collectCheckers.Count; i++)
         {
-            str += collectCheckers[i];
+            record += collectCheckers[i];
         }
-        DB.EditOtherActions(str);
+        DB.EditOtherActions(record);
     }
     public void PutIdConnector()
     {
         DB.EditSomeAction(string.Empty);
         DB.EditDice(0, 0);
-        string str = string.Empty;
+        string record = string.Empty;
 
         for (int i = 0; i < putCheckerIDs.Count; i++)
         {
-            str += putCheckerIDs[i];
+            record += putCheckerIDs[i];
         }
-        DB.EditSomeAction(str);
+        DB.EditSomeAction(record);
     }
     public IEnumerator GetOpponentAction()
     {
@@ -115,8 +115,8 @@ public class OpponentMoveController : MonoBehaviour
         // seconds, which staggers them in that order.
         yield return new WaitForSeconds(0.3f);
 
-        string str = User.Instance.Action;
-        string[] moveArr = str.Split(new char[1] { '/' });
+        string record = User.Instance.Action;
+        string[] moveArr = record.Split('/');
         // One less than the piece count because of the trailing '/'; GetOpponentCollect waits
         // until this many moves have been replayed.
         totalMoveNumber = moveArr.Length - 1;
@@ -125,7 +125,7 @@ public class OpponentMoveController : MonoBehaviour
 
         for (int i = 0; i < moveArr.Length - 1; i++)
         {
-            string[] move = moveArr[i].Split(new char[1] { '*' });
+            string[] move = moveArr[i].Split('*');
 
             // Enum.Parse throws on a piece that is not a PointId name, which ends this coroutine.
             PointId from = (PointId)Enum.Parse(typeof(PointId), move[1]);
@@ -173,18 +173,17 @@ public class OpponentMoveController : MonoBehaviour
 
         // A null record skips puts entirely; an empty one splits to one empty piece and the loop
         // does nothing.
-        string str = User.Instance.SomeActions;
+        string record = User.Instance.SomeActions;
 
-        if (str != null)
+        if (record != null)
         {
-            string[] someArr = str.Split(new char[1] { '/' });
-            int length = someArr.Length;
+            string[] putArr = record.Split('/');
 
-            for (int i = 0; i < length - 1; i++)
+            for (int i = 0; i < putArr.Length - 1; i++)
             {
-                string[] move2 = someArr[i].Split(new char[1] { '*' });
-                PlayerID owner = (PlayerID)Enum.Parse(typeof(PlayerID), move2[0]);
-                PointId to = (PointId)Enum.Parse(typeof(PointId), move2[1]);
+                string[] put = putArr[i].Split('*');
+                PlayerID owner = (PlayerID)Enum.Parse(typeof(PlayerID), put[0]);
+                PointId to = (PointId)Enum.Parse(typeof(PointId), put[1]);
 
                 to = to.GetReverseId();
 
@@ -212,15 +211,15 @@ public class OpponentMoveController : MonoBehaviour
 
         Debug.LogWarning(moveManager.moveCounterForCollect.ToString() + " --- " + totalMoveNumber.ToString());
 
-        string str = User.Instance.OtherActions;
+        string record = User.Instance.OtherActions;
 
-        if (str != null)
+        if (record != null)
         {
-            string[] colArr = str.Split(new char[1] { '/' });
+            string[] colArr = record.Split('/');
 
             for (int i = 0; i < colArr.Length - 1; i++)
             {
-                string[] col = colArr[i].Split(new char[1] { '*' });
+                string[] col = colArr[i].Split('*');
                 PointId collectFrom = (PointId)Enum.Parse(typeof(PointId), col[1]);
                 collectFrom = collectFrom.GetReverseId();
 

@@ -11,7 +11,7 @@ using DG.Tweening;
 /// </summary>
 public class Results : MonoBehaviour
 {
-    public User UserManager; 
+    public User user; 
     public SoundManager soundManager;
     public DBManagementForMain DB;
     public EconomyManager Economy;
@@ -31,24 +31,24 @@ public class Results : MonoBehaviour
         soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
         levelManager = GameObject.Find("UtilityThings").GetComponent<LevelManager>();
         //Rest it self
-        UserManager = Singleton<User>.Instance; 
+        user = Singleton<User>.Instance; 
         DB = Singleton<DBManagementForMain>.Instance;
         Economy = Singleton<EconomyManager>.Instance;
 
-        UserManager.ActiveScene = "Results";
-        UserManager.GameState = GameState.ScoreScreen;
+        user.ActiveScene = "Results";
+        user.GameState = GameState.ScoreScreen;
 
         // Bot games force the local side to "PlayerA" and skip the Elo update; a fake player is
         // also treated as "PlayerA" but still goes through Elo.
-        if (UserManager.IsBotOn && !UserManager.FakePlayer)
+        if (user.IsBotOn && !user.FakePlayer)
         {
-            UserManager.PlayerID = "PlayerA";
+            user.PlayerID = "PlayerA";
         }
         else
         {
-            if (UserManager.FakePlayer)
+            if (user.FakePlayer)
             {
-                UserManager.PlayerID = "PlayerA";
+                user.PlayerID = "PlayerA";
             }
 
             Economy.EloCalculation();
@@ -56,10 +56,9 @@ public class Results : MonoBehaviour
 
         // The games counter is bumped for every match except a plain bot game, the same rule the
         // win/loss counters use below.
-        if (UserManager.FakePlayer == false && UserManager.IsBotOn == true) {}
-        else
+        if (user.FakePlayer || !user.IsBotOn)
         {
-            DB.EditGames(UserManager.Games + 1);
+            DB.EditGames(user.Games + 1);
         }
         
         // SetResult runs before Finish is started, so coins and stats are booked from the active
@@ -78,25 +77,25 @@ public class Results : MonoBehaviour
 
         // The PlayerA branch is the only one that shows the "3Free" text on a loss while Games is
         // under 3; the coin charge below still runs either way.
-        if (UserManager.PlayerID == "PlayerA")
+        if (user.PlayerID == "PlayerA")
         {
-            switch (UserManager.ResultPlayer1)
+            switch (user.ResultPlayer1)
             {
                 case "w":
                     // Each result image is spawned fresh under the object named "Canvas", so the
                     // scene must contain exactly that name.
                     Instantiate(Winner, GameObject.Find("Canvas").transform);
                     soundManager.PlaySoundEffect(soundManager.win);
-                    ResultMessage.text = (Economy.CalculateBetForResult()).ToString();
+                    ResultMessage.text = Economy.CalculateBetForResult().ToString();
                     Economy.SetCoin(Economy.CalculateBetForResult());
                     Economy.SetWinPoint("w");
                     XPResultMessage.text = Economy.GetWinPoint("w").ToString();
                     // Win and loss counters are only written for real opponents or fake players,
                     // never for a plain bot game.
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
                         Debug.LogWarning("tttttttttttt");
-                        DB.EditWins(UserManager.Wins + 1);
+                        DB.EditWins(user.Wins + 1);
                     }
                   
                     break;
@@ -105,31 +104,31 @@ public class Results : MonoBehaviour
                     soundManager.PlaySoundEffect(soundManager.lose);
                     // With a bet of zero the message shows the plain bet value instead of a
                     // negative amount.
-                    if (UserManager.ActiveGameBet != 0)
+                    if (user.ActiveGameBet != 0)
                     {
 
-                        if (UserManager.Games < 3)
+                        if (user.Games < 3)
                         {
                             // Only the text changes here; SetCoin below still charges the full
                             // loss.
-                            ResultMessage.text = ("3Free").GetLangValue();
+                            ResultMessage.text = "3Free".GetLangValue();
                         }
                         else
                         {
-                            ResultMessage.text = "-" + (Economy.CalculateBetForResult()).ToString();
+                            ResultMessage.text = "-" + Economy.CalculateBetForResult().ToString();
                         }
 
 
                     }
-                    else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                    else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                     // The loss is passed as a negative amount, so SetCoin handles both credit and
                     // charge.
                     Economy.SetCoin(-1 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("l");
                     XPResultMessage.text = Economy.GetWinPoint("l").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditLoses(UserManager.Loses + 1);
+                        DB.EditLoses(user.Loses + 1);
                     }
                  
                     break;
@@ -137,37 +136,37 @@ public class Results : MonoBehaviour
                     Instantiate(GWinner, GameObject.Find("Canvas").transform);
                     soundManager.PlaySoundEffect(soundManager.win);
                     ResultMessage.text = (2 * Economy.CalculateBetForResult()).ToString();
-                    Economy.SetCoin((2 * Economy.CalculateBetForResult()));
+                    Economy.SetCoin(2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gw");
                     XPResultMessage.text = Economy.GetWinPoint("gw").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
                         Debug.LogWarning("hhhh gw");
-                        DB.EditWins(UserManager.Wins + 1);
+                        DB.EditWins(user.Wins + 1);
                     }
                  
                     break;
                 case "gl":
                     Instantiate(GLoser, GameObject.Find("Canvas").transform);
                     soundManager.PlaySoundEffect(soundManager.lose);
-                    if (UserManager.ActiveGameBet != 0)
+                    if (user.ActiveGameBet != 0)
                     {
-                        if (UserManager.Games < 3)
+                        if (user.Games < 3)
                         {
-                            ResultMessage.text = ("3Free").GetLangValue();
+                            ResultMessage.text = "3Free".GetLangValue();
                         }
                         else
                         {
                             ResultMessage.text = "-" + (2 * Economy.CalculateBetForResult()).ToString();
                         }
                     }
-                    else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                    else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                     Economy.SetCoin(-2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gl");
                     XPResultMessage.text = Economy.GetWinPoint("gl").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditLoses(UserManager.Loses + 1);
+                        DB.EditLoses(user.Loses + 1);
                     }
                   
                     break;
@@ -178,9 +177,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bw");
                     XPResultMessage.text = Economy.GetWinPoint("bw").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditWins(UserManager.Wins + 1);
+                        DB.EditWins(user.Wins + 1);
                     } 
      
                     break;
@@ -191,44 +190,44 @@ public class Results : MonoBehaviour
                     // rather than ActiveGameBet.
                     if (Economy.CalculateBetForResult() != 0)
                     {
-                        if (UserManager.Games < 3)
+                        if (user.Games < 3)
                         {
-                            ResultMessage.text = ("3Free").GetLangValue();
+                            ResultMessage.text = "3Free".GetLangValue();
                         }
                         else
                         {
                             ResultMessage.text = "-" + (3 * Economy.CalculateBetForResult()).ToString();
                         }
                     }
-                    else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                    else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                     Economy.SetCoin(-3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bl");
                     XPResultMessage.text = Economy.GetWinPoint("bl").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditLoses(UserManager.Loses + 1);
+                        DB.EditLoses(user.Loses + 1);
                     }
                   
                     break;
             }
             // The fake-player flag lasts for one match only and is reset once its result is
             // booked.
-            UserManager.FakePlayer = false;
+            user.FakePlayer = false;
         }
-        else if (UserManager.PlayerID == "PlayerB")
+        else if (user.PlayerID == "PlayerB")
         {
-            switch (UserManager.ResultPlayer2)
+            switch (user.ResultPlayer2)
             {
                 case "w":
                     Instantiate(Winner, GameObject.Find("Canvas").transform);
                     soundManager.PlaySoundEffect(soundManager.win);
-                    ResultMessage.text = (Economy.CalculateBetForResult()).ToString();
+                    ResultMessage.text = Economy.CalculateBetForResult().ToString();
                     Economy.SetCoin(Economy.CalculateBetForResult());
                     Economy.SetWinPoint("w");
                     XPResultMessage.text = Economy.GetWinPoint("w").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditWins(UserManager.Wins + 1);
+                        DB.EditWins(user.Wins + 1);
                     }
               
                     break;
@@ -237,16 +236,16 @@ public class Results : MonoBehaviour
                     soundManager.PlaySoundEffect(soundManager.lose);
                     if (Economy.CalculateBetForResult() != 0)
                     {
-                        ResultMessage.text = "-" + (Economy.CalculateBetForResult()).ToString();
+                        ResultMessage.text = "-" + Economy.CalculateBetForResult().ToString();
                     }
                     else
-                    { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                    { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                     Economy.SetCoin(-1 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("l");
                     XPResultMessage.text = Economy.GetWinPoint("l").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditLoses(UserManager.Loses + 1);
+                        DB.EditLoses(user.Loses + 1);
                     }
                   
                     break;
@@ -254,12 +253,12 @@ public class Results : MonoBehaviour
                     Instantiate(GWinner, GameObject.Find("Canvas").transform);
                     soundManager.PlaySoundEffect(soundManager.win);
                     ResultMessage.text = (2 * Economy.CalculateBetForResult()).ToString();
-                    Economy.SetCoin((2 * Economy.CalculateBetForResult()));
+                    Economy.SetCoin(2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gw");
                     XPResultMessage.text = Economy.GetWinPoint("gw").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditWins(UserManager.Wins + 1);
+                        DB.EditWins(user.Wins + 1);
                     }
                   
                     break;
@@ -270,13 +269,13 @@ public class Results : MonoBehaviour
                     {
                         ResultMessage.text = "-" + (2 * Economy.CalculateBetForResult()).ToString();
                     }
-                    else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                    else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                     Economy.SetCoin(-2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gl");
                     XPResultMessage.text = Economy.GetWinPoint("gl").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditLoses(UserManager.Loses + 1);
+                        DB.EditLoses(user.Loses + 1);
                     }
                    
                     break;
@@ -287,9 +286,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bw");
                     XPResultMessage.text = Economy.GetWinPoint("bw").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditWins(UserManager.Wins + 1);
+                        DB.EditWins(user.Wins + 1);
                     }
                  
                     break;
@@ -300,32 +299,32 @@ public class Results : MonoBehaviour
                     {
                         ResultMessage.text = "-" + (3 * Economy.CalculateBetForResult()).ToString();
                     }
-                    else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                    else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                     Economy.SetCoin(-3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bl");
                     XPResultMessage.text = Economy.GetWinPoint("bl").ToString();
-                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                    if (user.FakePlayer || !user.IsBotOn)
                     {
-                        DB.EditLoses(UserManager.Loses + 1);
+                        DB.EditLoses(user.Loses + 1);
                     }
                    
                     break;
             }
-        } else if (UserManager.PlayerID == "") {
+        } else if (user.PlayerID == "") {
             
-            Debug.Log("result player 2yim" + UserManager.ResultPlayer2);
+            Debug.Log("result player 2yim" + user.ResultPlayer2);
             
-                switch (UserManager.ResultPlayer1) {
+                switch (user.ResultPlayer1) {
                     case "w":
                         Instantiate(Winner, GameObject.Find("Canvas").transform);
                         soundManager.PlaySoundEffect(soundManager.win);
-                        ResultMessage.text = (Economy.CalculateBetForResult()).ToString();
+                        ResultMessage.text = Economy.CalculateBetForResult().ToString();
                         Economy.SetCoin(Economy.CalculateBetForResult());
                         Economy.SetWinPoint("w");
                         XPResultMessage.text = Economy.GetWinPoint("w").ToString();
-                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                        if (user.FakePlayer || !user.IsBotOn)
                         {
-                            DB.EditWins(UserManager.Wins + 1);
+                            DB.EditWins(user.Wins + 1);
                         }
                   
 
@@ -335,16 +334,16 @@ public class Results : MonoBehaviour
                         soundManager.PlaySoundEffect(soundManager.lose);
                         if (Economy.CalculateBetForResult() != 0)
                         {
-                            ResultMessage.text = "-" + (Economy.CalculateBetForResult()).ToString();
+                            ResultMessage.text = "-" + Economy.CalculateBetForResult().ToString();
                         }
                         else
-                        { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                        { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                         Economy.SetCoin(-1 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("l");
                         XPResultMessage.text = Economy.GetWinPoint("l").ToString();
-                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                        if (user.FakePlayer || !user.IsBotOn)
                         {
-                            DB.EditLoses(UserManager.Loses + 1);
+                            DB.EditLoses(user.Loses + 1);
                         }
                       
 
@@ -353,12 +352,12 @@ public class Results : MonoBehaviour
                         Instantiate(GWinner, GameObject.Find("Canvas").transform);
                         soundManager.PlaySoundEffect(soundManager.win);
                         ResultMessage.text = (2 * Economy.CalculateBetForResult()).ToString();
-                        Economy.SetCoin((2 * Economy.CalculateBetForResult()));
+                        Economy.SetCoin(2 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("gw");
                         XPResultMessage.text = Economy.GetWinPoint("gw").ToString();
-                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                        if (user.FakePlayer || !user.IsBotOn)
                         {
-                            DB.EditWins(UserManager.Wins + 1);
+                            DB.EditWins(user.Wins + 1);
                         }
                       
 
@@ -370,13 +369,13 @@ public class Results : MonoBehaviour
                         {
                             ResultMessage.text = "-" + (2 * Economy.CalculateBetForResult()).ToString();
                         }
-                        else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                        else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                         Economy.SetCoin(-2 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("gl");
                         XPResultMessage.text = Economy.GetWinPoint("gl").ToString();
-                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                        if (user.FakePlayer || !user.IsBotOn)
                         {
-                            DB.EditLoses(UserManager.Loses + 1);
+                            DB.EditLoses(user.Loses + 1);
                         }
                         
                         break;
@@ -387,9 +386,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(3 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("bw");
                         XPResultMessage.text = Economy.GetWinPoint("bw").ToString();
-                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                        if (user.FakePlayer || !user.IsBotOn)
                         {
-                            DB.EditWins(UserManager.Wins + 1);
+                            DB.EditWins(user.Wins + 1);
                         }
                    
 
@@ -401,13 +400,13 @@ public class Results : MonoBehaviour
                         {
                             ResultMessage.text = "-" + (3 * Economy.CalculateBetForResult()).ToString();
                         }
-                        else { ResultMessage.text = (Economy.CalculateBetForResult()).ToString(); }
+                        else { ResultMessage.text = Economy.CalculateBetForResult().ToString(); }
                         Economy.SetCoin(-3 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("bl");
                         XPResultMessage.text = Economy.GetWinPoint("bl").ToString();
-                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
+                        if (user.FakePlayer || !user.IsBotOn)
                         {
-                            DB.EditLoses(UserManager.Loses + 1);
+                            DB.EditLoses(user.Loses + 1);
                         }
                       
 
@@ -436,35 +435,35 @@ public class Results : MonoBehaviour
         Singleton<OtherUser>.Instance.Avatar = "";
         Singleton<OtherUser>.Instance.Elo = 0;
         //clear the finished game
-        UserManager.IsActiveGameOpen = "";
+        user.IsActiveGameOpen = "";
         DB.EditActiveGameRoomID("");
-        UserManager.ActiveRoomID = "";
+        user.ActiveRoomID = "";
         DB.EditIsBusy(false);
-        UserManager.IsBusy = false;
+        user.IsBusy = false;
         DB.EditPlayerID("");
-        UserManager.isEnemyDiceRolled = false;
-        UserManager.IsP1Surrender = 0;
-        UserManager.IsP2Surrender = 0;
-        UserManager.LastDoublePlayerID = "";
-        UserManager.p1Coin = 0;
-        UserManager.p2Coin = 0;
-        UserManager.p1Bet = 0;
-        UserManager.p2Bet = 0;
+        user.isEnemyDiceRolled = false;
+        user.IsP1Surrender = 0;
+        user.IsP2Surrender = 0;
+        user.LastDoublePlayerID = "";
+        user.p1Coin = 0;
+        user.p2Coin = 0;
+        user.p1Bet = 0;
+        user.p2Bet = 0;
         // Multipliers go back to 1, not 0, because they scale the next bet.
-        UserManager.BoardMaxDouble = 1;
-        UserManager.CurrentBetMultiplier = 1;
-        UserManager.ActiveGameBet = 0;
-        UserManager.ActiveGameTime = 0;
-        UserManager.Action = "";
-        UserManager.OtherActions = "";
-        UserManager.SomeActions = "";
-        UserManager.Dice1 = 0;
-        UserManager.Dice2 = 0;
-        UserManager.PreDice1 = 0;
-        UserManager.PreDice2 = 0;
-        UserManager.OtherPlayerUserID = "";
+        user.BoardMaxDouble = 1;
+        user.CurrentBetMultiplier = 1;
+        user.ActiveGameBet = 0;
+        user.ActiveGameTime = 0;
+        user.Action = "";
+        user.OtherActions = "";
+        user.SomeActions = "";
+        user.Dice1 = 0;
+        user.Dice2 = 0;
+        user.PreDice1 = 0;
+        user.PreDice2 = 0;
+        user.OtherPlayerUserID = "";
         // Stored as the string "false", not a bool; readers compare text.
-        UserManager.IsActiveGameReady = "false";
+        user.IsActiveGameReady = "false";
         DB.IsResultOpen = false;
     }
 }

@@ -58,10 +58,6 @@ public class SceneLoadManager : MonoBehaviour, IPointerClickHandler
 
     private Board ReadSpecificBoard(BoardTypes type)
     {
-        Board[] allBoards = Resources.LoadAll(path, typeof(Board)).Cast<Board>().ToArray();
-
-        Board specificBoard = allBoards.First(x => x.boardTypes == type);
-
-        return specificBoard;
+        return Resources.LoadAll(path, typeof(Board)).Cast<Board>().First(x => x.boardTypes == type);
     }
 }

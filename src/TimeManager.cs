@@ -35,7 +35,6 @@ public class TimeManager : MonoBehaviour
     public string TimeLeft
     {
         get { return string.Format("{0:0}:{1:00}", minutes, seconds); }
-        private set { }
     }
     public Coroutine CountDownShell;
 
@@ -48,9 +47,9 @@ public class TimeManager : MonoBehaviour
     // Subscribes corresponding methods to game events
     private void Awake()
     {
-        EventManager.EndPlayerTurn += new EventManager.GameEvent(EndPlayerTurn);
-        EventManager.StartPlayerTurn += new EventManager.GameEvent(StartPlayerTurn);
-        EventManager.ResetEvents += new EventManager.GameEvent(ResetEvents);
+        EventManager.EndPlayerTurn += EndPlayerTurn;
+        EventManager.StartPlayerTurn += StartPlayerTurn;
+        EventManager.ResetEvents += ResetEvents;
     }
 
     // Initializing
@@ -80,13 +79,7 @@ public class TimeManager : MonoBehaviour
         }
 
         // Game start only when start roll is done
-        yield return new WaitUntil(
-            () =>
-            {
-                bool bTemp = true;
-                return diceRoller.startRollDone == bTemp;
-            }
-        );
+        yield return new WaitUntil(() => diceRoller.startRollDone);
 
         // Starts game timer
         if (gameController.Player == starterPlayer)
@@ -272,7 +265,7 @@ public class TimeManager : MonoBehaviour
     {
         if (Singleton<User>.Instance.IsBotOn)
         {
-            SetTime(60);
+            SetTime(Constants.turnDuration);
             opponentTimer.SetActive(false);
             mytimer.SetActive(true);
             mytimer.GetComponent<CircleTimer>().ResetTimer();
@@ -297,7 +290,7 @@ public class TimeManager : MonoBehaviour
     {
         if (Singleton<User>.Instance.IsBotOn)
         {
-            SetTime(60);            
+            SetTime(Constants.turnDuration);
             mytimer.SetActive(false);
             opponentTimer.SetActive(true);
             opponentTimer.GetComponent<CircleTimer>().ResetTimer();
@@ -323,9 +316,9 @@ public class TimeManager : MonoBehaviour
         TurnManager.Turn = PlayerID.PlayerA;
         TurnManager.turnNo = 0;
         TurnManager.PlayerTurn = false;
-        EventManager.StartPlayerTurn -= new EventManager.GameEvent(StartPlayerTurn);
-        EventManager.EndPlayerTurn -= new EventManager.GameEvent(EndPlayerTurn);
-        EventManager.ResetEvents -= new EventManager.GameEvent(ResetEvents);
+        EventManager.StartPlayerTurn -= StartPlayerTurn;
+        EventManager.EndPlayerTurn -= EndPlayerTurn;
+        EventManager.ResetEvents -= ResetEvents;
     }
 
     // Updates timer indicator on the UI
