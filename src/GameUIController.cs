@@ -16,7 +16,7 @@ public class GameUIController : MonoBehaviour
     private MoveManager moveManager;
     public SoundManager soundManager;
     public MenuManager menuManager;
-    public User user;
+    public User userManager;
     public DBManagementForMain DB;
     public Button rollButton;
     public Button doneButton;
@@ -59,7 +59,7 @@ public class GameUIController : MonoBehaviour
         opponentMoveController = GetComponent<OpponentMoveController>();
         moveManager = GetComponent<MoveManager>();
         gameController.gameUIController = this;
-        user = Singleton<User>.Instance;
+        userManager = Singleton<User>.Instance;
         DB = Singleton<DBManagementForMain>.Instance;
         secondsClock = GameObject.Find("MyCountdownTimer").GetComponent<Text>();
         secondsClockOpponent = GameObject.Find("OpponentCountdownTimer").GetComponent<Text>();
@@ -76,7 +76,7 @@ public class GameUIController : MonoBehaviour
     {
         diceRoller = GetComponent<DiceRoller>();
         soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
-        if (user.PlayerID == "PlayerB")
+        if (userManager.PlayerID == "PlayerB")
         {
             // PlayerB starts both counters at 15, so its pieces fill indicator slots 15 and up;
             // Collect picks the sprite by whether the index is below 15, so the two seats get
@@ -84,14 +84,14 @@ public class GameUIController : MonoBehaviour
             collectedNo += 15;
             collectedNoOpp += 15;
         }
-        betIndicator.text = (user.ActiveGameBet * user.CurrentBetMultiplier.GetBetMultiply()).ToString();
+        betIndicator.text = (userManager.ActiveGameBet * userManager.CurrentBetMultiplier.GetBetMultiply()).ToString();
         secondsClock.gameObject.SetActive(false);
         secondsClockOpponent.gameObject.SetActive(false);
         Init();
     }
     public void RefreshBet()
     {
-        Debug.Log("refreshing bet - " + ((user.ActiveGameBet * user.CurrentBetMultiplier.GetBetMultiply()).ToString() + " " + user.CurrentBetMultiplier + "  " + user.ActiveGameBet));
+        Debug.Log("refreshing bet - " + ((userManager.ActiveGameBet * userManager.CurrentBetMultiplier.GetBetMultiply()).ToString() + " " + userManager.CurrentBetMultiplier + "  " + userManager.ActiveGameBet));
         betIndicator.text = Singleton<EconomyManager>.Instance.CalculateBetForResult().ToString();
     }
 
@@ -193,11 +193,11 @@ public class GameUIController : MonoBehaviour
                     // Doubling is offered only against a person, when both sides can pay, when we
                     // were not the last to double, before bearing off starts, and while the
                     // multiplier is below the board maximum.
-                    if (user.IsBotOn == false && Singleton<EconomyManager>.Instance.CanOpponentPAyDouble() && 
+                    if (userManager.IsBotOn == false && Singleton<EconomyManager>.Instance.CanOpponentPAyDouble() && 
                         Singleton<EconomyManager>.Instance.CanIDouble()
-                        && user.LastDoublePlayerID != user.PlayerID
+                        && userManager.LastDoublePlayerID != userManager.PlayerID
                         && !gameController.CanCollect &&
-                      user.CurrentBetMultiplier < user.activeBoard.maxMultiplier)
+                      userManager.CurrentBetMultiplier < userManager.activeBoard.maxMultiplier)
                     {
                         ActivateDoubleButton();
                     }
@@ -329,7 +329,7 @@ public class GameUIController : MonoBehaviour
         // surrender flag is set in the database for our seat and the other side decides.
         if(Singleton<User>.Instance.IsBotOn)
         {
-            user.ResultPlayer1 = "l"; 
+            userManager.ResultPlayer1 = "l"; 
             SceneManager.LoadScene("Result");
         }
         else if (gameController.Player == PlayerID.PlayerA)
@@ -363,7 +363,7 @@ public class GameUIController : MonoBehaviour
     {
         // The multiplier step goes up by one; the displayed factor comes from GetBetMultiply, not
         // the step itself.
-        var newMultiplier = user.CurrentBetMultiplier + 1;
+        var newMultiplier = userManager.CurrentBetMultiplier + 1;
         DB.EditCurrentBetMultiplier(newMultiplier);
         OppoDoubleIndicator.SetActive(true);
         myDoubleIndicator.SetActive(false);
@@ -385,13 +385,13 @@ public class GameUIController : MonoBehaviour
             // needs at least collectedNo + 1 entries; for PlayerB the 15 offset means 30 slots are
             // needed for a full bear-off.
             collectIndicators[collectedNo].SetActive(true);
-            collectIndicators[collectedNo].GetComponent<SpriteRenderer>().sprite = collectedNo < 15 ? user.activeBoard.lightCollectChecker : user.activeBoard.darkCollectChecker;
+            collectIndicators[collectedNo].GetComponent<SpriteRenderer>().sprite = collectedNo < 15 ? userManager.activeBoard.lightCollectChecker : userManager.activeBoard.darkCollectChecker;
             collectedNo++;
         }
         else
         {
             collectIndicatorsOpp[collectedNoOpp].SetActive(true);
-            collectIndicatorsOpp[collectedNoOpp].GetComponent<SpriteRenderer>().sprite = collectedNoOpp < 15 ? user.activeBoard.darkCollectChecker : user.activeBoard.lightCollectChecker;
+            collectIndicatorsOpp[collectedNoOpp].GetComponent<SpriteRenderer>().sprite = collectedNoOpp < 15 ? userManager.activeBoard.darkCollectChecker : userManager.activeBoard.lightCollectChecker;
 
 
             collectedNoOpp++;

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public class GameplayText : MonoBehaviour
 {
     public DBManagementForMain DB;
-    public User user;
+    public User UserManager;
     public Text Username;
     public Text OtherUsername;
     public Text Level;
@@ -29,35 +29,35 @@ public class GameplayText : MonoBehaviour
     void Start()
     {
         DB = Singleton<DBManagementForMain>.Instance;
-        user = Singleton<User>.Instance;
-        user.ActiveScene = "Gameplay";
+        UserManager = Singleton<User>.Instance;
+        UserManager.ActiveScene = "Gameplay";
 
-        if (user.UserID != String.Empty)
+        if (UserManager.UserID != String.Empty)
         {
             DB.EditActiveScene("Gameplay");
         }
 
-        user.WaitForOtherPlayer = false;
+        UserManager.WaitForOtherPlayer = false;
 
-        if (user.IsBotOn)
+        if (UserManager.IsBotOn)
         {
-            if (user.FakePlayer)
+            if (UserManager.FakePlayer)
             {
                 int gender = UnityEngine.Random.Range(0,2);
                 if (gender == 0)
                 {
-                    BotName = user.MaleNames[UnityEngine.Random.Range(0,user.MaleNames.Count)];
-                    BotAvatar = user.AvatarMale[UnityEngine.Random.Range(0,user.AvatarMale.Count)];
+                    BotName = UserManager.MaleNames[UnityEngine.Random.Range(0,UserManager.MaleNames.Count)];
+                    BotAvatar = UserManager.AvatarMale[UnityEngine.Random.Range(0,UserManager.AvatarMale.Count)];
                 }
                 else
                 {
-                    BotName = user.FemaleNames[UnityEngine.Random.Range(0,user.FemaleNames.Count)];
-                    BotAvatar = user.AvatarFemale[UnityEngine.Random.Range(0,user.AvatarFemale.Count)];
+                    BotName = UserManager.FemaleNames[UnityEngine.Random.Range(0,UserManager.FemaleNames.Count)];
+                    BotAvatar = UserManager.AvatarFemale[UnityEngine.Random.Range(0,UserManager.AvatarFemale.Count)];
                 }
 
-                if (user.Level > 1)
+                if (UserManager.Level > 1)
                 {
-                    BotLevel = (int)UnityEngine.Random.Range(user.Level-1f,user.Level+2f);
+                    BotLevel = (int)UnityEngine.Random.Range(UserManager.Level-1f,UserManager.Level+2f);
                 }
                 else
                 {
@@ -72,16 +72,16 @@ public class GameplayText : MonoBehaviour
                 BotAvatar = 27;
             }
 
-            user.PlayerID = "PlayerA";
+            UserManager.PlayerID = "PlayerA";
         }
     }
 
     void Update()
     {
-        Username.text = user.UserName;
-        Level.text = user.Level.ToString();
+        Username.text = UserManager.UserName;
+        Level.text = UserManager.Level.ToString();
 
-        if (user.OtherPlayerUserID != String.Empty)
+        if (UserManager.OtherPlayerUserID != String.Empty)
         {
             OtherUsername.text = Singleton<OtherUser>.Instance.UserName;
             OtherLevel.text = Singleton<OtherUser>.Instance.Level.ToString();

@@ -5,14 +5,14 @@ using UnityEngine.SceneManagement;
 public class LeaveTheSession : MonoBehaviour, IPointerClickHandler
 {
     public DBManagementForMain DB;
-    public User user;
+    public User UserManager;
     public string P1Status;
     public string P2Status;
 
     void Start()
     {
         DB = Singleton<DBManagementForMain>.Instance;
-        user = Singleton<User>.Instance;
+        UserManager = Singleton<User>.Instance;
     }
 
     #region IPointerClickHandler implementation
@@ -20,28 +20,28 @@ public class LeaveTheSession : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         EventManager.TriggerResetEvents();
-        if (!user.IsBotOn)
+        if (!UserManager.IsBotOn)
         {
-            if (user.PlayerID == "PlayerA")
+            if (UserManager.PlayerID == "PlayerA")
             {
                 P1Status = "gl";
                 P2Status = "gw";
-                user.ResultPlayer1 = "gl";
+                UserManager.ResultPlayer1 = "gl";
             }
-            else if (user.PlayerID == "PlayerB")
+            else if (UserManager.PlayerID == "PlayerB")
             {
                 P1Status = "gw";
                 P2Status = "gl";
-                user.ResultPlayer2 = "gl";
+                UserManager.ResultPlayer2 = "gl";
             }
             DB.SetWinnerLoser(P1Status, P2Status);
             DB.FinishGame();
         }
         else
         {
-            user.PlayerID = "PlayerA";
-            user.ResultPlayer1 = "gl";
-            user.ResultPlayer2 = "gw";
+            UserManager.PlayerID = "PlayerA";
+            UserManager.ResultPlayer1 = "gl";
+            UserManager.ResultPlayer2 = "gw";
             SceneManager.LoadScene("Result");
         }
     }

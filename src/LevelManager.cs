@@ -8,7 +8,7 @@ public class LevelManager : MonoBehaviour
 
     public DBManagementForMain DB;
 
-    public User user;
+    public User UserManager;
 
     public float Level;
 
@@ -23,44 +23,44 @@ public class LevelManager : MonoBehaviour
     void Start()
     {
         DB = Singleton<DBManagementForMain>.Instance;
-        user = Singleton<User>.Instance;
+        UserManager = Singleton<User>.Instance;
         TierCalculator();
     }
 
 
     public void TierCalculator()
     {
-        if (user.Level < 6)
+        if (UserManager.Level < 6)
         {
-            user.levelTiers = LevelTiers.A;
+            UserManager.levelTiers = LevelTiers.A;
         }
-        else if (user.Level >= 6 && user.Level < 11)
+        else if (UserManager.Level >= 6 && UserManager.Level < 11)
         {
-            user.levelTiers = LevelTiers.B;
+            UserManager.levelTiers = LevelTiers.B;
         }
-        else if (user.Level >= 11 && user.Level < 16)
+        else if (UserManager.Level >= 11 && UserManager.Level < 16)
         {
-            user.levelTiers = LevelTiers.C;
+            UserManager.levelTiers = LevelTiers.C;
         }
-        else if (user.Level >= 16 && user.Level < 26)
+        else if (UserManager.Level >= 16 && UserManager.Level < 26)
         {
-            user.levelTiers = LevelTiers.D;
+            UserManager.levelTiers = LevelTiers.D;
         }
-        else if (user.Level >= 26 && user.Level < 41)
+        else if (UserManager.Level >= 26 && UserManager.Level < 41)
         {
-            user.levelTiers = LevelTiers.E;
+            UserManager.levelTiers = LevelTiers.E;
         }
-        else if (user.Level >= 41 && user.Level < 61)
+        else if (UserManager.Level >= 41 && UserManager.Level < 61)
         {
-            user.levelTiers = LevelTiers.F;
+            UserManager.levelTiers = LevelTiers.F;
         }
-        else if (user.Level >= 61 && user.Level < 81)
+        else if (UserManager.Level >= 61 && UserManager.Level < 81)
         {
-            user.levelTiers = LevelTiers.G;
+            UserManager.levelTiers = LevelTiers.G;
         }
-        else if (user.Level >= 81 && user.Level < 101)
+        else if (UserManager.Level >= 81 && UserManager.Level < 101)
         {
-            user.levelTiers = LevelTiers.H;
+            UserManager.levelTiers = LevelTiers.H;
         }
     }
 
@@ -68,9 +68,9 @@ public class LevelManager : MonoBehaviour
     public void LevelCalculator()
     {
 
-        Level = user.Level;              //Get level, xp and level xp from firebase
-        LevelXP = user.LevelXP;
-        XP = user.XP;
+        Level = UserManager.Level;              //Get level, xp and level xp from firebase
+        LevelXP = UserManager.LevelXP;
+        XP = UserManager.XP;
 
         if (XP - LevelXP >= 0) //Level calculation with these math formulas
         {
@@ -78,9 +78,9 @@ public class LevelManager : MonoBehaviour
             XP = XP - LevelXP;
             levelUp = true;
             LevelXP = ((Level * 2) / (1 + Mathf.Sqrt(1 + (8 * Level / 50)))) * 100 * 2;
-            user.LevelXP = LevelXP;
-            user.Level = Level;
-            user.XP = XP;
+            UserManager.LevelXP = LevelXP;
+            UserManager.Level = Level;
+            UserManager.XP = XP;
             DB.EditLevel(Level);        //Edit level in firebase
             DB.EditXP(Mathf.Floor(XP));     //Edit xp in firebase
             DB.EditLevelXP(LevelXP);    //Edit level xp in firebase

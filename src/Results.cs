@@ -11,7 +11,7 @@ using DG.Tweening;
 /// </summary>
 public class Results : MonoBehaviour
 {
-    public User user; 
+    public User UserManager; 
     public SoundManager soundManager;
     public DBManagementForMain DB;
     public EconomyManager Economy;
@@ -31,24 +31,24 @@ public class Results : MonoBehaviour
         soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
         levelManager = GameObject.Find("UtilityThings").GetComponent<LevelManager>();
         //Rest it self
-        user = Singleton<User>.Instance; 
+        UserManager = Singleton<User>.Instance; 
         DB = Singleton<DBManagementForMain>.Instance;
         Economy = Singleton<EconomyManager>.Instance;
 
-        user.ActiveScene = "Results";
-        user.GameState = GameState.ScoreScreen;
+        UserManager.ActiveScene = "Results";
+        UserManager.GameState = GameState.ScoreScreen;
 
         // Bot games force the local side to "PlayerA" and skip the Elo update; a fake player is
         // also treated as "PlayerA" but still goes through Elo.
-        if (user.IsBotOn && !user.FakePlayer)
+        if (UserManager.IsBotOn && !UserManager.FakePlayer)
         {
-            user.PlayerID = "PlayerA";
+            UserManager.PlayerID = "PlayerA";
         }
         else
         {
-            if (user.FakePlayer)
+            if (UserManager.FakePlayer)
             {
-                user.PlayerID = "PlayerA";
+                UserManager.PlayerID = "PlayerA";
             }
 
             Economy.EloCalculation();
@@ -56,9 +56,9 @@ public class Results : MonoBehaviour
 
         // The games counter is bumped for every match except a plain bot game, the same rule the
         // win/loss counters use below.
-        if (user.FakePlayer || !user.IsBotOn)
+        if (UserManager.FakePlayer || !UserManager.IsBotOn)
         {
-            DB.EditGames(user.Games + 1);
+            DB.EditGames(UserManager.Games + 1);
         }
         
         // SetResult runs before Finish is started, so coins and stats are booked from the active
@@ -77,9 +77,9 @@ public class Results : MonoBehaviour
 
         // The PlayerA branch is the only one that shows the "3Free" text on a loss while Games is
         // under 3; the coin charge below still runs either way.
-        if (user.PlayerID == "PlayerA")
+        if (UserManager.PlayerID == "PlayerA")
         {
-            switch (user.ResultPlayer1)
+            switch (UserManager.ResultPlayer1)
             {
                 case "w":
                     // Each result image is spawned fresh under the object named "Canvas", so the
@@ -92,10 +92,10 @@ public class Results : MonoBehaviour
                     XPResultMessage.text = Economy.GetWinPoint("w").ToString();
                     // Win and loss counters are only written for real opponents or fake players,
                     // never for a plain bot game.
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
                         Debug.LogWarning("tttttttttttt");
-                        DB.EditWins(user.Wins + 1);
+                        DB.EditWins(UserManager.Wins + 1);
                     }
                   
                     break;
@@ -104,10 +104,10 @@ public class Results : MonoBehaviour
                     soundManager.PlaySoundEffect(soundManager.lose);
                     // With a bet of zero the message shows the plain bet value instead of a
                     // negative amount.
-                    if (user.ActiveGameBet != 0)
+                    if (UserManager.ActiveGameBet != 0)
                     {
 
-                        if (user.Games < 3)
+                        if (UserManager.Games < 3)
                         {
                             // Only the text changes here; SetCoin below still charges the full
                             // loss.
@@ -126,9 +126,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(-1 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("l");
                     XPResultMessage.text = Economy.GetWinPoint("l").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditLoses(user.Loses + 1);
+                        DB.EditLoses(UserManager.Loses + 1);
                     }
                  
                     break;
@@ -139,19 +139,19 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gw");
                     XPResultMessage.text = Economy.GetWinPoint("gw").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
                         Debug.LogWarning("hhhh gw");
-                        DB.EditWins(user.Wins + 1);
+                        DB.EditWins(UserManager.Wins + 1);
                     }
                  
                     break;
                 case "gl":
                     Instantiate(GLoser, GameObject.Find("Canvas").transform);
                     soundManager.PlaySoundEffect(soundManager.lose);
-                    if (user.ActiveGameBet != 0)
+                    if (UserManager.ActiveGameBet != 0)
                     {
-                        if (user.Games < 3)
+                        if (UserManager.Games < 3)
                         {
                             ResultMessage.text = "3Free".GetLangValue();
                         }
@@ -164,9 +164,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(-2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gl");
                     XPResultMessage.text = Economy.GetWinPoint("gl").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditLoses(user.Loses + 1);
+                        DB.EditLoses(UserManager.Loses + 1);
                     }
                   
                     break;
@@ -177,9 +177,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bw");
                     XPResultMessage.text = Economy.GetWinPoint("bw").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditWins(user.Wins + 1);
+                        DB.EditWins(UserManager.Wins + 1);
                     } 
      
                     break;
@@ -190,7 +190,7 @@ public class Results : MonoBehaviour
                     // rather than ActiveGameBet.
                     if (Economy.CalculateBetForResult() != 0)
                     {
-                        if (user.Games < 3)
+                        if (UserManager.Games < 3)
                         {
                             ResultMessage.text = "3Free".GetLangValue();
                         }
@@ -203,20 +203,20 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(-3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bl");
                     XPResultMessage.text = Economy.GetWinPoint("bl").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditLoses(user.Loses + 1);
+                        DB.EditLoses(UserManager.Loses + 1);
                     }
                   
                     break;
             }
             // The fake-player flag lasts for one match only and is reset once its result is
             // booked.
-            user.FakePlayer = false;
+            UserManager.FakePlayer = false;
         }
-        else if (user.PlayerID == "PlayerB")
+        else if (UserManager.PlayerID == "PlayerB")
         {
-            switch (user.ResultPlayer2)
+            switch (UserManager.ResultPlayer2)
             {
                 case "w":
                     Instantiate(Winner, GameObject.Find("Canvas").transform);
@@ -225,9 +225,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(Economy.CalculateBetForResult());
                     Economy.SetWinPoint("w");
                     XPResultMessage.text = Economy.GetWinPoint("w").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditWins(user.Wins + 1);
+                        DB.EditWins(UserManager.Wins + 1);
                     }
               
                     break;
@@ -243,9 +243,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(-1 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("l");
                     XPResultMessage.text = Economy.GetWinPoint("l").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditLoses(user.Loses + 1);
+                        DB.EditLoses(UserManager.Loses + 1);
                     }
                   
                     break;
@@ -256,9 +256,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gw");
                     XPResultMessage.text = Economy.GetWinPoint("gw").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditWins(user.Wins + 1);
+                        DB.EditWins(UserManager.Wins + 1);
                     }
                   
                     break;
@@ -273,9 +273,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(-2 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("gl");
                     XPResultMessage.text = Economy.GetWinPoint("gl").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditLoses(user.Loses + 1);
+                        DB.EditLoses(UserManager.Loses + 1);
                     }
                    
                     break;
@@ -286,9 +286,9 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bw");
                     XPResultMessage.text = Economy.GetWinPoint("bw").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditWins(user.Wins + 1);
+                        DB.EditWins(UserManager.Wins + 1);
                     }
                  
                     break;
@@ -303,18 +303,18 @@ public class Results : MonoBehaviour
                     Economy.SetCoin(-3 * Economy.CalculateBetForResult());
                     Economy.SetWinPoint("bl");
                     XPResultMessage.text = Economy.GetWinPoint("bl").ToString();
-                    if (user.FakePlayer || !user.IsBotOn)
+                    if (UserManager.FakePlayer || !UserManager.IsBotOn)
                     {
-                        DB.EditLoses(user.Loses + 1);
+                        DB.EditLoses(UserManager.Loses + 1);
                     }
                    
                     break;
             }
-        } else if (user.PlayerID == "") {
+        } else if (UserManager.PlayerID == "") {
             
-            Debug.Log("result player 2yim" + user.ResultPlayer2);
+            Debug.Log("result player 2yim" + UserManager.ResultPlayer2);
             
-                switch (user.ResultPlayer1) {
+                switch (UserManager.ResultPlayer1) {
                     case "w":
                         Instantiate(Winner, GameObject.Find("Canvas").transform);
                         soundManager.PlaySoundEffect(soundManager.win);
@@ -322,9 +322,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(Economy.CalculateBetForResult());
                         Economy.SetWinPoint("w");
                         XPResultMessage.text = Economy.GetWinPoint("w").ToString();
-                        if (user.FakePlayer || !user.IsBotOn)
+                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
                         {
-                            DB.EditWins(user.Wins + 1);
+                            DB.EditWins(UserManager.Wins + 1);
                         }
                   
 
@@ -341,9 +341,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(-1 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("l");
                         XPResultMessage.text = Economy.GetWinPoint("l").ToString();
-                        if (user.FakePlayer || !user.IsBotOn)
+                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
                         {
-                            DB.EditLoses(user.Loses + 1);
+                            DB.EditLoses(UserManager.Loses + 1);
                         }
                       
 
@@ -355,9 +355,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(2 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("gw");
                         XPResultMessage.text = Economy.GetWinPoint("gw").ToString();
-                        if (user.FakePlayer || !user.IsBotOn)
+                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
                         {
-                            DB.EditWins(user.Wins + 1);
+                            DB.EditWins(UserManager.Wins + 1);
                         }
                       
 
@@ -373,9 +373,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(-2 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("gl");
                         XPResultMessage.text = Economy.GetWinPoint("gl").ToString();
-                        if (user.FakePlayer || !user.IsBotOn)
+                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
                         {
-                            DB.EditLoses(user.Loses + 1);
+                            DB.EditLoses(UserManager.Loses + 1);
                         }
                         
                         break;
@@ -386,9 +386,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(3 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("bw");
                         XPResultMessage.text = Economy.GetWinPoint("bw").ToString();
-                        if (user.FakePlayer || !user.IsBotOn)
+                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
                         {
-                            DB.EditWins(user.Wins + 1);
+                            DB.EditWins(UserManager.Wins + 1);
                         }
                    
 
@@ -404,9 +404,9 @@ public class Results : MonoBehaviour
                         Economy.SetCoin(-3 * Economy.CalculateBetForResult());
                         Economy.SetWinPoint("bl");
                         XPResultMessage.text = Economy.GetWinPoint("bl").ToString();
-                        if (user.FakePlayer || !user.IsBotOn)
+                        if (UserManager.FakePlayer || !UserManager.IsBotOn)
                         {
-                            DB.EditLoses(user.Loses + 1);
+                            DB.EditLoses(UserManager.Loses + 1);
                         }
                       
 
@@ -419,7 +419,7 @@ public class Results : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the finished room and every per-match field on the user and opponent singletons so
+    /// Clears the finished room and every per-match field on the UserManager and opponent singletons so
     /// the next match starts from defaults.
     /// </summary>
     IEnumerator Finish() {
@@ -435,35 +435,35 @@ public class Results : MonoBehaviour
         Singleton<OtherUser>.Instance.Avatar = "";
         Singleton<OtherUser>.Instance.Elo = 0;
         //clear the finished game
-        user.IsActiveGameOpen = "";
+        UserManager.IsActiveGameOpen = "";
         DB.EditActiveGameRoomID("");
-        user.ActiveRoomID = "";
+        UserManager.ActiveRoomID = "";
         DB.EditIsBusy(false);
-        user.IsBusy = false;
+        UserManager.IsBusy = false;
         DB.EditPlayerID("");
-        user.isEnemyDiceRolled = false;
-        user.IsP1Surrender = 0;
-        user.IsP2Surrender = 0;
-        user.LastDoublePlayerID = "";
-        user.p1Coin = 0;
-        user.p2Coin = 0;
-        user.p1Bet = 0;
-        user.p2Bet = 0;
+        UserManager.isEnemyDiceRolled = false;
+        UserManager.IsP1Surrender = 0;
+        UserManager.IsP2Surrender = 0;
+        UserManager.LastDoublePlayerID = "";
+        UserManager.p1Coin = 0;
+        UserManager.p2Coin = 0;
+        UserManager.p1Bet = 0;
+        UserManager.p2Bet = 0;
         // Multipliers go back to 1, not 0, because they scale the next bet.
-        user.BoardMaxDouble = 1;
-        user.CurrentBetMultiplier = 1;
-        user.ActiveGameBet = 0;
-        user.ActiveGameTime = 0;
-        user.Action = "";
-        user.OtherActions = "";
-        user.SomeActions = "";
-        user.Dice1 = 0;
-        user.Dice2 = 0;
-        user.PreDice1 = 0;
-        user.PreDice2 = 0;
-        user.OtherPlayerUserID = "";
+        UserManager.BoardMaxDouble = 1;
+        UserManager.CurrentBetMultiplier = 1;
+        UserManager.ActiveGameBet = 0;
+        UserManager.ActiveGameTime = 0;
+        UserManager.Action = "";
+        UserManager.OtherActions = "";
+        UserManager.SomeActions = "";
+        UserManager.Dice1 = 0;
+        UserManager.Dice2 = 0;
+        UserManager.PreDice1 = 0;
+        UserManager.PreDice2 = 0;
+        UserManager.OtherPlayerUserID = "";
         // Stored as the string "false", not a bool; readers compare text.
-        user.IsActiveGameReady = "false";
+        UserManager.IsActiveGameReady = "false";
         DB.IsResultOpen = false;
     }
 }
