@@ -22,6 +22,5 @@ public class AvatarWindow : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         DB.EditAvatar(Avatar.ToString());
-        string edittext = Singleton<DynamicLanguage>.Instance.GetLanguageValue("AvatarChange");
     }
 }

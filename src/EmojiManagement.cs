@@ -12,7 +12,7 @@ public class EmojiManagement : Singleton<EmojiManagement>
     /// </summary>
     public void EmojiController(bool Me, string EmojiName, Image MyTempEmoji, Image OtherTempEmoji)
     {
-        if (Me == true)
+        if (Me)
         {
             // The size is set before any name is matched, so an unknown name still resizes the
             // image to 100 by 100 and keeps its previous sprite.

@@ -9,9 +9,9 @@ public class FontController : MonoBehaviour
     {
         // FindObjectsOfTypeAll also returns inactive Text objects, so hidden panels get the font
         // too. Text created after Start keeps its own font.
-        foreach (UnityEngine.UI.Text go in Resources.FindObjectsOfTypeAll(typeof(UnityEngine.UI.Text)))
+        foreach (UnityEngine.UI.Text text in Resources.FindObjectsOfTypeAll(typeof(UnityEngine.UI.Text)))
         {
-            go.font = FontType;
+            text.font = FontType;
         }
 
     }

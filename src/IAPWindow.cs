@@ -42,15 +42,15 @@ public class IAPWindow : MonoBehaviour
     private void AdjustPrices()
     {
         // Needs at least seven entries in productList, priceTexts and itemNames.
-        for(int i = 0; i < 7; i++)
+        for(int i = 0; i < Constants.purchaseTexts.Length; i++)
         {
             priceTexts[i].text = purchaseManager.productList[i].priceString;
             if(i < 6)
             {
                 // Each purchase text needs two or more space-separated words: the first is kept
                 // literally, the second is localized.
-                string[] array = Constants.purchaseTexts[i].Split(' ');
-                itemNames[i].text = array[0] + " " + array[1].GetLangValue();
+                string[] words = Constants.purchaseTexts[i].Split(' ');
+                itemNames[i].text = words[0] + " " + words[1].GetLangValue();
             }else if(!Singleton<User>.Instance.IAPIDs.Contains("WelcomePack"))
             {
                 itemNames[i].text = "SpecialPack1".GetLangValue();

@@ -34,7 +34,7 @@ public class LeaderboardUIManager : MonoBehaviour
             listCounter++;
             if (listCounter <= rankLimit)
             {
-                CreateRankPrefab(listCounter, item.LUserName, item.LElo, item.LUserID == UserManager.UserID ? true : false);      // Create the leaderboard with players
+                CreateRankPrefab(listCounter, item.LUserName, item.LElo, item.LUserID == UserManager.UserID);      // Create the leaderboard with players
                 rankCounter++;
             }
 
@@ -65,13 +65,13 @@ public class LeaderboardUIManager : MonoBehaviour
                 if (Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID != string.Empty && UserManager.MyRank - i >= 10)
                 {
                     CreateRankPrefab(UserManager.MyRank - i + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserName,
-                        Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID ? true : false);
+                        Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank - i].LUserID);
                     rankCounter++;
                 }
             }
 
             CreateRankPrefab(UserManager.MyRank + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LUserName,
-                        Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LUserID ? true : false);
+                        Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank].LUserID);
             rankCounter++;
 
             for (int i = 1; i <= 4; i++)
@@ -79,7 +79,7 @@ public class LeaderboardUIManager : MonoBehaviour
                 if (UserManager.MyRank + i < Singleton<Leaderboard>.Instance.LeaderboardParams.Count && Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID != string.Empty)
                 {
                     CreateRankPrefab(UserManager.MyRank + i + 1, Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserName,
-                    Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID ? true : false);
+                    Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LElo, UserManager.UserID == Singleton<Leaderboard>.Instance.LeaderboardParams[UserManager.MyRank + i].LUserID);
                     rankCounter++;
                 }
             }

@@ -111,7 +111,7 @@ public class LobbyText : MonoBehaviour
                 GameObject[] Avatar = GameObject.FindGameObjectsWithTag("Avatar");
                 foreach(GameObject avatarObj in Avatar)
                 {
-                    avatarObj.GetComponent<Image>().sprite = Resources.Load<Sprite>("Avatars/" + (((string)UserManager.Avatar).ToLower()));
+                    avatarObj.GetComponent<Image>().sprite = Resources.Load<Sprite>("Avatars/" + UserManager.Avatar.ToLower());
                 }
             }
 

@@ -101,31 +101,31 @@ public class LuckyScratchManager : MonoBehaviour
 
             Days[3 - i].GetComponent<RunLuckyScratchProgress>().isAllDaysUnlocked = true;
 
-            int random = Random.Range(1, 10);
+            int digit = Random.Range(1, 10);
 
             if (scratchedDays == 3)
             {
-                Days[3].GetComponent<Image>().sprite = Numbers[random - 1];
-                dBManagement.EditLuckyScratchDigit4(random);
-                userManager.LuckyScratchDigit4 = random;
+                Days[3].GetComponent<Image>().sprite = Numbers[digit - 1];
+                dBManagement.EditLuckyScratchDigit4(digit);
+                userManager.LuckyScratchDigit4 = digit;
             }
             if (scratchedDays == 2)
             {
-                Days[2].GetComponent<Image>().sprite = Numbers[random - 1];
-                dBManagement.EditLuckyScratchDigit3(random);
-                userManager.LuckyScratchDigit3 = random;
+                Days[2].GetComponent<Image>().sprite = Numbers[digit - 1];
+                dBManagement.EditLuckyScratchDigit3(digit);
+                userManager.LuckyScratchDigit3 = digit;
             }
             if (scratchedDays == 1)
             {
-                Days[1].GetComponent<Image>().sprite = Numbers[random - 1];
-                dBManagement.EditLuckyScratchDigit2(random);
-                userManager.LuckyScratchDigit2 = random;
+                Days[1].GetComponent<Image>().sprite = Numbers[digit - 1];
+                dBManagement.EditLuckyScratchDigit2(digit);
+                userManager.LuckyScratchDigit2 = digit;
             }
             if (scratchedDays == 0)
             {
-                Days[0].GetComponent<Image>().sprite = Numbers[random - 1];
-                dBManagement.EditLuckyScratchDigit1(random);
-                userManager.LuckyScratchDigit1 = random;
+                Days[0].GetComponent<Image>().sprite = Numbers[digit - 1];
+                dBManagement.EditLuckyScratchDigit1(digit);
+                userManager.LuckyScratchDigit1 = digit;
             }
             scratchedDays++;
         }

@@ -30,8 +30,8 @@ public class ProfileWindow : MonoBehaviour
         Username.gameObject.SetActive(false);
         EditUsername.gameObject.SetActive(false);
         CancelButton.gameObject.SetActive(false);
-        EditButton.GetComponent<Button>().onClick.AddListener(FormOrganizer);
-        CancelButton.GetComponent<Button>().onClick.AddListener(CancelEditProcess);
+        EditButton.onClick.AddListener(FormOrganizer);
+        CancelButton.onClick.AddListener(CancelEditProcess);
         EditUsername.onClick.AddListener(EditProfile);
     }
 

@@ -11,23 +11,23 @@ public class RemoteWindow : Singleton<RemoteWindow>
     /// OpenObject indexes WindowContentPrefabs and must be within range; the default opens entry 5.
     /// An empty LogMessage opens the window without a notification text.
     /// </summary>
-    public void Run(GameObject DestroyObject, string LogMessage, int OpenObject = 5)
+    public void Run(GameObject HideObject, string LogMessage, int OpenObject = 5)
     {
-        WindowManager instance = GameObject.FindWithTag("DynamicWindow").GetComponent<WindowManager>();
+        WindowManager windowManager = GameObject.FindWithTag("DynamicWindow").GetComponent<WindowManager>();
         // Only deactivated, not destroyed, so the old content stays in the scene.
-        DestroyObject.SetActive(false);
-        instance.DynamicWindowContent = Instantiate(instance.WindowContentPrefabs[OpenObject],
+        HideObject.SetActive(false);
+        windowManager.DynamicWindowContent = Instantiate(windowManager.WindowContentPrefabs[OpenObject],
                                                     GameObject.FindWithTag("DynamicWindowContentArea").transform);
 
 
         if (LogMessage != string.Empty)
         {
-            instance.WindowTitle.text = "WindowNotification";
+            windowManager.WindowTitle.text = "WindowNotification";
             // The MessageContent tag must be on an active object in the new content, which is why
             // this runs after instantiation.
             GameObject.FindWithTag("MessageContent").GetComponent<Text>().text = LogMessage;
         }
 
-        instance.DisabledBackground.SetActive(true);
+        windowManager.DisabledBackground.SetActive(true);
     }
 }

@@ -20,7 +20,7 @@ public class Rotating : MonoBehaviour
             rectTransform = this.gameObject.GetComponent<Image>().rectTransform;
         }
         else {
-            SpriteTransform = this.gameObject.GetComponent<Transform>().transform;
+            SpriteTransform = transform;
         }
 
             

@@ -97,7 +97,7 @@ public class RunLuckyScratchProgress : MonoBehaviour
                 luckyScratchManager.ScratchedNumbers[mydayNumber] = scratchedImage + 1; 
 
                 // The day saved here and in User.LuckyScratchDay below is the count of days scratched.
-                Singleton<DBManagementForMain>.Instance.EditLuckyScratchDay((mydayNumber+1));
+                Singleton<DBManagementForMain>.Instance.EditLuckyScratchDay(mydayNumber+1);
 
                 if(mydayNumber==0)
                     Singleton<EditDB>.Instance.EditLuckyScratchDigit1(scratchedImage);

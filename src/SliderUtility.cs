@@ -141,19 +141,19 @@ public class SliderUtility : MonoBehaviour
     /// </summary>
     public void HiglightBoard(){
 
-        boards[highlightedBoard].gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-        boards[highlightedBoard].gameObject.GetComponent<Image>().color =  new Color32(255, 255, 255, 255);
+        boards[highlightedBoard].transform.localScale = new Vector3(1f, 1f, 1f);
+        boards[highlightedBoard].GetComponent<Image>().color =  new Color32(255, 255, 255, 255);
 
         if (highlightedBoard > 0)
         {
-            boards[highlightedBoard - 1].gameObject.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-            boards[highlightedBoard - 1].gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 175);
+            boards[highlightedBoard - 1].transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            boards[highlightedBoard - 1].GetComponent<Image>().color = new Color32(255, 255, 255, 175);
         }
 
         if (highlightedBoard < boards.Count - 1)
         {
-            boards[highlightedBoard + 1].gameObject.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-            boards[highlightedBoard + 1].gameObject.GetComponent<Image>().color =new Color32(255, 255, 255, 175);
+            boards[highlightedBoard + 1].transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            boards[highlightedBoard + 1].GetComponent<Image>().color =new Color32(255, 255, 255, 175);
         }
     }
 

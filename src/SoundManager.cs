@@ -89,7 +89,7 @@ public class SoundManager : MonoBehaviour
     //Plays sound effects through an audiosource
     public void PlaySoundEffect(AudioClip clipToPlay){
         foreach (AudioSource audio in audioSources){
-            if(!(audio.isPlaying)){
+            if(!audio.isPlaying){
                 audio.clip = clipToPlay;
                 audio.Play();
                 break;

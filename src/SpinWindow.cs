@@ -17,12 +17,12 @@ public class SpinWindow : MonoBehaviour
         // Only active SpinItems are found here.
         spinItemList = GameObject.FindObjectsOfType<SpinItem>();
 
-        var ran = new System.Random();
+        var random = new System.Random();
         // Ids 0 to 9 in random order, each used once; this assumes at most ten SpinItems.
-        var shuf = Enumerable.Range(0, 10).OrderBy(x => ran.Next()).ToArray();
-        for (int x = 0; x < spinItemList.Length; x++)
+        var shuffledIds = Enumerable.Range(0, 10).OrderBy(x => random.Next()).ToArray();
+        for (int i = 0; i < spinItemList.Length; i++)
         {
-            spinItemList[x].spinId = shuf[x];
+            spinItemList[i].spinId = shuffledIds[i];
         }
     }
 }

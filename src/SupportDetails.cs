@@ -28,7 +28,7 @@ public class SupportDetails : MonoBehaviour
         if(SupportTitle.Length >= 32)
         SupportTitleText.text = SupportTitle.Substring(0, 32) + "...";
         else
-        SupportTitleText.text = SupportTitle.Substring(0, SupportTitle.Length) + "...";
+        SupportTitleText.text = SupportTitle + "...";
     }
     public void GoDetails()
     {

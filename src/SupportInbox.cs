@@ -56,13 +56,13 @@ public class SupportInbox : MonoBehaviour
         {
             if(item.Response != string.Empty)
             {
-                Image aimage = Instantiate(InboxItem, SupportInboxObject.transform, true);
-                aimage.rectTransform.localScale = new Vector3(1, 1, 1);
-                aimage.rectTransform.anchoredPosition = new Vector2(0, -100 - 200 * counter);
-                aimage.GetComponent<SupportDetails>().SupportTitle = item.Request;
-                aimage.GetComponent<SupportDetails>().SupportDetail = item.Response;
-                aimage.GetComponent<SupportDetails>().SupportIsRead = item.IsRead;
-                aimage.GetComponent<SupportDetails>().SupportID = item.SupportID;
+                Image inboxItem = Instantiate(InboxItem, SupportInboxObject.transform, true);
+                inboxItem.rectTransform.localScale = new Vector3(1, 1, 1);
+                inboxItem.rectTransform.anchoredPosition = new Vector2(0, -100 - 200 * counter);
+                inboxItem.GetComponent<SupportDetails>().SupportTitle = item.Request;
+                inboxItem.GetComponent<SupportDetails>().SupportDetail = item.Response;
+                inboxItem.GetComponent<SupportDetails>().SupportIsRead = item.IsRead;
+                inboxItem.GetComponent<SupportDetails>().SupportID = item.SupportID;
                 SupportInboxObject.GetComponent<RectTransform>().sizeDelta = new Vector2(SupportInboxObject.GetComponent<RectTransform>().sizeDelta.x,
                 SupportInboxObject.GetComponent<RectTransform>().sizeDelta.y + 240);
                 counter += 1;

@@ -12,26 +12,26 @@ public class TipManager : MonoBehaviour
     {
         // Picks an index from 0 to Tips.Length - 1. Slots 0 to 3 are overwritten with localized
         // text; higher slots show their inspector text as is. An empty array gives 0 here.
-        int RandomValue = UnityEngine.Random.Range(0, Tips.Length);
+        int index = UnityEngine.Random.Range(0, Tips.Length);
         
-        switch (RandomValue)
+        switch (index)
         {
             case 0:
-                Tips[RandomValue] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("SignUpReqText");
+                Tips[index] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("SignUpReqText");
                 break;
             case 1:
-                Tips[RandomValue] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("TipMsg4");
+                Tips[index] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("TipMsg4");
                 break;
             case 2:
-                Tips[RandomValue] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("TipMsg2");
+                Tips[index] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("TipMsg2");
                 break;
             case 3:
-                Tips[RandomValue] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("TipMsg3");
+                Tips[index] = Singleton<DynamicLanguage>.Instance.GetLanguageValue("TipMsg3");
                 break;
         }
 
     
-        TipTextObject.text = Tips[RandomValue];
+        TipTextObject.text = Tips[index];
 
     }
     void OnEnable()

@@ -19,9 +19,7 @@ public class UpdateXPBar : MonoBehaviour
     public IEnumerator UpdateXP()
     {
         // Waits until Level is above zero before reading XP values.
-        yield return new WaitUntil(() => {
-            return UserManager.Level > 0;
-        });
+        yield return new WaitUntil(() => UserManager.Level > 0);
         yield return new WaitForSeconds(0.5f);
         // Fill is XP as a fraction of LevelXP; a fraction of 0.257 shows "%25" below, floored.
         this.gameObject.GetComponent<Image>().fillAmount = UserManager.XP / UserManager.LevelXP;

@@ -28,29 +28,29 @@ public class UserSettingsManager : Singleton<UserSettingsManager>, IPointerClick
     public void ChangeSound()
     {
         
-        if (UserSettings.ToString() == "Music")
+        if (UserSettings == UserSettings.Music)
         {
-            DB.EditMusic(UserManager.Music ? false : true);
+            DB.EditMusic(!UserManager.Music);
         } 
-        else if (UserSettings.ToString() == "Sound")
+        else if (UserSettings == UserSettings.Sound)
         {
-            DB.EditSound(UserManager.Sound ? false : true);
+            DB.EditSound(!UserManager.Sound);
             soundManager.ChangeSound();
             soundManager.OnOffSound();
         } 
-        else if (UserSettings.ToString() == "Chat")
+        else if (UserSettings == UserSettings.Chat)
         {
-            DB.EditChatPermission(UserManager.Chat ? false : true);
+            DB.EditChatPermission(!UserManager.Chat);
         }
-        else if (UserSettings.ToString() == "Autoroll")
+        else if (UserSettings == UserSettings.Autoroll)
         {
-            DB.EditAutoRoll(UserManager.AutoRoll ? false : true);
+            DB.EditAutoRoll(!UserManager.AutoRoll);
         }
     }
 
     void Update()
     {
-        if (UserSettings.ToString() == "Music")
+        if (UserSettings == UserSettings.Music)
         {
             if (UserManager.Music)
             {
@@ -63,7 +63,7 @@ public class UserSettingsManager : Singleton<UserSettingsManager>, IPointerClick
                 mytoggle.GetComponent<Animator>().SetBool("On", false);
             }
         }
-        else if (UserSettings.ToString() == "Sound")
+        else if (UserSettings == UserSettings.Sound)
         {
             if (UserManager.Sound)
             {
@@ -80,7 +80,7 @@ public class UserSettingsManager : Singleton<UserSettingsManager>, IPointerClick
                 soundManager.OnOffSound();
             }
         }
-        else if (UserSettings.ToString() == "Chat")
+        else if (UserSettings == UserSettings.Chat)
         {
             if (UserManager.Chat)
             {
@@ -93,7 +93,7 @@ public class UserSettingsManager : Singleton<UserSettingsManager>, IPointerClick
                 mytoggle.GetComponent<Animator>().SetBool("On", false);
             }
         }
-        else if (UserSettings.ToString() == "Autoroll")
+        else if (UserSettings == UserSettings.Autoroll)
         {
             if (UserManager.AutoRoll)
             {
