@@ -24,12 +24,9 @@ public class AchievementService : Singleton<AchievementService>
 
     public List<Achievement> ReadAll()
     {
-        List<Achievement> achievementList = new List<Achievement>();
         // Loads every Achievement asset under a Resources/Achievements/ folder; assets stored
         // elsewhere are not found.
-        var achievementArray = Resources.LoadAll(path, typeof(Achievement)).Cast<Achievement>().ToArray();
-        foreach (Achievement achievement in achievementArray)
-            achievementList.Add(achievement);
+        List<Achievement> achievementList = Resources.LoadAll(path, typeof(Achievement)).Cast<Achievement>().ToList();
         // Sorts by id through Achievement.CompareTo.
         achievementList.Sort();
         return achievementList;
@@ -89,6 +86,6 @@ public class AchievementService : Singleton<AchievementService>
 
     public List<Achievement> GetUnlockedAchievements()
     {
-        return achievements.FindAll(_ => { var temp = true; return _.isUnlocked == temp; });
+        return achievements.FindAll(a => a.isUnlocked);
     }
 }

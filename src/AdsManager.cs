@@ -28,8 +28,7 @@ public class AdsManager : MonoBehaviour
 		{
 			yield return null;
 		}
-		ShowAdPlacementContent ad = null;
-		ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+		ShowAdPlacementContent ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
 
 		if (ad != null)
 		{

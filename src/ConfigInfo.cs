@@ -8,7 +8,7 @@ public class ConfigInfo : Singleton<ConfigInfo>
     /// Same default as Constants.FirebaseDBURL, but this field can be changed per instance and the
     /// const cannot.
     /// </summary>
-    public string FirebaseDBURL = "https://your-project-id.firebaseio.com/";
+    public string FirebaseDBURL = Constants.FirebaseDBURL;
     public string Name;
     public string Boards;
     public List<string> BadWords;

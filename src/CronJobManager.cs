@@ -60,7 +60,7 @@ public class CronJobManager : MonoBehaviour {
     {
         SpinHandled = false;
         StartCoroutine(GetCountdownForSpin());
-        yield return new WaitUntil(() => { var result = true; return SpinHandled == result; });
+        yield return new WaitUntil(() => SpinHandled);
         GetCountdownForScratch();
     }
 
@@ -269,7 +269,7 @@ public class CronJobManager : MonoBehaviour {
         userManager.SpinUnlocked = false;
         if (userManager.LastSpinDate == string.Empty)
         {
-            userManager.LastSpinDate = (DateTime.Parse(now).AddDays(-2)).ToString();     // If first spin the last spin date is set to now date - 2 days
+            userManager.LastSpinDate = DateTime.Parse(now).AddDays(-2).ToString();     // If first spin the last spin date is set to now date - 2 days
         }
         if (userManager.LastSpinDay == DateTime.Parse(now).Day)    //user get spin twice a day
         {

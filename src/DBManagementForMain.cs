@@ -198,7 +198,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             UserReference.Child(userid).SetValueAsync(_Email);
 
             Dictionary<string, object> _LuckyScratch = new Dictionary<string, object>();
-            _LuckyScratch["Day"] = 0;
+            _LuckyScratch["Day"] = Constants.defaultLuckyScratchDay;
             _LuckyScratch["LastScratchDate"] = string.Empty;
             _LuckyScratch["NextScratchDate"] = string.Empty;
             _LuckyScratch["Digits"] = string.Empty;
@@ -206,10 +206,10 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("LuckyScratch").UpdateChildrenAsync(_LuckyScratch);
 
             Dictionary<string, object> _LuckyScratchDigits = new Dictionary<string, object>();
-            _LuckyScratchDigits["0"] = 0;
-            _LuckyScratchDigits["1"] = 0;
-            _LuckyScratchDigits["2"] = 0;
-            _LuckyScratchDigits["3"] = 0;
+            _LuckyScratchDigits["0"] = Constants.defaultLuckyScratchDigit1;
+            _LuckyScratchDigits["1"] = Constants.defaultLuckyScratchDigit2;
+            _LuckyScratchDigits["2"] = Constants.defaultLuckyScratchDigit3;
+            _LuckyScratchDigits["3"] = Constants.defaultLuckyScratchDigit4;
 
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("LuckyScratch").Child("Digits").UpdateChildrenAsync(_LuckyScratchDigits);
 
@@ -217,24 +217,24 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             _Spin["LastSpinDate"] = string.Empty;
             _Spin["NextSpinDate"] = string.Empty;
             _Spin["LastSpinGift"] = string.Empty;
-            _Spin["SpinStreak"] = 1;
+            _Spin["SpinStreak"] = Constants.defaultSpinstreak;
             _Spin["LastSpinDay"] = 0;
 
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("Spin").UpdateChildrenAsync(_Spin);
 
             Dictionary<string, object> _progress = new Dictionary<string, object>();
-            _progress["Coins"] = 2000;
+            _progress["Coins"] = Constants.defaultCoins;
             _progress["Games"] = 0;
             _progress["Wins"] = 0;
             _progress["Loses"] = 0;
             _progress["XP"] = 0;
-            _progress["LevelXP"] = 192f;
-            _progress["Level"] = 1f;
+            _progress["LevelXP"] = Constants.defaultLevelXP;
+            _progress["Level"] = Constants.defaultLevel;
             _progress["LevelLoop"] = 0;
             _progress["TotalCoins"] = 0;
-            _progress["PreWinValue"] = 940f;
-            _progress["CurrentLevelBet"] = 240f;
-            _progress["Elo"] = 1500;
+            _progress["PreWinValue"] = Constants.defaultPreWinValue;
+            _progress["CurrentLevelBet"] = Constants.defaultCurrentLevelBet;
+            _progress["Elo"] = Constants.defaultElo;
 
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("Progression").UpdateChildrenAsync(_progress);
 
@@ -520,7 +520,7 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             UserReference.Child(userid).SetValueAsync(_Email);
 
             Dictionary<string, object> _LuckyScratch = new Dictionary<string, object>();
-            _LuckyScratch["Day"] = 0;
+            _LuckyScratch["Day"] = Constants.defaultLuckyScratchDay;
             _LuckyScratch["LastScratchDate"] = string.Empty;
             _LuckyScratch["NextScratchDate"] = string.Empty;
             _LuckyScratch["Digits"] = string.Empty;
@@ -528,10 +528,10 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("LuckyScratch").UpdateChildrenAsync(_LuckyScratch);
 
             Dictionary<string, object> _LuckyScratchDigits = new Dictionary<string, object>();
-            _LuckyScratchDigits["0"] = 0;
-            _LuckyScratchDigits["1"] = 0;
-            _LuckyScratchDigits["2"] = 0;
-            _LuckyScratchDigits["3"] = 0;
+            _LuckyScratchDigits["0"] = Constants.defaultLuckyScratchDigit1;
+            _LuckyScratchDigits["1"] = Constants.defaultLuckyScratchDigit2;
+            _LuckyScratchDigits["2"] = Constants.defaultLuckyScratchDigit3;
+            _LuckyScratchDigits["3"] = Constants.defaultLuckyScratchDigit4;
 
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("LuckyScratch").Child("Digits").UpdateChildrenAsync(_LuckyScratchDigits);
 
@@ -539,24 +539,24 @@ public class DBManagementForMain : Singleton<DBManagementForMain>
             _Spin["LastSpinDate"] = string.Empty;
             _Spin["NextSpinDate"] = string.Empty;
             _Spin["LastSpinGift"] = string.Empty;
-            _Spin["SpinStreak"] = 1;
+            _Spin["SpinStreak"] = Constants.defaultSpinstreak;
             _Spin["LastSpinDay"] = 0;
 
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("Spin").UpdateChildrenAsync(_Spin);
 
             Dictionary<string, object> _progress = new Dictionary<string, object>();
-            _progress["Coins"] = 2000;
+            _progress["Coins"] = Constants.defaultCoins;
             _progress["Games"] = 0;
             _progress["Wins"] = 0;
             _progress["Loses"] = 0;
             _progress["XP"] = 0;
-            _progress["LevelXP"] = 192f;
-            _progress["Level"] = 1f;
+            _progress["LevelXP"] = Constants.defaultLevelXP;
+            _progress["Level"] = Constants.defaultLevel;
             _progress["LevelLoop"] = 0;
             _progress["TotalCoins"] = 0;
-            _progress["PreWinValue"] = 940f;
-            _progress["CurrentLevelBet"] = 240f;
-            _progress["Elo"] = 1500;
+            _progress["PreWinValue"] = Constants.defaultPreWinValue;
+            _progress["CurrentLevelBet"] = Constants.defaultCurrentLevelBet;
+            _progress["Elo"] = Constants.defaultElo;
 
             FirebaseDatabase.DefaultInstance.GetReference("Users").Child(userid).Child("Progression").UpdateChildrenAsync(_progress);
 

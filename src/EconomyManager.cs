@@ -52,7 +52,7 @@ public class EconomyManager : Singleton<EconomyManager> {
         DB.EditCoins(UserManager.Coins);
     }
 
-    public bool CanOpponentPAyDouble()
+    public bool CanOpponentPayDouble()
     {
 
         if (UserManager.PlayerID == "PlayerA")
@@ -207,7 +207,7 @@ public class EconomyManager : Singleton<EconomyManager> {
 
         if (UserManager.FakePlayer)  // Eger karsimizdaki olceklendirilen(scale) bir oyuncu ise
         {
-            Rb = 1500;
+            Rb = Constants.defaultElo;
         }
         else
         {

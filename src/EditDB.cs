@@ -33,8 +33,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -58,8 +57,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -83,8 +81,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -107,8 +104,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -131,8 +127,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -155,8 +150,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -179,8 +173,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -203,8 +196,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -227,8 +219,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -251,8 +242,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -275,8 +265,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -298,8 +287,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -324,8 +312,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -350,8 +337,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -374,8 +360,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -398,8 +383,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -422,8 +406,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -446,8 +429,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -470,8 +452,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -494,8 +475,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -518,8 +498,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -542,8 +521,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -566,8 +544,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -590,8 +567,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -615,8 +591,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -639,8 +614,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -663,8 +637,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -687,8 +660,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty && UserName != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -711,8 +683,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -736,8 +707,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -760,8 +730,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -784,8 +753,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -808,8 +776,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -832,8 +799,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -856,8 +822,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -880,8 +845,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -903,8 +867,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -927,8 +890,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -951,8 +913,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -978,8 +939,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1015,8 +975,7 @@ public class EditDB : Singleton<EditDB>
         }
         if (UserID != string.Empty && FirebaseToken != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1040,8 +999,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1068,8 +1026,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1094,8 +1051,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1120,8 +1076,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1146,8 +1101,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1176,8 +1130,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1203,8 +1156,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1229,8 +1181,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1253,8 +1204,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1277,8 +1227,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1304,8 +1253,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1330,8 +1278,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1356,8 +1303,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1382,8 +1328,7 @@ public class EditDB : Singleton<EditDB>
         string RoomID = UserManager.ActiveRoomID;
         if (UserID != string.Empty && RoomID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Rooms");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1408,8 +1353,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Support");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Support");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1431,8 +1375,7 @@ public class EditDB : Singleton<EditDB>
         string UserID = UserManager.UserID;
         if (UserID != string.Empty)
         {
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)
@@ -1466,8 +1409,7 @@ public class EditDB : Singleton<EditDB>
         if (AnonymousUserID != string.Empty && UserType == "anonymous")
         {
             
-            DatabaseReference MyReference;
-            MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
+            DatabaseReference MyReference = FirebaseDatabase.DefaultInstance.GetReference("Users");
             MyReference.GetValueAsync().ContinueWith(task =>
             {
                 if (task.IsFaulted)

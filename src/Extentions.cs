@@ -69,7 +69,7 @@ public static class Extentions
         string ShortNumber;
         if (LargeNumber < 1000)
         {
-            ShortNumber = (LargeNumber / 1.0).ToString() + "";
+            ShortNumber = LargeNumber.ToString();
         }
         else if (LargeNumber < 1000000)
         {
@@ -147,15 +147,14 @@ public static class Extentions
     /// </summary>
     public static string SetNowTimestamp()
     {
-        string dateDay = (System.DateTime.Now.Day).ToString();
-        string dateMonth = (System.DateTime.Now.Month).ToString();
-        string dateYear = (System.DateTime.Now.Year).ToString();
-        string dateHour = (System.DateTime.Now.Hour).ToString();
-        string dateMinute = (System.DateTime.Now.Minute).ToString();
-        string dateSecond = (System.DateTime.Now.Second).ToString();
+        string dateDay = System.DateTime.Now.Day.ToString();
+        string dateMonth = System.DateTime.Now.Month.ToString();
+        string dateYear = System.DateTime.Now.Year.ToString();
+        string dateHour = System.DateTime.Now.Hour.ToString();
+        string dateMinute = System.DateTime.Now.Minute.ToString();
+        string dateSecond = System.DateTime.Now.Second.ToString();
 
-        string date = dateDay + dateMonth + dateYear + dateHour + dateMinute + dateSecond;
-        return date;
+        return dateDay + dateMonth + dateYear + dateHour + dateMinute + dateSecond;
     }
 
     /// <summary>
@@ -164,13 +163,12 @@ public static class Extentions
     /// </summary>
     public static string SetGuestUsername()
     {
-        string dateDay = (System.DateTime.Now.Day).ToString();
-        string dateHour = (System.DateTime.Now.Hour).ToString();
-        string dateMinute = (System.DateTime.Now.Minute).ToString();
-        string dateSecond = (System.DateTime.Now.Second).ToString();
+        string dateDay = System.DateTime.Now.Day.ToString();
+        string dateHour = System.DateTime.Now.Hour.ToString();
+        string dateMinute = System.DateTime.Now.Minute.ToString();
+        string dateSecond = System.DateTime.Now.Second.ToString();
 
-        string date = "Guest" + dateDay + dateHour + dateMinute + dateSecond;
-        return date;
+        return "Guest" + dateDay + dateHour + dateMinute + dateSecond;
     }
     /// <summary>
     /// Builds a 175 by 175 Graph API picture link from the current user's FBUserID. The variant
@@ -178,14 +176,12 @@ public static class Extentions
     /// </summary>
     public static string GetFacebookPhotoURL()
     {
-        string userPhotoUrl = "https://graph.facebook.com/" + Singleton<User>.Instance.FBUserID + "/picture?height=175&width=175";
-        return userPhotoUrl;
+        return "https://graph.facebook.com/" + Singleton<User>.Instance.FBUserID + "/picture?height=175&width=175";
     }
 
     public static string GetOtherUserFacebookPhotoURL()
     {
-        string userPhotoUrl = "https://graph.facebook.com/" + Singleton<OtherUser>.Instance.FBUserID + "/picture?height=175&width=175";
-        return userPhotoUrl;
+        return "https://graph.facebook.com/" + Singleton<OtherUser>.Instance.FBUserID + "/picture?height=175&width=175";
     }
 
 
@@ -195,7 +191,7 @@ public static class Extentions
     /// </summary>
     public static bool ControlChatTextIsExist(string LangKey)
     {
-        System.Collections.Generic.Dictionary<string, string> Wiki = new System.Collections.Generic.Dictionary<string, string>();
+        System.Collections.Generic.Dictionary<string, string> Wiki;
         if (Singleton<LanguageInitManager>.Instance.Language == "tr")
         {
             Wiki = LanguageDictionary.TR;
@@ -253,7 +249,7 @@ public static class Extentions
     /// </summary>
     public static string GetLangValue(this string LangKey)
     {
-        System.Collections.Generic.Dictionary<string, string> Wiki = new System.Collections.Generic.Dictionary<string, string>();
+        System.Collections.Generic.Dictionary<string, string> Wiki;
         if (Singleton<LanguageInitManager>.Instance.Language == "tr")
         {
             Wiki = LanguageDictionary.TR;

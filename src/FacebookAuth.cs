@@ -57,9 +57,7 @@ public class FacebookAuth : Singleton<FacebookAuth> {
     
     public void FBlogin()
     {
-        var list = new List<string>();
-        list.Add("public_profile");
-        list.Add("email");
+        var list = new List<string> { "public_profile", "email" };
         FB.LogInWithReadPermissions(list,AuthCallBack);
     }
 
@@ -99,13 +97,13 @@ public class FacebookAuth : Singleton<FacebookAuth> {
         if (UserManager.UserID != string.Empty && UserManager.UserType =="anonymous" && UserManager.FBID == string.Empty && UserManager.FBUserID == string.Empty)
         {
             Debug.Log("facebook'a guest ile olan süreç başlatılıyor");
-            String _pass = CreateRandomPassword();
+            String password = CreateRandomPassword();
             //transfer bilgiler
             DB.TransferGuestInformation();
            DB.DeleteUser();
            DB.EditDeleteUser();
            DB.LogoutProcess(false,false);
-           DB.DoSignupAfterGuestProcess(Email, Name, _pass, "", "");
+           DB.DoSignupAfterGuestProcess(Email, Name, password, "", "");
            DB.TransferStatus = false;
            StartCoroutine(FacebookSDK());
         }

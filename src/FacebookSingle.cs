@@ -41,9 +41,7 @@ public class FacebookSingle : Singleton<FacebookSingle> {
     
     public void FBlogin()
     {
-	    var list = new List<string>();
-	    list.Add("public_profile");
-	    list.Add("email");
+	    var list = new List<string> { "public_profile", "email" };
         FB.LogInWithReadPermissions(list,AuthCallBack);
     }
     
@@ -76,14 +74,14 @@ public class FacebookSingle : Singleton<FacebookSingle> {
 	    Debug.Log("Name: " + result.ResultDictionary["name"]);
 	    Email = result.ResultDictionary["email"].ToString();
 	    Name = result.ResultDictionary["name"].ToString();
-	    string _pass = CreateRandomPassword();
+	    string password = CreateRandomPassword();
 	    //yeni user kaydı 
 	    var token = Facebook.Unity.AccessToken.CurrentAccessToken;
 	    DB.TransferGuestInformation();
 		DB.DeleteUser();
 	    DB.EditDeleteUser();
 	    DB.LogoutProcess(false,false);
-	    DB.DoSignupAfterGuestProcess(Email, Name, _pass, token.TokenString, token.UserId);
+	    DB.DoSignupAfterGuestProcess(Email, Name, password, token.TokenString, token.UserId);
 	    DB.TransferStatus = false;
 	    StartCoroutine(FacebookSDK(Email, Name));
     }

@@ -193,7 +193,7 @@ public class GameUIController : MonoBehaviour
                     // Doubling is offered only against a person, when both sides can pay, when we
                     // were not the last to double, before bearing off starts, and while the
                     // multiplier is below the board maximum.
-                    if (userManager.IsBotOn == false && Singleton<EconomyManager>.Instance.CanOpponentPAyDouble() && 
+                    if (userManager.IsBotOn == false && Singleton<EconomyManager>.Instance.CanOpponentPayDouble() && 
                         Singleton<EconomyManager>.Instance.CanIDouble()
                         && userManager.LastDoublePlayerID != userManager.PlayerID
                         && !gameController.CanCollect &&

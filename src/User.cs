@@ -81,7 +81,7 @@ public int LuckyScratchDay;
     public string LastSpinDate = "";
     public string NextSpinDate = "";
     public int LastSpinDay;
-    public int SpinStreak = 1;
+    public int SpinStreak = Constants.defaultSpinstreak;
     public bool SpinUnlocked;
     public bool ScratchUnlocked;
     public bool IsLeftTraining;
@@ -98,24 +98,24 @@ public int LuckyScratchDay;
             currentBetMultiplier = value;
             
             // GameUIController is looked up on every change; outside a game there is none to refresh.
-            var _gameUIController = FindObjectOfType<GameUIController>();
-            if (_gameUIController == null) return;
-            _gameUIController.RefreshBet();
+            var gameUIController = FindObjectOfType<GameUIController>();
+            if (gameUIController == null) return;
+            gameUIController.RefreshBet();
             // On the local player's turn the opponent's indicator is shown; otherwise the local
             // one is. Both labels always get the same GetBetMultiply() value.
             if(TurnManager.PlayerTurn){
-                _gameUIController.OppoDoubleIndicator.SetActive(true);
-                _gameUIController.myDoubleIndicator.SetActive(false);
+                gameUIController.OppoDoubleIndicator.SetActive(true);
+                gameUIController.myDoubleIndicator.SetActive(false);
                 
-                _gameUIController.OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
-                _gameUIController.myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
+                gameUIController.OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
+                gameUIController.myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
                 
             }else{
-                _gameUIController.OppoDoubleIndicator.SetActive(false);
-                _gameUIController.myDoubleIndicator.SetActive(true);
+                gameUIController.OppoDoubleIndicator.SetActive(false);
+                gameUIController.myDoubleIndicator.SetActive(true);
                 
-                _gameUIController.OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
-                _gameUIController.myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
+                gameUIController.OppoDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
+                gameUIController.myDoubleIndicator.transform.GetChild(0).GetComponent<Text>().text = currentBetMultiplier.GetBetMultiply().ToString();
                 
             }
         }
@@ -134,9 +134,9 @@ public int LuckyScratchDay;
             // The accept button appears only when the last double came from someone other than
             // this client's PlayerID.
             if(value != PlayerID){
-                GameUIController _gameUIController = FindObjectOfType<GameUIController>();
-                if (_gameUIController == null) return;
-                _gameUIController.ActivateAcceptDoubleButton();
+                GameUIController gameUIController = FindObjectOfType<GameUIController>();
+                if (gameUIController == null) return;
+                gameUIController.ActivateAcceptDoubleButton();
             }
 
         }
@@ -156,8 +156,8 @@ public int LuckyScratchDay;
     public float LevelLoop = 1.0f;
     public LevelTiers levelTiers;
     public int TotalCoins;
-    public float LevelXP = 192;
-    public float PreWinValue = 940;
+    public float LevelXP = Constants.defaultLevelXP;
+    public float PreWinValue = Constants.defaultPreWinValue;
     public int MyRank;
     public float _currentLevelBet;
     public float CurrentLevelBet{
@@ -166,7 +166,6 @@ public int LuckyScratchDay;
         // CheckActivity on each one that has a BoardManager.
         set{
             _currentLevelBet = value;
-            GameObject export = GameObject.FindWithTag("LobbyLoading");
             GameObject[] boards = GameObject.FindGameObjectsWithTag("LobbyBoard");
 
             foreach(GameObject board in boards){
@@ -225,10 +224,10 @@ public int LuckyScratchDay;
                 if (PlayerID == "PlayerB")
                 {
                   
-                    var _gameUIController = FindObjectOfType<GameUIController>();
-                    if (_gameUIController == null) return;
-                    _gameUIController.ActivateAcceptSurrenderButton();
-                    _gameUIController.ActivateRejectButton();
+                    var gameUIController = FindObjectOfType<GameUIController>();
+                    if (gameUIController == null) return;
+                    gameUIController.ActivateAcceptSurrenderButton();
+                    gameUIController.ActivateRejectButton();
                 }
             }
         }
@@ -244,10 +243,10 @@ public int LuckyScratchDay;
                 _isP2Surrender = value;
                 if (PlayerID == "PlayerA")
                 {
-                    var _gameUIController = FindObjectOfType<GameUIController>();
-                    if (_gameUIController == null) return;
-                    _gameUIController.ActivateAcceptSurrenderButton();
-                    _gameUIController.ActivateRejectButton();
+                    var gameUIController = FindObjectOfType<GameUIController>();
+                    if (gameUIController == null) return;
+                    gameUIController.ActivateAcceptSurrenderButton();
+                    gameUIController.ActivateRejectButton();
                 }
             }
         }
