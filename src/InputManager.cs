@@ -10,10 +10,10 @@ public class InputManager : MonoBehaviour {
     public bool isDrag;
     Vector2 touchStart;
     // flags
-    readonly int onlyCheckersLayerMask = 1 << 9;
-    readonly int onlyPointsLayerMask = 1 << 8;
-    readonly int onlyCollectBarMask = 1 << 10;
-    int generalMask = 1 << 8 | 1 << 10;   //1280  //bit 8 tahtadaki bölümlere karsilik geliyor kirmizi olanlarin hepsi id si 8 olcak sekilde ayarlanmis, 10 da collect bölümüne karşılık geliyor 
+    const int onlyCheckersLayerMask = 1 << 9;
+    const int onlyPointsLayerMask = 1 << 8;
+    const int onlyCollectBarMask = 1 << 10;
+    int generalMask = onlyPointsLayerMask | onlyCollectBarMask;   //1280  //bit 8 tahtadaki bölümlere karsilik geliyor kirmizi olanlarin hepsi id si 8 olcak sekilde ayarlanmis, 10 da collect bölümüne karşılık geliyor 
     int minDrag = Screen.width / 250;
 
     void Start()
